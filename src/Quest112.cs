@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class Quest112 : MonoBehaviour {
+	
+	private bool running = false;
+	private float startTime;
+	private QuestItem item;
+	private PlayerControl pm;
+
+	void Update () {
+		if(!Game.pause){
+			if(pm.life < 50 && !running){
+				startTime = 0;
+				running = true;
+			}
+			if(pm.life>50){
+				running = false;
+			}
+			if(running){
+				startTime++;
+				if(startTime/60 >= item.getTierCount()){
+					item.completeTier();
+					Destroy(GetComponent<Quest112>());
+				}
+			}
+		}
+	}
+
+	public void start(){
+		pm = Game.playerControl();
+		item = GameModel.GetInstance().quest.getItemById(112);
+	}
+
+	private void OnDestroy(){
+		running = false;
+	}
+}

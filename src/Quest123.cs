@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class Quest123 : AbstractQuest {
+	private string prevweapon = "spell0";
+	private int count = 1;
+
+	public Quest123(int id) : base(id) {
+	}
+	
+	public void handle(Transform enemy){
+		EnemyBehaviour e = enemy.GetComponent<EnemyBehaviour>();
+
+		if(e && EnemyStatic.isFly(enemy.tag) && e.defeatBy.IndexOf("arrow")>-1){
+			string defeatBy = e.defeatBy;
+			
+			if(defeatBy == prevweapon){
+				count++;
+
+				if(count>=item().getTierCount()){
+					item().completeTier();
+				}
+			}else{
+				prevweapon = defeatBy;
+				count = 1;
+			}
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class Quest27 : MonoBehaviour {
+	
+	private bool running = false;
+	private float startTime;
+	private QuestItem item;
+
+	void EnemyDie(Transform enemy){
+		startTime = 0;
+	}
+
+	void Update () {
+		if(running && !Game.pause && Game.playerControl()!=null && Game.playerControl().gameObject.activeSelf){
+			startTime++;
+			if(startTime/60 > item.getTierCount()){
+				item.completeTier();
+				Destroy(GetComponent<Quest27>());
+			}
+		}
+	}
+
+	private void OnDestroy(){
+		running = false;
+	}
+
+	public void start(){
+		running = true;
+		startTime = 0;
+		item = GameModel.GetInstance().quest.getItemById(27);
+	}
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class TamerExplosionBehaviour : AbstractBehavior 
+{
+	// Use this for initialization
+	void Start () 
+	{
+		GetComponent<tk2dSpriteAnimator>().Play("tamer_mount_hit");
+		GetComponent<tk2dSpriteAnimator>().AnimationCompleted = this.onComplete;
+	}
+	
+	void onComplete(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2)
+	{
+		gameObject.SetActive(false);
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	}	
+
+	protected virtual void onEnemy (EnemyBehaviour enemy)
+	{
+		enemy.affectedSpell = -1;
+		enemy.getDamage(transform);
+	}
+
+    void OnTriggerEnter2D(Collider2D otherCollider)
+    {
+        EnemyBehaviour enemy = otherCollider.gameObject.GetComponent<EnemyBehaviour>();
+        if (enemy != null)
+        {
+			onEnemy(enemy);            
+        }
+    }
+}

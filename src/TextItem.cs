@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.Xml;
+
+/// <summary>
+/// Text item.
+/// </summary>
+public class TextItem
+{
+
+	public int id;
+	public string key;
+	public Dictionary<string, string> text;
+
+	public TextItem ()
+	{
+		text = new Dictionary<string, string>();
+	}
+
+	/// <summary>
+	/// Parse the specified nodes.
+	/// </summary>
+	/// <param name="nodes">Nodes.</param>
+	public static TextItem parse (XmlNodeList nodes)
+	{
+		
+		TextItem item = new TextItem ();
+		
+		foreach (XmlNode node in nodes) {
+			if (node.Name == "id") {
+				item.id = int.Parse (node.InnerText);
+			}
+			if (node.Name == "english") {
+				item.Add("en", node.InnerText);
+			}
+			if (node.Name == "french") {
+				item.Add("fr", node.InnerText);
+			}
+			if (node.Name == "german") {
+				item.Add("ge", node.InnerText);
+			}
+			if (node.Name == "italian") {
+				item.Add("it", node.InnerText);
+			}
+			if (node.Name == "portugeze") {
+				item.Add("pt", node.InnerText);
+			}
+			if (node.Name == "spanish") {
+				item.Add("sp", node.InnerText);
+			}
+			if (node.Name == "key") {
+				item.key = node.InnerText;
+			}
+		}
+		return item;
+	}
+	
+	/// <summary>
+	/// Add the specified loc and innerText.
+	/// </summary>
+	/// <param name="loc">Local.</param>
+	/// <param name="innerText">Inner text.</param>
+	private void Add(string loc, string innerText){
+		innerText = innerText.Replace ("<4>", "^cff0f");
+		innerText = innerText.Replace ("<2>", "^cff0f");
+		innerText = innerText.Replace ("<3>", "^cffff");
+		innerText = innerText.Replace ("<1>", "^cffff");
+		text.Add (loc, innerText);
+	}
+	
+	public override string ToString ()
+	{
+		return id + " " + key + " " + text;
+	}
+
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class WeaponHandler : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+	
+	void OnTriggerStay2D(Collider2D otherCollider)
+	{
+			OnTriggerEnter2D(otherCollider);
+	}
+	
+	void OnTriggerEnter2D(Collider2D otherCollider)
+	{		
+		EnemyBehaviour enemyScript = otherCollider.gameObject.GetComponent<EnemyBehaviour>();
+		if(enemyScript != null){
+			enemyScript.getDamage(transform);	
+		}
+		
+		if(Game.player=="ninja" && Game.playerControl().getItem().id == 59 && name =="slash"){
+			ShotBehaviour shotScript = otherCollider.gameObject.GetComponent<ShotBehaviour>();
+			if(shotScript != null && !shotScript.isPlayerShot || enemyScript != null){
+				(Game.playerControl() as NinjaControl).hideFireShield();
+			}			
+		}	
+		
+		if(Game.playerControl().canDestroySkull){			
+			SkullShotBehaviour explosionCircle = otherCollider.gameObject.GetComponent<SkullShotBehaviour>();
+			if(explosionCircle!= null){
+				GameModel.GetInstance().questManager.handleKillEnemy(explosionCircle.transform);	
+				explosionCircle.getDamage();
+			}			
+		}	
+		
+		Boss4ShotBehaviour boss4Shot = otherCollider.gameObject.GetComponent<Boss4ShotBehaviour>();
+		if(boss4Shot != null){
+			boss4Shot.getDamage();
+		}
+	}
+}
