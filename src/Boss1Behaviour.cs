@@ -1,4 +1,3 @@
-using Ripple.Helpers;
 using UnityEngine;
 
 public class Boss1Behaviour : AbstractBossBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Ripple.Helpers;
 
 public class Boss2Behaviour : AbstractBossBehaviour
 {

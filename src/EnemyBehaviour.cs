@@ -1,5 +1,4 @@
 using UnityEngine;
-using QuestPackage;
 
 public class EnemyBehaviour : AbstractMoveEntity
 {
@@ -10,6 +9,7 @@ public class EnemyBehaviour : AbstractMoveEntity
 
 	protected int decisionTimer = -1;
 	private int mountTimer;
+	public bool mount;
     private int frozenTimer;
     private static int NEXTNAME = 0;
     public  bool  frozen;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using TouchScript.Gestures;
-using Uniject;
 
 public class GuiView : AbstractView {
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ANMiniJSON;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Player model.

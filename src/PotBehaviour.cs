@@ -1,5 +1,4 @@
 using UnityEngine;
-using Ripple.Helpers;
 using System;
 
 public class PotBehaviour : EnemyBehaviour

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using ANMiniJSON;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

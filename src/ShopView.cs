@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 public class ShopView : AbstractView {
 	
@@ -87,7 +88,7 @@ public class ShopView : AbstractView {
 	private void showItems( int s ) {
 	    Vector3 basePos = content.FindChild("shelf").position;
 		
-		ArrayList items = GameModel.GetInstance().tavern.getList( s + "" );
+		List<Item> items = GameModel.GetInstance().tavern.getList( s + "" );
 		
 		foreach(Item item in items) {
             basePos.x = -3.8f + (item.id - 1) % 4 * 1.5f;

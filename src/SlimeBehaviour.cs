@@ -1,5 +1,4 @@
 using UnityEngine;
-using Ripple.Helpers;
 
 public class SlimeBehaviour : EnemyBehaviour
 {

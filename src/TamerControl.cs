@@ -1,5 +1,4 @@
 using UnityEngine;
-using belnotec.data;
 
 public class TamerControl : PlayerControl
 {

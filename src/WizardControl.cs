@@ -160,7 +160,7 @@ public class WizardControl : PlayerControl
 			
 			armorLife = 100;
 			addLife(100);			
-			FindObjectOfType(typeof(GuiView)).GetComponent<GuiView>().updateBar(armorLife,"lifebar_armor_lvl01");
+			FindObjectOfType<GuiView>().updateBar(armorLife,"lifebar_armor_lvl01");
 		}		
 		anim.Play(idleAnim);
 	}
