@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CharselectAudio : AbstractAudio {
+	public AudioClip menuSelect;
+	public AudioClip shopSelect;
+	public AudioClip coinPickup;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class OptionsAudio : AbstractAudio {
+	public AudioClip menuSelect;
+	public AudioClip fameBlip;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TitleAudio : AbstractAudio {
+	public AudioClip menuSelect;
+	public AudioClip coinPickup;
+}
