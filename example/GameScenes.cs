@@ -1,0 +1,10 @@
+// characterSelect and gamescene.
+using UnityEngine;
+
+public static partial class Scenes {
+	static void characterSelect() {
+	}
+
+	static void gamescene() {
+	}
+}

@@ -1,0 +1,10 @@
+// tavern and graveyard.
+using UnityEngine;
+
+public static partial class Scenes {
+	static void tavern() {
+	}
+
+	static void graveyard() {
+	}
+}
