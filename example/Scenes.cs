@@ -106,9 +106,8 @@ public static partial class Scenes {
 		button("select_mode/btnNormal", mode, "startNormal");
 		button("select_mode/btnAdvanced", mode, "startAdvanced");
 		button("select_mode/btnBoss", mode, "startBossRush");
-		sprite("select_mode/btnAdvanced/ButtonGraphic", "btn_mode_advanced");
 		add<tk2dSlicedSprite>("select_mode/btnAdvanced/ButtonGraphic");
-		sprite("select_mode/btnBoss/ButtonGraphic", "btn_mode_bossrush");
+		add<tk2dSlicedSprite>("select_mode/btnBoss/ButtonGraphic");
 
 		RatePopupManager r = add<RatePopupManager>("rate_popup");
 		m.ratePopup = r;
@@ -143,11 +142,13 @@ public static partial class Scenes {
 		add<DiagonalMovingBackground>("background");
 		sprite("background", "credits_bg");
 		for (int i = 0; i < 2; i++) {
+			sprite("couatl" + i, "couatl");
 			tk2dSpriteAnimator a = add<tk2dSpriteAnimator>("couatl" + i);
 			a.Library = new tk2dSpriteAnimation(new tk2dSpriteAnimationClip("idle", 4, 8, tk2dSpriteAnimationClip.WrapMode.Loop));
 			add<CouatlCredits>("couatl" + i);
 			obj("couatl" + i).transform.position = new Vector3(-3 + 6 * i, 1.5f + i, 0);
 		}
+		sprite("acid", "acid");
 		tk2dSpriteAnimator acid = add<tk2dSpriteAnimator>("acid");
 		acid.Library = new tk2dSpriteAnimation(new tk2dSpriteAnimationClip("acid_drop", 4, 8, tk2dSpriteAnimationClip.WrapMode.Loop), new tk2dSpriteAnimationClip("acid_puddle", 4, 8, tk2dSpriteAnimationClip.WrapMode.Once));
 		add<AcidShotCredits>("acid").playSound = true;
