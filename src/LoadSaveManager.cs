@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class LoadSaveManager {
 
-	// at game over: the local copy ("json", kept by getData) and, when signed in, the cloud slot
+	// at the start of a run (GUIManager): the local copy ("json", kept by getData) and, when signed in, the cloud slot
 	public static void save() {
 		string data = PrefsManager.getData();
 		if (GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED) {
