@@ -9,8 +9,9 @@ public static class AdManager {
 	static void log(string name) { Engine.log("ad: " + name); }
 
 	public static bool isShowContinue() { return false; }
-	public static void initCharselect(GameObject adPopup) { adPopup.SetActive(false); }
-	public static void initTavern(GameObject adPopup) { adPopup.SetActive(false); }
+	// the scene hides its popup itself right after (it finds it by name, so it must still be active here)
+	public static void initCharselect(GameObject adPopup) { }
+	public static void initTavern(GameObject adPopup) { }
 	public static void testAd() { log("test"); }
 	public static void showBootup() { log("Bootup"); }
 	public static void showCharSelctAd() { log("CharSelctAd"); }
