@@ -18,6 +18,13 @@ namespace UnityEngine {
 		internal static string levelToLoad;
 		static List<Action> queued = new List<Action>();
 
+		// an exception in a script is printed and the frame goes on, as in Unity
+		public static void fault(Exception e) {
+			Console.Error.WriteLine(e);
+			string at = e.StackTrace == null ? "" : e.StackTrace.Split('\n')[0].Trim();
+			log("error: " + e.GetType().Name + ": " + e.Message + " " + at);
+		}
+
 		public static void nextFrame(Action a) {
 			queued.Add(a);
 		}
@@ -31,12 +38,7 @@ namespace UnityEngine {
 			queued = new List<Action>();
 			foreach (Action a in acts) a();
 			MonoBehaviour[] now = scripts.ToArray();
-			foreach (MonoBehaviour m in now) {
-				if (m.started || !m.runs) continue;
-				m.started = true;
-				IEnumerator r = m.call("Start") as IEnumerator;
-				if (r != null) m.StartCoroutine(r);
-			}
+			start(now);
 			foreach (MonoBehaviour m in now) if (m.started && m.runs) m.call("Update");
 			foreach (Invocation i in invokes.ToArray()) {
 				if (!due(i.at) || !invokes.Remove(i)) continue;
@@ -47,11 +49,21 @@ namespace UnityEngine {
 				if (c.ready) c.advance();
 			}
 			routines.RemoveAll(c => c.done);
+			start(scripts.ToArray());	// what came during the frame starts before its first physics message, as in Unity
 			Physics2D.step();
 			endFrame();
 			Time.frameCount++;
 			Time.time = (float)(Time.frameCount * (double)Time.deltaTime);
 			Input.endFrame();
+		}
+
+		static void start(MonoBehaviour[] ms) {
+			foreach (MonoBehaviour m in ms) {
+				if (m.started || !m.runs) continue;
+				m.started = true;
+				IEnumerator r = m.call("Start") as IEnumerator;
+				if (r != null) m.StartCoroutine(r);
+			}
 		}
 
 		internal static bool due(float at) {

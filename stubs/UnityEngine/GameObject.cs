@@ -111,7 +111,10 @@ namespace UnityEngine {
 
 		internal void send(string method, object value, bool withValue) {
 			if (!running || !activeInHierarchy) return;
-			foreach (Component c in comps.ToArray()) if (c is MonoBehaviour) ((MonoBehaviour)c).call(method, value, withValue);
+			foreach (Component c in comps.ToArray()) {
+				MonoBehaviour m = c as MonoBehaviour;
+				if (m != null && m.call(method, value, withValue) is System.Collections.IEnumerator r) m.StartCoroutine(r);	// a coroutine starts, as in Unity
+			}
 		}
 
 		public void SendMessageUpwards(string method) {

@@ -14,7 +14,12 @@ namespace UnityEngine {
 		internal object call(string method, object value = null, bool withValue = false) {
 			MethodInfo m = Engine.method(GetType(), method, withValue);
 			if (m == null) return null;
-			return m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { value }, null);
+			try {
+				return m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { value }, null);
+			} catch (Exception e) {
+				Engine.fault(e);
+				return null;
+			}
 		}
 
 		// the object became active in the hierarchy (or this was added to an active one)
@@ -94,7 +99,15 @@ namespace UnityEngine {
 			until = 0;
 			while (!done) {
 				IEnumerator e = stack.Peek();
-				if (!e.MoveNext()) {
+				bool more;
+				try {
+					more = e.MoveNext();
+				} catch (Exception x) {
+					Engine.fault(x);
+					done = true;
+					return;
+				}
+				if (!more) {
 					stack.Pop();
 					done = stack.Count == 0;
 					continue;

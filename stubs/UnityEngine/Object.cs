@@ -67,8 +67,12 @@ namespace UnityEngine {
 			return r.ToArray();
 		}
 
+		// an array of t, as Unity makes it, so that src may cast it to t[]
 		public static Object[] FindObjectsOfType(Type t) {
-			return new List<Object>(Engine.found(t)).ToArray();
+			List<Object> l = new List<Object>(Engine.found(t));
+			Object[] r = (Object[])Array.CreateInstance(t, l.Count);
+			l.CopyTo(r);
+			return r;
 		}
 
 		public override string ToString() {

@@ -1,5 +1,6 @@
-// Stand-in for the Unity 4 engine (UnityEngine) WWW and yield instructions: a real HTTP GET; coroutines poll isDone each frame.
+// Stand-in for the Unity 4 engine (UnityEngine) WWW and yield instructions: a real HTTP GET, done when made; coroutines wait for isDone.
 using System;
+using System.IO;
 using System.Net.Http;
 
 namespace UnityEngine {
@@ -13,24 +14,21 @@ namespace UnityEngine {
 
 	public class WWW {
 		static readonly HttpClient http = new HttpClient();
-		volatile bool done;
 		string body, err;
 
-		public WWW(string url) { get(url); }
-
-		async void get(string url) {
+		// answered before the frame goes on (no wall clock: a request takes no frames)
+		public WWW(string url) {
 			try {
-				HttpResponseMessage r = await http.GetAsync(url);
-				body = await r.Content.ReadAsStringAsync();
+				HttpResponseMessage r = http.Send(new HttpRequestMessage(HttpMethod.Get, url));
+				body = new StreamReader(r.Content.ReadAsStream()).ReadToEnd();
 				if (!r.IsSuccessStatusCode) err = (int)r.StatusCode + " " + r.ReasonPhrase;
 			} catch (Exception e) {
 				err = e.Message;
 			}
-			done = true;
 		}
 
-		public bool isDone { get { return done; } }
-		public string text { get { return done ? body ?? "" : ""; } }
-		public string error { get { return done ? err : null; } } // null when OK
+		public bool isDone { get { return true; } }
+		public string text { get { return body ?? ""; } }
+		public string error { get { return err; } } // null when OK
 	}
 }
