@@ -8,6 +8,7 @@ using UnityEngine;
 public class Settings {
 	public string prefs = "prefs.json";
 	public string googlePlay = "googleplay.json";
+	public string scores = "scores.json";
 	public string player = "Player";
 	public string[] friends = new string[0];
 	public int port = 8087;
@@ -20,6 +21,7 @@ public class Settings {
 		Directory.CreateDirectory(dir);
 		s.prefs = Path.Combine(dir, s.prefs);
 		s.googlePlay = Path.Combine(dir, s.googlePlay);
+		s.scores = Path.Combine(dir, s.scores);
 		return s;
 	}
 }
@@ -33,7 +35,7 @@ public static class Host {
 		GooglePlayConnection.playerName = s.player;
 		GooglePlayConnection.friendNames = s.friends;
 		GooglePlayConnection.storePath = s.googlePlay;
-		ServerManager.SERVER = "http://127.0.0.1:" + s.port + "/slayin/";
+		ServerManager.SERVER = ScoreServer.start(s.port, s.scores);
 		Application.sceneBuilder = Scenes.build;
 		Application.LoadLevel("titleScreen");
 		Engine.step();
@@ -41,6 +43,15 @@ public static class Host {
 
 	// Runs one typed command; false when the game is to end.
 	public static bool command(string line) {
+		try {
+			return run(line);
+		} catch (Exception e) {
+			Engine.fault(e);
+			return true;
+		}
+	}
+
+	static bool run(string line) {
 		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return true;
 		switch (w[0]) {

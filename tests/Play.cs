@@ -15,7 +15,7 @@ public class Play {
 	public Play(string player = null, int seed = 1) {
 		string dir = Path.Combine(Path.GetTempPath(), "slayin-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
-		settings = new Settings { prefs = Path.Combine(dir, "prefs.json"), googlePlay = Path.Combine(dir, "googleplay.json"), player = player, friends = new[] { "Alice", "Bob" }, port = 0, seed = seed };
+		settings = new Settings { prefs = Path.Combine(dir, "prefs.json"), googlePlay = Path.Combine(dir, "googleplay.json"), scores = Path.Combine(dir, "scores.json"), player = player, friends = new[] { "Alice", "Bob" }, port = 0, seed = seed };
 		Engine.log = events.Add;
 		Input.horizontal = 0;
 		Game.pause = false;
@@ -25,6 +25,8 @@ public class Play {
 
 	// Starts on the title screen; `prefs` are set before, as a former run would have left them.
 	public Play start(Action prefs = null) {
+		// as in a new process, the former run's title no longer listens for the sign-in (Engine.reset calls no OnDestroy)
+		typeof(GooglePlayConnection).GetField("ActionConnectionResultReceived", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, (Action<GooglePlayConnectionResult>)delegate { });
 		PlayerPrefs.open(settings.prefs);
 		if (prefs != null) prefs();
 		PlayerPrefs.Save();
