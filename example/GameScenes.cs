@@ -128,6 +128,7 @@ public static partial class Scenes {
 
 	static void gamescene() {
 		audio<GameAudio>("audio");
+		add<ServerManager>("server");
 		add<tk2dCamera>("camera");
 		add<BgView>("bg");
 		sprite("bg", "bg_level00");
