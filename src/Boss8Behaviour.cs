@@ -233,7 +233,7 @@ public class Boss8Behaviour : AbstractBossBehaviour
 			base.getDamage (weapon);
 			if(++hitCount == 2)
 				GameModel.GetInstance().questManager.handleBossHit(name, life);
-			if(life < 0 && Game.isBossRush)
+			if(life <= 0 && Game.isBossRush)
 			{
 				PlayerManager.Instance.stopTimer();
 			}
