@@ -42,7 +42,7 @@ public class MoveButtonsBehaviour : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {	
-		if(Input.GetButtonDown ("Jump") && !Game.playerControl().isJump()){
+		if(Input.GetButtonDown ("Jump") && (!Game.playerControl().isJump() || isStoreActive())){
 			doJump();
 		}
 		if(Input.GetAxis("Horizontal")==0f){
