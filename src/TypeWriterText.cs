@@ -48,7 +48,7 @@ public class TypeWriterText : MonoBehaviour {
 		}
 	}
 
-	// normal mode plays on past the dragon; boss rush ends in the game over
+	// normal mode plays on past the dragon (the spawns EnemyManager held for it start again); boss rush ends in the game over
 	private void finish() {
 		full = "";
 		label.text = "";
@@ -57,6 +57,8 @@ public class TypeWriterText : MonoBehaviour {
 		if (Game.isBossRush) {
 			FindObjectOfType<GUIManager>().SendMessage("showGameOver");
 		} else {
+			EnemyManager.Instance.resetSpawn();
+			EnemyManager.Instance.pauseSpawn = false;
 			Game.pause = false;
 			SpriteUtil.enableUI(true);
 		}
