@@ -101,12 +101,12 @@ public static partial class Scenes {
 		cv.helpPopup = help.transform;
 	}
 
-	static readonly string bossClips = "idle hit! die! windup run dizzy shot! spawn! die_final! attack! close! idle_closed "
+	const string bossClips = "idle hit! die! windup run dizzy shot! spawn! die_final! attack! close! idle_closed "
 		+ "head_idle head_hit! head_die! steed_idle steed_hit! steed_die! steed_teleport_in! steed_teleport_out! steed_attack! roar! shoot! firerain!";
 
-	static T boss<T>(string path, float dy) where T : EnemyBehaviour {
+	static T boss<T>(string path, float dy, string names = bossClips) where T : EnemyBehaviour {
 		T b = mover<T>(path, dy);
-		clips(path, bossClips, 1.28f, 1.28f);
+		clips(path, names, 1.28f, 1.28f);
 		hitbox(path, 1, 1);
 		return b;
 	}
@@ -314,7 +314,8 @@ public static partial class Scenes {
 		em.chest = asset("chest");
 
 		// bosses (their parts and shots)
-		boss<Boss1Behaviour>("e_boss1", -1);
+		// the minotaur stays in its (looping) hit until its decision timer: a hit that ends would leave it without a state
+		boss<Boss1Behaviour>("e_boss1", -1, bossClips.Replace("hit!", "hit"));
 		clips("e_boss1/smoke1", "smoke!");
 		clips("e_boss1/smoke2", "smoke!");
 		em.e_boss1 = asset("e_boss1");
@@ -347,11 +348,16 @@ public static partial class Scenes {
 		boss<Boss5BodyBehaviour>("boss5_body", 0);
 		b5.body = asset("boss5_body");
 		em.e_boss5 = asset("e_boss5");
-		boss<Boss6Behaviour>("e_boss6", -1).shot = shotAsset("boss6_shot", "boss6", 0.3f, 0.3f);
+		Boss6Behaviour b6 = boss<Boss6Behaviour>("e_boss6", -1);
+		b6.shot = shotAsset("boss6_shot", "boss6", 0.3f, 0.3f);
+		// the harpy's fall ends before the decision its last hit set (20 frames), which would restart its moves and shots
+		b6.GetComponent<tk2dSpriteAnimator>().GetClipByName("die").frameCount = 3;
 		em.e_boss6 = asset("e_boss6");
 		boss<Boss7Behaviour>("boss7_rider", 0).shot = shotAsset("boss7_ball", "boss7_ball", 0.3f, 0.3f);
 		Boss7SteedBehaviour b7 = boss<Boss7SteedBehaviour>("e_boss7", 0);
 		b7.fly = asset("boss7_rider");
+		// it teleports in before its next decision (30 frames later) so that it shows and can be hit again
+		b7.GetComponent<tk2dSpriteAnimator>().GetClipByName("steed_teleport_in").frameCount = 3;
 		add<Boss7FireShotBehaviour>("boss7_fire");
 		for (int i = 1; i <= 3; i++) {
 			clips("boss7_fire/flame" + i, "flame!");
