@@ -34,7 +34,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager> {
 		public string cloud;
 	}
 
-	static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
+	static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 	static Dictionary<string, Record> store = new Dictionary<string, Record>();
 
 	public static event Action<GP_GamesResult> ActionAchievementUpdated = delegate {};

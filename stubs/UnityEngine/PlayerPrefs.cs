@@ -26,7 +26,7 @@ namespace UnityEngine {
 		public static void DeleteKey(string key) { store.ints.Remove(key); store.strings.Remove(key); }
 		public static void DeleteAll() { store = new Store(); }
 		public static void Save() {
-			if (path != null) File.WriteAllText(path, JsonSerializer.Serialize(store, new JsonSerializerOptions { WriteIndented = true }));
+			if (path != null) File.WriteAllText(path, JsonSerializer.Serialize(store, new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
 		}
 	}
 }
