@@ -5,24 +5,9 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class GameTests {
-	static PlayerControl hero { get { return Game.playerControl(); } }
-	static PlayerModel model { get { return GameModel.GetInstance().player; } }
-
-	// A normal run with `hero` (all heroes unlocked); from `level` - 1, as the run levels up once at a start past 1.
-	static Play run(string hero, int level = 1, string quests = null, Action prefs = null) {
-		Play p = new Play().start(() => {
-			PlayerPrefs.SetString("characters", "111111");
-			if (quests != null) PlayerPrefs.SetString("ACTIVE_QUESTS", quests);
-			if (prefs != null) prefs();
-		});
-		p.run("wait 2", "click main/btnStart", "wait 1", "click select_mode/btnNormal", "wait 2");
-		Game.levelForRestart = Math.Max(1, level - 1);
-		p.run("click charselect/" + hero, "click charselect/" + hero, "wait 1", "touch", "wait 2", level > 2 ? "wait 40" : "wait 1");
-		return p;
-	}
-
 	// Walks back and forth (turning every 4 s), pressing jump every `jumpEvery` frames, until `done` or `frames` pass.
 	static int patrol(int frames, int jumpEvery, Func<bool> done) {
 		int i = 0;
@@ -38,13 +23,6 @@ public class GameTests {
 		return UnityEngine.Object.FindObjectsOfType<EnemyBehaviour>().Any(e => !e.isAlive() && e.defeatBy != null && e.defeatBy.StartsWith(by));
 	}
 
-	static bool active(string name) {
-		return GameObject.Find(name) != null;
-	}
-
-	static string art(string name) {
-		return GameObject.Find(name).GetComponent<tk2dBaseSprite>().CurrentSprite;
-	}
 
 	[Fact]
 	public void CharacterSelectShowsHeroesWarnsOfLockedOnesExplainsAndStartsTheRun() {
@@ -77,7 +55,7 @@ public class GameTests {
 	[InlineData("tamer")]
 	[InlineData("ninja")]
 	public void EachHeroWalksJumpsSlaysGathersGoldAndLevelsUp(string name) {
-		Play p = run(name);
+		Play p = game(name);
 		Transform t = hero.transform;
 		float x = t.position.x;
 		p.run("hold right", "wait 20");
@@ -132,7 +110,7 @@ public class GameTests {
 	[InlineData("archer", 31, 3, 8, "arrow")]
 	[InlineData("ninja", 0, 1, 25, "ninjaspell")]
 	public void ShotsFlyAndSlay(string name, int item, int level, int jumpEvery, string shot) {
-		run(name, level);
+		game(name, level);
 		if (item > 0) hero.buy(GameModel.GetInstance().store.getItemById(item));
 		GameObject first = null;
 		float from = 0;
@@ -161,7 +139,7 @@ public class GameTests {
 	[InlineData("e_slime4", 74)]
 	[InlineData("e_phantom", 84)]
 	public void MonstersComeMoveAndHurt(string kind, int level) {
-		run("tamer", level);
+		game("tamer", level);
 		Assert.Equal(level, Game.level);
 		GameObject m = null;
 		Vector3 at = Vector3.zero;
@@ -189,7 +167,7 @@ public class GameTests {
 	[InlineData("popup/btnRestart_lg", "characterSelect")]
 	[InlineData("popup/btnExit_lg", "titleScreen")]
 	public void PauseShowsQuestsResumesAndLeavesOnConfirm(string button, string scene) {
-		Play p = run("knight");
+		Play p = game("knight");
 		p.run("wait 20", "click buttons/pause_btn", "wait 1");
 		float x = hero.transform.position.x;
 		p.run("wait 30");
@@ -212,7 +190,7 @@ public class GameTests {
 	// The wizard slays slimes in quick succession (a quest), then stops fighting and falls.
 	[Fact]
 	public void GameOverShowsTheGhostSavesTheScoreAndRewardsQuests() {
-		Play p = run("wizard", 1, "39,9,84", () => PlayerPrefs.SetInt("score", 3));
+		Play p = game("wizard", 1, () => { PlayerPrefs.SetString("ACTIVE_QUESTS", "39,9,84"); PlayerPrefs.SetInt("score", 3); });
 		patrol(3000, 25, () => GameModel.GetInstance().quest.getGlobalQuest().isCompleteInGame());
 		Assert.True(GameModel.GetInstance().quest.getGlobalQuest().isCompleteInGame() && model.getScore() > 3);
 		patrol(6000, 0, () => !hero.gameObject.activeSelf);
@@ -237,7 +215,7 @@ public class GameTests {
 	// Jumps count for "jump 50 times", quick kills finish "defeat 3 slimes in quick succession" with its notification.
 	[Fact]
 	public void QuestsAdvanceInPlayAndACompletedTierIsNotified() {
-		Play p = run("knight", 1, "39,9,71");
+		Play p = game("knight", 1, () => PlayerPrefs.SetString("ACTIVE_QUESTS", "39,9,71"));
 		p.run("jump", "wait 60", "jump", "wait 60");
 		patrol(2000, 0, () => GameModel.GetInstance().quest.getGlobalQuest().isCompleteInGame());
 		Assert.True(active("quest_notification"));
@@ -252,7 +230,7 @@ public class GameTests {
 	// Past a boss level the run goes on: the next background, the merchant and the boss chest, spookies among the slimes.
 	[Fact]
 	public void AfterATenthLevelComeTheNextBackgroundTheMerchantAChestAndSpookies() {
-		Play p = run("knight", 11);
+		Play p = game("knight", 11);
 		Assert.Equal(11, Game.level);
 		Assert.Equal("bg_level01", art("bg"));
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<MerchantControl>());
@@ -265,7 +243,7 @@ public class GameTests {
 	// Hits take the armour first, its break shown while the run holds, and only then life.
 	[Fact]
 	public void HitsBreakTheArmourBeforeTheyTakeLife() {
-		run("archer");
+		game("archer");
 		bool broke = false, early = false;
 		patrol(3000, 0, () => {
 			broke |= active("breakArmor") && Game.pause;
@@ -278,7 +256,8 @@ public class GameTests {
 	// Finishing the last open quest tier of a hero counts for the hero's achievement (kept offline, not signed in).
 	[Fact]
 	public void TheLastOpenQuestOfAHeroUnlocksItsAchievement() {
-		run("knight", 1, "39,12,57", () => {
+		game("knight", 1, () => {
+			PlayerPrefs.SetString("ACTIVE_QUESTS", "39,12,57");
 			for (int id = 51; id <= 71; id++) PlayerPrefs.SetString("quest" + id, id == 57 ? "[-1,1,1,-1,-1]" : "[1,1,1,1,1]");
 		});
 		patrol(3000, 0, () => Game.level > 1);
@@ -289,7 +268,7 @@ public class GameTests {
 	// With the dragon scale and two orbs, the fallen hero may pay them to play on.
 	[Fact]
 	public void TheDragonScaleOffersToContinueForOrbs() {
-		Play p = run("archer", 1, null, () => PlayerPrefs.SetInt("dragon_scale", 1));
+		Play p = game("archer", 1, () => PlayerPrefs.SetInt("dragon_scale", 1));
 		model.debitOrb(2);
 		patrol(3000, 0, () => !hero.gameObject.activeSelf);
 		Assert.True(active("continue_popup") && Game.pause);

@@ -50,4 +50,30 @@ public class Play {
 	public bool saw(string line) {
 		return events.Contains(line);
 	}
+
+	public static PlayerControl hero { get { return Game.playerControl(); } }
+	public static PlayerModel model { get { return GameModel.GetInstance().player; } }
+
+	// A run as a player starts it, in `mode` with `name` (all heroes and modes unlocked), signed in as `player` when
+	// given; Normal starts from `level` - 1, as a run past level 1 levels up once at its start.
+	public static Play game(string name, int level = 1, Action prefs = null, string mode = "Normal", string player = null) {
+		Play p = new Play(player).start(() => {
+			PlayerPrefs.SetString("characters", "111111");
+			PlayerPrefs.SetString("mode", "111");
+			PlayerPrefs.SetInt("firstSign", 1);
+			if (prefs != null) prefs();
+		}).run("wait 2");
+		if (player != null) p.run("click main/btnSignin", "wait 61");
+		p.run("click main/btnStart", "wait 1", "click select_mode/btn" + mode, "wait 2");
+		if (mode == "Normal") Game.levelForRestart = Math.Max(1, level - 1);
+		return p.run("click charselect/" + name, "click charselect/" + name, "wait 1", "touch", "wait 2", level > 2 || mode != "Normal" ? "wait 40" : "wait 1");
+	}
+
+	public static bool active(string name) {
+		return GameObject.Find(name) != null;
+	}
+
+	public static string art(string name) {
+		return GameObject.Find(name).GetComponent<tk2dBaseSprite>().CurrentSprite;
+	}
 }

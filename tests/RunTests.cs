@@ -6,36 +6,11 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class RunTests {
-	static PlayerControl hero { get { return Game.playerControl(); } }
-	static PlayerModel model { get { return GameModel.GetInstance().player; } }
-
-	// A run in `mode` with `name` (all heroes and modes unlocked), signed in as `player` when given; Normal starts from
-	// `level` - 1 and levels up once, as GameTests.run.
-	static Play run(string name, int level = 1, Action prefs = null, string mode = "Normal", string player = null) {
-		Play p = new Play(player).start(() => {
-			PlayerPrefs.SetString("characters", "111111");
-			PlayerPrefs.SetString("mode", "111");
-			PlayerPrefs.SetInt("firstSign", 1);
-			if (prefs != null) prefs();
-		}).run("wait 2");
-		if (player != null) p.run("click main/btnSignin", "wait 61");
-		p.run("click main/btnStart", "wait 1", "click select_mode/btn" + mode, "wait 2");
-		if (mode == "Normal") Game.levelForRestart = Math.Max(1, level - 1);
-		return p.run("click charselect/" + name, "click charselect/" + name, "wait 1", "touch", "wait 2", level > 2 || mode != "Normal" ? "wait 40" : "wait 1");
-	}
-
 	static T[] all<T>() where T : UnityEngine.Object {
 		return UnityEngine.Object.FindObjectsOfType<T>();
-	}
-
-	static bool active(string name) {
-		return GameObject.Find(name) != null;
-	}
-
-	static string art(string name) {
-		return GameObject.Find(name).GetComponent<tk2dBaseSprite>().CurrentSprite;
 	}
 
 	static string lastMusic(Play p) {
@@ -70,7 +45,7 @@ public class RunTests {
 
 	[Fact]
 	public void TheMerchantSellsTheNextWeaponArmourAndFoodForGoldAndTheRunGoesOn() {
-		Play p = run("knight", 6);
+		Play p = game("knight", 6);
 		MerchantControl m = all<MerchantControl>().Single();
 		play(600, () => Math.Abs(m.transform.position.x - hero.transform.position.x) < 1.2f, null, () => m.transform);
 		p.run("jump");	// the store opens during the jump: jump still buys
@@ -106,7 +81,7 @@ public class RunTests {
 	// offered the mounts he does not ride.
 	[Fact]
 	public void FoodIsSoldUntilLifeIsFullAndTheTamerIsOfferedMounts() {
-		Play p = run("tamer", 6);
+		Play p = game("tamer", 6);
 		hero.life = 75;
 		MerchantControl m = all<MerchantControl>().Single();
 		play(600, () => active("store_popup"), null, () => m.transform);
@@ -128,7 +103,7 @@ public class RunTests {
 	// (60) and an orb: gold, life from the coins, the orb, and the "open chests" quest.
 	[Fact]
 	public void TheBossChestOpensWhenHitAndItsCoinsAndOrbAreCollected() {
-		Play p = run("knight", 11, () => PlayerPrefs.SetString("ACTIVE_QUESTS", "39,23,57"));
+		Play p = game("knight", 11, () => PlayerPrefs.SetString("ACTIVE_QUESTS", "39,23,57"));
 		// the monsters are taken away (and held back) so that only the chest's drops count
 		foreach (EnemyBehaviour e in all<EnemyBehaviour>()) UnityEngine.Object.Destroy(e.gameObject);
 		EnemyManager.Instance.pauseSpawn = true;
@@ -152,7 +127,7 @@ public class RunTests {
 	// big gold by rank and an item instead of an orb.
 	[Fact]
 	public void QuickKillsBringAChestWithCoinsAndAnItem() {
-		Play p = run("knight", 45, () => PlayerPrefs.SetInt("pause_levelup", 2));
+		Play p = game("knight", 45, () => PlayerPrefs.SetInt("pause_levelup", 2));
 		Transform w = GameObject.Find("knight/weapon").transform;
 		int i = 0;
 		for (; i < 1200 && all<ChestControl>().Length == 0; i++) {
@@ -181,7 +156,7 @@ public class RunTests {
 	// second fall goes straight to the game over.
 	[Fact]
 	public void AContinueOnABossLevelBringsBackItsMusicAndTheNextOneCostsMore() {
-		Play p = run("knight", 10, () => PlayerPrefs.SetInt("dragon_scale", 1));
+		Play p = game("knight", 10, () => PlayerPrefs.SetInt("dragon_scale", 1));
 		model.debitOrb(2);
 		play(6000, () => active("continue_popup"));
 		Assert.NotNull(all<Boss1Behaviour>().SingleOrDefault());
@@ -218,7 +193,7 @@ public class RunTests {
 	[InlineData(60, "Boss6ShotBehaviour", 1800)]
 	[InlineData(70, "Boss7FireShotBehaviour", 2000)]
 	public void EachBossComesFightsDiesAndTheRunGoesOn(int level, string part, int points) {
-		Play p = run("knight", level);
+		Play p = game("knight", level);
 		Assert.True(active("bossWarning") && EnemyManager.Instance.pauseSpawn);
 		Assert.Equal("music: bossTheme", lastMusic(p));
 		p.run("wait 10");
@@ -247,7 +222,7 @@ public class RunTests {
 	// the monsters EnemyManager held back come again.
 	[Fact]
 	public void BeatingTheDragonCollectsTheFinalCoinTypesTheCongratulationsAndTheRunGoesOn() {
-		Play p = run("knight", 80);
+		Play p = game("knight", 80);
 		Assert.True(p.saw("sound: bossAppear"));
 		Assert.Equal("music: finalBossTheme", lastMusic(p));
 		p.run("wait 190");
@@ -270,7 +245,7 @@ public class RunTests {
 
 	[Fact]
 	public void AdvancedStartsPastTheDragonWithFiveHundredGoldAndGoesOn() {
-		Play p = run("knight", 1, null, "Advanced");
+		Play p = game("knight", 1, null, "Advanced");
 		Assert.Equal(81, Game.level);
 		Assert.Equal("500", p.text("player_gold"));
 		Assert.Equal("bg_level08", art("bg"));
@@ -293,7 +268,7 @@ public class RunTests {
 	// after each from the first (levels 20 to 90), the timer, the rush's lines, the better time saved and sent, the game over.
 	[Fact]
 	public void BossRushFightsTheBossesInTurnTimesThemAndKeepsTheBetterTime() {
-		Play p = run("knight", 0, () => PlayerPrefs.SetInt("best_time", 99999), "Boss", "Player");
+		Play p = game("knight", 0, () => PlayerPrefs.SetInt("best_time", 99999), "Boss", "Player");
 		Assert.True(Game.isBossRush && Game.level == 10 && p.text("player_level") == "1" && p.text("player_score") == "");
 		Assert.Equal("27:46:65", p.text("player_record_time"));
 		Assert.Equal("music: bossRush1", lastMusic(p));
@@ -321,7 +296,7 @@ public class RunTests {
 	// PlayerManager.stopTimer keeps a better former time; the timer stops all the same.
 	[Fact]
 	public void ASlowerRushKeepsTheFormerBestTime() {
-		Play p = run("knight", 0, () => PlayerPrefs.SetInt("best_time", 600), "Boss");
+		Play p = game("knight", 0, () => PlayerPrefs.SetInt("best_time", 600), "Boss");
 		p.run("wait 700");
 		PlayerManager.Instance.stopTimer();
 		string time = p.text("player_time");
