@@ -63,6 +63,7 @@ public class GuiView : AbstractView {
 
 	public void acceptConfirm(){
 		SoundManager.UnPause();
+		Game.pause = false;
 		if(prevBtn=="btnExit_lg"){
 			exitGame();		
 		}else{

@@ -97,12 +97,12 @@ public class PlayerModel
 				gold = 40;
 			}
 		}
+		resetCounters();
 		score = Game.isAdvanced ? 50000 : 0;
 		
 		orb = 0;
 		enemyKills = 0;
 		orbForContinue = 2;		
-		resetCounters();
 		setDefaultValueForBinding();
 		GameModel.GetInstance().store.getItemById(106).cost = 10;
 	}

@@ -185,6 +185,7 @@ public class GameTests {
 		Assert.True(active("pause_popup/popup") && !active("pause_popup/confirm"));
 		p.run("click pause_popup/" + button, "click pause_popup/confirm/btnYes", "wait 1");
 		Assert.Equal(scene, Application.loadedLevelName);
+		Assert.False(Game.pause);
 	}
 
 	// The wizard slays slimes in quick succession (a quest), then stops fighting and falls.

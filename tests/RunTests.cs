@@ -248,6 +248,7 @@ public class RunTests {
 		Play p = game("knight", 1, null, "Advanced");
 		Assert.Equal(81, Game.level);
 		Assert.Equal("500", p.text("player_gold"));
+		Assert.Equal("50000", p.text("player_score"));
 		Assert.Equal("bg_level08", art("bg"));
 		Assert.Equal("031", p.text("player_level_requriment"));
 		Assert.True(all<MerchantControl>().Length == 1 && all<ChestControl>().Length == 0);
