@@ -89,6 +89,8 @@ public static partial class Scenes {
 		button("main/btnFacebook", main, "openFacebook");
 		button("main/btnSignin", main, "signIn");
 		button("main/btnSignout", main, "signOut");
+		sprite("main/btnSignin", "btn_signin");
+		sprite("main/btnSignout", "btn_signout");
 		GameObject confirm = hidden("confirm");
 		text("confirm/label", "EXIT?");
 		button("confirm/btnYes", main, "exit");

@@ -53,6 +53,7 @@ public class MainGroupBehaviour : AbstractView
         updateText ("lblStart", locale.textByKey ("start") );
 		
 		GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
+		updateSignButton();
 		AdManager.showBootup();
 		
 		if (PrefsManager.signIn() || PrefsManager.firstSign()) {
@@ -63,6 +64,8 @@ public class MainGroupBehaviour : AbstractView
 	}
 
 	private void updateSignButton() {
+		btnSignIn.gameObject.SetActive(!ServerManager.connected());
+		btnSignOut.gameObject.SetActive(ServerManager.connected());
 	}
 	
 	private IEnumerator signIn() {
@@ -72,6 +75,7 @@ public class MainGroupBehaviour : AbstractView
 	}
 
 	private void ActionConnectionResultReceived(GooglePlayConnectionResult result) {
+		updateSignButton();
 		if(result.IsSuccess) {
 			Debug.Log("Connected!");
 			
@@ -94,6 +98,7 @@ public class MainGroupBehaviour : AbstractView
 	private void signOut() {
 		GooglePlayConnection.instance.disconnect();
 		PrefsManager.changeSign(0);
+		updateSignButton();
 	}
 	
 	private void OnDestroy() {

@@ -33,12 +33,14 @@ public class OnlineTests {
 		Assert.False(signedIn);
 		p.run("wait 1");
 		Assert.True(p.saw("signed in: Player"));
+		Assert.True(Play.active("main/btnSignout") && !Play.active("main/btnSignin"));
 		p.run("wait 2");
 		Assert.True(game.friendsLoaded);
 		Assert.Equal(1, PlayerPrefs.GetInt("signin"));
 		p.run("click main/btnSignout");
 		Assert.False(signedIn);
 		Assert.Equal(0, PlayerPrefs.GetInt("signin"));
+		Assert.True(Play.active("main/btnSignin") && !Play.active("main/btnSignout"));
 		p.start().run("wait 120");
 		Assert.False(signedIn);
 		p.run("click main/btnSignin", "wait 61");
