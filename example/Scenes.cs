@@ -141,6 +141,7 @@ public static partial class Scenes {
 
 	static void credits() {
 		audio<CreditsAudio>("audio");
+		add<BackKeyBehaviour>("back_key");
 		add<DiagonalMovingBackground>("background");
 		sprite("background", "credits_bg");
 		for (int i = 0; i < 2; i++) {
@@ -158,6 +159,7 @@ public static partial class Scenes {
 	}
 
 	static void intro() {
+		add<BackKeyBehaviour>("back_key");
 		add<MovingBackground>("clouds");
 		sprite("clouds", "intro_clouds");
 		add<BackBehaviour>("back");

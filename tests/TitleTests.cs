@@ -112,17 +112,20 @@ public class OptionsTests {
 	}
 
 	[Fact]
-	public void CreditsAndIntroLoadAndRunTheirScripts() {
+	public void CreditsAndIntroRunTheirScriptsAndEscapeGoesBackToOptions() {
 		Play p = new Play().start().run("wait 2", "click main/btnOptions", "wait 2", "click options/btnCredits", "wait 2");
 		Assert.Equal("credits", Application.loadedLevelName);
 		float x = GameObject.Find("couatl0").transform.position.x;
 		p.run("wait 100");
 		Assert.NotEqual(x, GameObject.Find("couatl0").transform.position.x);
 		Assert.True(p.saw("sound: puddleSplash"));
-		Application.LoadLevel("intro");
-		p.run("wait 2");
+		p.run("key Escape", "wait 2");
+		Assert.Equal("options", Application.loadedLevelName);
+		p.run("click options/btnIntro", "wait 2");
 		x = GameObject.Find("clouds").transform.position.x;
 		p.run("wait 10");
 		Assert.True(GameObject.Find("clouds").transform.position.x < x);
+		p.run("key Escape", "wait 2");
+		Assert.Equal("options", Application.loadedLevelName);
 	}
 }

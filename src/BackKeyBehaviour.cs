@@ -1,0 +1,11 @@
+using UnityEngine;
+
+// The Android back key (Escape) in the credits and the intro: back to the scene they were opened from.
+public class BackKeyBehaviour : MonoBehaviour {
+
+	void Update () {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
+			ScreenManager.loadPrevScene();
+		}
+	}
+}
