@@ -71,7 +71,7 @@ public class TavernTests {
 		Assert.Contains("YOUR_ACHIEVEMENT_ID_TRADE_ADVENTURER", PlayerPrefs.GetString("offline_achivements"));
 		p.run("click item2", "click btnEquip");
 		Assert.Equal("", p.text("shop_popup/lblName"));
-		Assert.Equal("Not enough fame points!", p.text("shop_popup/lblDescription"));
+		Assert.Equal("You can't afford it!", p.text("shop_popup/lblDescription"));
 		Assert.Equal(100, fame());
 		Assert.False(GameModel.GetInstance().tavern.getItemById(2, "2").sold);
 		Assert.True(p.saw("sound: hurt"));
