@@ -9,6 +9,7 @@ public static partial class Scenes {
 
 	static void tavern() {
 		audio<TavernAudio>("audio");
+		add<ServerManager>("server");
 		add<BoxCollider>("fame_points").size = new Vector3(2, 0.5f, 0);
 		add<InitFamePoints>("fame_points");
 		sprite("fame_points/fp_icon", "fp_icon");

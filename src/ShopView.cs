@@ -281,6 +281,7 @@ public class ShopView : AbstractView {
 	
 	private void buyGraveItem() {
         disableBuyBtn(true);
+        PrefsManager.saveGraveItem(selectedItem);
         game.achievement.complete("YOUR_ACHIEVEMENT_ID_TRADE_ADVENTURER");
     }
     

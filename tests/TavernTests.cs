@@ -67,6 +67,7 @@ public class TavernTests {
 		p.run("click item1", "click btnEquip");
 		Assert.Equal(100, fame());
 		Assert.True(PrefsManager.getSoldItem(GameModel.GetInstance().tavern.getItemById(1, "2")));
+		Assert.Equal(1, PrefsManager.getGraveItem("base"));
 		Assert.Equal("merchant_slot_icon_soldout", sprite("item1/ButtonGraphic"));
 		Assert.Contains("YOUR_ACHIEVEMENT_ID_TRADE_ADVENTURER", PlayerPrefs.GetString("offline_achivements"));
 		p.run("click item2", "click btnEquip");
