@@ -76,7 +76,20 @@ public static partial class Scenes {
 		s.slot = Engine.prefab(slot).transform;
 	}
 
-	// The graveyard's own scripts (the friends' graves) are not in src: nothing of src looks anything up there.
+	// the graveyard: its server, the two buttons and the grave template the friends' graves are made from
 	static void graveyard() {
+		add<ServerManager>("server");
+		GameObject g = obj("graveyard");
+		GraveyardView v = add<GraveyardView>("graveyard");
+		sprite("graveyard/bg", "graveyard_bg");
+		button("graveyard/btnAchievements", g, "openAchievements");
+		sprite("graveyard/btnAchievements", "btn_achievements");
+		button("graveyard/btnLeaderboards", g, "openLeaderboards");
+		sprite("graveyard/btnLeaderboards", "btn_leaderboards");
+		GameObject grave = obj("grave", -3.5f, -1.5f);
+		sprite("grave", "grave_ground");
+		foreach (string l in new[] { "lblName", "lblScore" }) text("grave/" + l);
+		foreach (string s in new[] { "hero", "grave_base", "grave_bottom", "grave_top" }) sprite("grave/" + s, "");
+		v.grave = Engine.prefab(grave).transform;
 	}
 }

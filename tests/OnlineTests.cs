@@ -66,6 +66,24 @@ public class OnlineTests {
 		Assert.Equal("p_Player|2500|0|-4|-4|-4|1", scores("p_Player|p_Nobody"));
 	}
 
+	// Alice, signed in, buys a grave piece and her row goes up with it; the player finds the graveyard empty signed out,
+	// signs in with its achievements button and sees the friends' graves, best first; Escape goes back to the title.
+	[Fact]
+	public void GraveyardShowsTheFriendsGravesOnceSignedInAndEscapeGoesBack() {
+		Play alice = new Play("Alice").start(() => PlayerPrefs.SetInt("FAME_POINTS", 800)).run("wait 64", "click main/btnTavern", "wait 2", "click tavern/gravedigger", "wait 2", "click item9", "click btnEquip");
+		upload(2000, 1, 10, null, "p_Bob");
+		Play p = new Play("Player");
+		p.settings.scores = alice.settings.scores;
+		p.start(() => PlayerPrefs.SetInt("firstSign", 1)).run("wait 2", "click main/btnGraveyard", "wait 2");
+		Assert.False(Play.active("grave1"));
+		p.run("click graveyard/btnAchievements", "wait 3");
+		Assert.True(p.saw("achievements: none"));
+		Assert.Equal(new[] { "Bob", "2000", "portrait_wizard", "Alice", "0", "tavern_icon_grave_top03", "grave_base_default" },
+			new[] { p.text("grave1/lblName"), p.text("grave1/lblScore"), Play.art("grave1/hero"), p.text("grave2/lblName"), p.text("grave2/lblScore"), Play.art("grave2/grave_top"), Play.art("grave2/grave_base") });
+		p.run("key Escape", "wait 2");
+		Assert.Equal("titleScreen", Application.loadedLevelName);
+	}
+
 	[Fact]
 	public void ALowerOwnRowDoesNotLowerTheBestScore() {
 		new Play("Player").start(() => { PlayerPrefs.SetInt("score", 5000); PlayerPrefs.SetString("score_player", "ninja"); });

@@ -152,12 +152,10 @@ public class TavernTests {
 		Assert.Equal("graveyard", Application.loadedLevelName);
 	}
 
-	// the graveyard's and characterSelect's own ways to the tavern are not in src: their scenes' scripts would call this
+	// Escape in the graveyard goes back to the tavern; characterSelect's own way there is not in src: its scene's scripts would call this
 	[Fact]
 	public void FromGraveyardKnightStandsAtItsDoorAndFromCharacterSelectBardOpens() {
-		Play p = new Play().start().run("wait 2", "click main/btnGraveyard", "wait 2");
-		ScreenManager.loadScene("tavern");
-		p.run("wait 2");
+		Play p = tavern().run("click tavern/veteran", "wait 2", "key Escape", "wait 2");
 		Assert.Equal(new Vector3(-2.58f, -2.27f, 0), pos("tavern/knight"));
 		Assert.Equal(-1, GameObject.Find("tavern/knight").transform.localScale.x);
 		Assert.Null(GameObject.Find("shop_popup"));
