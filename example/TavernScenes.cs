@@ -79,6 +79,7 @@ public static partial class Scenes {
 	// the graveyard: its server, the two buttons and the grave template the friends' graves are made from
 	static void graveyard() {
 		add<ServerManager>("server");
+		add<BackKeyBehaviour>("back_key");
 		GameObject g = obj("graveyard");
 		GraveyardView v = add<GraveyardView>("graveyard");
 		sprite("graveyard/bg", "graveyard_bg");

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The Android back key (Escape) in the credits and the intro: back to the scene they were opened from.
+// The Android back key (Escape) in the credits, the intro and the graveyard: back to the scene they were opened from.
 public class BackKeyBehaviour : MonoBehaviour {
 
 	void Update () {

@@ -48,10 +48,4 @@ public class GraveyardView : AbstractView {
 	private void openLeaderboards() {
 		game.achievement.openLeaderboard(null);
 	}
-
-	public override void onUpdate() {
-		if (Input.GetKeyDown(KeyCode.Escape)) {
-			ScreenManager.loadPrevScene();
-		}
-	}
 }
