@@ -78,7 +78,7 @@ public class GameTests {
 
 		int gold = int.Parse(p.text("player_gold")), combo = 0, goldUp = 0;
 		float meter = 0, multiplier = 1;
-		HashSet<string> requirements = new HashSet<string>();
+		bool countdown = true;	// each slain monster takes one off the 9 that level 1 asks for, several in a frame too
 		string next = null;
 		bool mounted = false, flash = false;
 		patrol(3000, 25, () => {
@@ -86,7 +86,7 @@ public class GameTests {
 			meter = Math.Max(meter, GameObject.Find("slain_meter").transform.localScale.x);
 			multiplier = Math.Max(multiplier, model.scoreMultiplayer);
 			goldUp = Math.Max(goldUp, int.Parse(p.text("player_gold")) - gold);
-			requirements.Add(p.text("player_level_requriment"));
+			countdown &= Game.level > 1 || p.text("player_level_requriment") == (9 - model.enemyKills).ToString().PadLeft(3, '0');
 			if (Game.level == 2 && next == null) next = p.text("player_level_requriment");
 			mounted |= name == "tamer" && ((TamerControl)hero).mounted;
 			flash |= active("level_up");
@@ -95,7 +95,7 @@ public class GameTests {
 		Assert.True(Game.level > 1);
 		Assert.Equal(Game.level.ToString(), p.text("player_level"));
 		Assert.True(flash && p.saw("sound: levelUp"));
-		Assert.Contains("001", requirements);
+		Assert.True(countdown);
 		Assert.Equal("009", next);
 		Assert.True(combo > 1 && meter > 0 && multiplier > 1);
 		Assert.True(model.getScore() >= 9 * 4 && p.text("player_score") == model.getScore().ToString());
@@ -223,6 +223,7 @@ public class GameTests {
 		Assert.Equal("notification_quest_global", art("quest_notification"));
 		p.run("wait 150");
 		Assert.False(active("quest_notification"));
+		while (active("level_up")) p.run("wait 1");	// the pause button waits for a level-up the slimes brought
 		p.run("click buttons/pause_btn", "wait 1");
 		Assert.Equal("2/50", p.text("pause_popup/questspanel/quest1/lblProgress"));
 		Assert.True(GameObject.Find("pause_popup/questspanel/quest2/done").renderer.enabled);

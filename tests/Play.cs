@@ -18,6 +18,7 @@ public class Play {
 		settings = new Settings { prefs = Path.Combine(dir, "prefs.json"), googlePlay = Path.Combine(dir, "googleplay.json"), scores = Path.Combine(dir, "scores.json"), player = player, friends = new[] { "Alice", "Bob" }, port = 0, seed = seed };
 		Engine.log = events.Add;
 		Input.horizontal = 0;
+		Engine.reset();	// as in a new process: the former run's objects are not told of the unpause
 		Game.pause = false;
 		Game.isBossRush = Game.isAdvanced = Game.showFinalText = false;
 		typeof(ScreenManager).GetField("prevScene", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, ScreenManager.TITLE);
