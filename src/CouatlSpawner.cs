@@ -81,7 +81,7 @@ public class CouatlSpawner : AbstractSpawner
         this.timer = 200 + (20 - Game.level);
         if (Game.level > 20 && Game.level < 50)
         {
-            this.timer = Mathf.CeilToInt(Game.level / 10) * 10 - Game.level + 50;
+            this.timer = Mathf.CeilToInt(Game.level / 10f) * 10 - Game.level + 50;
         }
         if (Game.level > 100)
         {

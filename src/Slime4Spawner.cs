@@ -45,7 +45,7 @@ public class Slime4Spawner : AbstractSpawner
     {
         base.initTimer();
 
-        this.timer = Mathf.CeilToInt(Game.level / 10) * 10 - Game.level + 20;
+        this.timer = Mathf.CeilToInt(Game.level / 10f) * 10 - Game.level + 20;
 		if(Game.level>90) {
 			this.timer=75-Game.level+20;
 		}

@@ -78,7 +78,7 @@ public class SlimeSpawner : AbstractSpawner
     public override void initTimer()
     {
         base.initTimer();
-        this.timer = Mathf.CeilToInt(Game.level / 10) * 10 - Game.level + 30;
+        this.timer = Mathf.CeilToInt(Game.level / 10f) * 10 - Game.level + 30;
 		if(Game.level>100) {
 			this.timer = 10;
 		}

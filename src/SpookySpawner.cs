@@ -67,12 +67,12 @@ public class SpookySpawner : AbstractSpawner
         else
             if (Game.level < 40)
         {
-            this.timer = Mathf.CeilToInt(Game.level / 10) * 10 - Game.level + 100;
+            this.timer = Mathf.CeilToInt(Game.level / 10f) * 10 - Game.level + 100;
         }
         else
         if (Game.level < 80)
         {
-            this.timer = Mathf.CeilToInt(Game.level / 10) * 10 - Game.level + 60;
+            this.timer = Mathf.CeilToInt(Game.level / 10f) * 10 - Game.level + 60;
         }
         else
             if (Game.level > 100)
