@@ -334,7 +334,9 @@ public class PlayerModel
 	{
 		creditOrb (orbForContinue);
 		orbForContinue += 2; /// so next time you ask for the item, you have to pay more :D
+		int keptScore = score;
 		resetCounters ();
+		score = keptScore;
 		setDefaultValueForBinding ();
 
 	} 

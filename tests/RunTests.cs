@@ -161,9 +161,12 @@ public class RunTests {
 		play(6000, () => active("continue_popup"));
 		Assert.NotNull(all<Boss1Behaviour>().SingleOrDefault());
 		Assert.Equal("music: gameOver", lastMusic(p));
+		model.addScore(500);
+		int score = model.getScore();
 		p.run("click continue_popup/btnYes", "wait 5");
 		Assert.Equal("music: bossTheme", lastMusic(p));
 		Assert.True(hero.gameObject.activeSelf && hero.life == 100 && model.getOrb() == 0 && model.orbForContinue == 4);
+		Assert.Equal(score + "", p.text("player_score"));
 		model.debitOrb(2);
 		play(6000, () => !hero.gameObject.activeSelf);
 		p.run("wait 5");
