@@ -115,6 +115,7 @@ public class Boss8Behaviour : AbstractBossBehaviour
 	{
 		Vector3 position = body.position;
 		position.y = y;
+		body.position = position;
 	}
 	
 	private void firelow()
