@@ -15,6 +15,7 @@ public class CoinBehaviour : ShotBehaviour {
 	public int goldAmount;
 	bool isScore;
 	private bool created=false;
+	private Vector2 colliderSize;
 
 	public int Type {
 		get { return type;}
@@ -23,6 +24,7 @@ public class CoinBehaviour : ShotBehaviour {
 	public override void onStart () {
 		setName = false;
 		base.onStart();
+		colliderSize = GetComponent<BoxCollider2D>().size;
 		init();
 		created = true;
 		name="coin"+Game.weapon++;
@@ -42,7 +44,7 @@ public class CoinBehaviour : ShotBehaviour {
 		isScore = false;
 		direction = Vector2.zero;
 		speed = Vector2.zero;
-		Vector2 size = GetComponent<BoxCollider2D>().size;
+		Vector2 size = colliderSize;
 		collider2D.enabled = true;
 		tk2dSprite sprite = gameObject.GetComponent<tk2dSprite>();
 		sprite.scale = new Vector3(4, 4, 1);
