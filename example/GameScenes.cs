@@ -231,7 +231,8 @@ public static partial class Scenes {
 		string tamer = "walk jump hit! attack attack_dismount";
 		foreach (string g in "slime slime2 slime3 slime4 spooky spooky2 couatl couatl2 ghost nightmare zombie".Split(' '))
 			tamer += string.Format(" mount_e_{0}_walk mount_e_{0}_hit! mount_e_{0}_attack!@4", g);
-		clips(p + "tamer", tamer);
+		// a mounted attack ends before TamerControl's atkTimer (30 frames) hides it, so that the ghost shoots at its end
+		foreach (tk2dSpriteAnimationClip c in clips(p + "tamer", tamer).Library.clips) if (c.name.EndsWith("_attack")) c.frameCount = 5;
 		blade(p + "tamer/weapon", "mount_attack", 0, 0.946f, 0.605f);
 		sprite(p + "tamer/knockback", "knockback");
 		hitbox(p + "tamer/knockback", 1.4f, 0.8f);

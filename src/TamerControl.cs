@@ -186,6 +186,7 @@ public class TamerControl : PlayerControl
 	}
 	
 	void doMountShot(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2){
+		if(arg1 != null) arg1.AnimationCompleted = null;
 		Vector3 shotpos = transform.position;						
 							
 		Transform shoted = Instantiate (shot, shotpos, Quaternion.identity) as Transform;
