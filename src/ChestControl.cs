@@ -55,7 +55,7 @@ public class ChestControl : AbstractMoveEntity {
 		} else if (Game.level < 72) {
 			coinCount =  10;
 			goldAmount = 100;
-		} else if (Game.level < 82) {
+		} else {
 			coinCount =  15;
 			goldAmount = 100;
 		}

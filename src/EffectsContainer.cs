@@ -97,8 +97,8 @@ public class EffectsContainer : MonoBehaviour
         for (int j = 0; j <= 10; j++)
         {
             var debris = Instantiate(armorDebris, Game.getPlayerPos(), Quaternion.identity) as Transform;
-            float cx = 10f * Mathf.Cos(36 * j);
-            float cy = 10f * Mathf.Sin(36 * j);
+            float cx = 10f * Mathf.Cos(36 * j * Mathf.Deg2Rad);
+            float cy = 10f * Mathf.Sin(36 * j * Mathf.Deg2Rad);
             debris.rigidbody2D.AddForce(new Vector2(cy, cx));
         }
     }

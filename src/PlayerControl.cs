@@ -251,7 +251,7 @@ public class PlayerControl : AbstractMoveEntity
 		var start = transform.position;
 		var lanterns = FindObjectsOfType<EnemyBehaviour>();
 		start.y = .32f;
-		start.x = lanterns[Random.Range(0, lanterns.Length - 1)].transform.position.x;
+		start.x = lanterns[Random.Range(0, lanterns.Length)].transform.position.x;
 		var _go = Instantiate(shot, start, Quaternion.identity) as Transform;
 		var script = _go.gameObject.GetComponent<SpellShotBehaviour>();
 		script.type = 17;

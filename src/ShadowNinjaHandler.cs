@@ -49,6 +49,7 @@ public class ShadowNinjaHandler : AbstractMoveEntity  {
 				dym.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = hideSprite;
 				anim.renderer.enabled = b;
 				collider2D.enabled = b;
+				appearTimer = -1;
 			}
 			else {
                 appearTimer = delay;
