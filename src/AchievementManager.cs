@@ -290,6 +290,8 @@ public class AchievementManager {
         }
         else
         {
+            // since our connection listener is generic, we should remove this call back:
+            GooglePlayConnection.ActionConnectionResultReceived -= openAchievements;
 
             if (result.IsSuccess)
             {
@@ -301,9 +303,6 @@ public class AchievementManager {
                 }
 
                 SA_Singleton<GooglePlayManager>.instance.ShowAchievementsUI();
-
-                // since our connection listener is generic, we should remove this call back:
-                GooglePlayConnection.ActionConnectionResultReceived -= openAchievements;
             }
         }
     }
@@ -327,6 +326,8 @@ public class AchievementManager {
         }
         else
         {
+            // since our connection listener is generic, we should remove this call back:
+            GooglePlayConnection.ActionConnectionResultReceived -= openLeaderboard;
 
             if (result.IsSuccess)
             {
@@ -338,9 +339,6 @@ public class AchievementManager {
                 }
 
                 SA_Singleton<GooglePlayManager>.instance.ShowLeaderBoardsUI();
-
-                // since our connection listener is generic, we should remove this call back:
-                GooglePlayConnection.ActionConnectionResultReceived -= openLeaderboard;
             }
         }
     }
