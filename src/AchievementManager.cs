@@ -15,7 +15,9 @@ public class AchievementManager {
     {
         string r = result.response.ToString();
 		string aid = result.achievementId;
-		PlayerPrefs.SetString(OFFLINE_ACHIVEMENTS, string.Empty);
+		if (result.IsSucceeded) {
+			PlayerPrefs.SetString(OFFLINE_ACHIVEMENTS, PlayerPrefs.GetString(OFFLINE_ACHIVEMENTS, string.Empty).Replace("," + aid, string.Empty));
+		}
     }
 
     public const string achievementKnightlyAccolade = "ACHIEVEMENT_ID_KNIGHTLY_ACCOLADE";
