@@ -183,7 +183,7 @@ public class AchievementManager {
             if (it.id > 3 && it.sold)
             {
                 sold++;
-                if (sold >= 7)
+                if (sold == 7)
                 {
                     complete(achievementFashionVictim);
                 }
