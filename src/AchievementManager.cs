@@ -266,7 +266,7 @@ public class AchievementManager {
         sum += amount;
         PlayerPrefs.SetInt(achievementRockefeller, sum);
         debuglog(achievementRockefeller, "Achievement ", sum);
-        if (sum >= 10000)
+        if (sum >= 10000 && sum - amount < 10000)
         {
             complete(achievementRockefeller);
         }
