@@ -69,7 +69,7 @@ public class TextItem
 	
 	public override string ToString ()
 	{
-		return id + " " + key + " " + text;
+		return id + " " + key + " " + string.Join (", ", text);
 	}
 
 }
