@@ -24,8 +24,8 @@ public class Quest11 : AbstractQuest
 				if (count == item ().getTierCount ())
 					item ().completeTier ();
 			} else {
-				count = 0;
-				prevtime = -1;
+				count = 1;
+				prevtime = time;
 			}
 		}
 	}

@@ -18,8 +18,8 @@ public class Quest9 : AbstractQuest {
 					item().completeTier();
 				}
 			}else{
-				count = 0;
-				prevtime = -1;
+				count = 1;
+				prevtime = time;
 			}
 		}
 	}

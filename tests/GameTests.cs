@@ -229,6 +229,28 @@ public class GameTests {
 		Assert.True(GameObject.Find("pause_popup/questspanel/quest2/done").renderer.enabled);
 	}
 
+	// Quest rules, as the run's foes report their end: each step "tag spell weapon frames" is a foe of that tag ("fly":
+	// a flying one) hit by that weapon under that spell (18: held by a Whisper) that many frames after the step before;
+	// the quest's tier is done from step `done` on.
+	[Theory]
+	[InlineData("wizard", "39,9,73", 9, "e_slime 0 a 0,e_slime 0 b 90,e_slime 0 c 30,e_slime 0 d 30", 3)]	// a kill after a pause starts a chain
+	public void QuestsCountOnlyWhatTheirTextsAskFor(string name, string quests, int id, string steps, int done) {
+		game(name, 41, () => PlayerPrefs.SetString("ACTIVE_QUESTS", quests));
+		string[] all = steps.Split(',');
+		Func<string, EnemyBehaviour[]> foes = tag => UnityEngine.Object.FindObjectsOfType<EnemyBehaviour>().Where(e => e.isAlive() && !e.frozen && (tag == "fly" ? EnemyStatic.isFly(e.tag) : e.tag == tag)).ToArray();
+		Func<string, bool> few = tag => foes(tag).Length < all.Count(s => s.StartsWith(tag + " "));
+		for (int i = 0; i < 1200 && (few("fly") || few("e_slime")); i++) Engine.step();
+		for (int i = 0; i < all.Length; i++) {
+			string[] f = all[i].Split(' ');
+			for (int n = int.Parse(f[3]); n > 0; n--) Engine.step();
+			EnemyBehaviour e = foes(f[0])[0];
+			e.affectedSpell = int.Parse(f[1]);
+			e.defeatBy = f[2];
+			if (e.affectedSpell == 18) e.froze(); else e.getDamage(null);
+			Assert.Equal(i >= done, GameModel.GetInstance().quest.getItemById(id).isCompleteInGame());
+		}
+	}
+
 	// Past a boss level the run goes on: the next background, the merchant and the boss chest, spookies among the slimes.
 	[Fact]
 	public void AfterATenthLevelComeTheNextBackgroundTheMerchantAChestAndSpookies() {
