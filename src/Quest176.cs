@@ -24,8 +24,8 @@ public class Quest176 : AbstractQuest {
 					item().completeTier();
 				}
 			}else{
-				hitGround = false;
-				hitFly = false;
+				hitFly = EnemyStatic.isFly(enemy.tag);
+				hitGround = !hitFly;
 			}
 			prevtime = time;
 		}
