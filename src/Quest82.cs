@@ -15,9 +15,9 @@ public class Quest82 : AbstractQuest {
 			int spell = e.affectedSpell;
 			string weapon = e.defeatBy;
 			
-			if(EnemyStatic.isFly(enemy.tag)){
+			if(spell == 13 && EnemyStatic.isFly(enemy.tag)){
 				hitFly = true;
-			}else{
+			}else if(spell == 13){
 				hitGround = true;
 			}
 			
@@ -28,6 +28,8 @@ public class Quest82 : AbstractQuest {
 					}
 				}else{
 					prevweapon = weapon;
+					hitFly = EnemyStatic.isFly(enemy.tag);
+					hitGround = !hitFly;
 				}
 			}
 		}
