@@ -23,7 +23,8 @@ public class Quest87 : AbstractQuest {
 				item().doStep();
 			}else{
 				reset();
-				prevweapon = string.Empty;
+				prevweapon = weapon;
+				item().doStep();
 			}
 		}
 	}

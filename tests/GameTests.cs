@@ -236,6 +236,7 @@ public class GameTests {
 	[InlineData("wizard", "39,9,73", 9, "e_slime 0 a 0,e_slime 0 b 90,e_slime 0 c 30,e_slime 0 d 30", 3)]	// a kill after a pause starts a chain
 	[InlineData("ninja", "39,9,176", 176, "e_slime 0 a 0,fly 0 b 30", 1)]	// a ground foe after a pause, a flying one within the second
 	[InlineData("wizard", "39,9,82", 82, "fly 13 s1 0,e_slime 13 s2 10,fly 0 a 10,e_slime 13 s2 10,fly 13 s2 10", 4)]	// both by one Fire Column
+	[InlineData("wizard", "39,9,87", 87, "e_slime 18 w1 0,e_slime 18 w2 10,e_slime 18 w2 0", 2)]	// held by one Whisper
 	public void QuestsCountOnlyWhatTheirTextsAskFor(string name, string quests, int id, string steps, int done) {
 		game(name, 41, () => PlayerPrefs.SetString("ACTIVE_QUESTS", quests));
 		string[] all = steps.Split(',');
