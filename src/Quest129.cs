@@ -18,7 +18,7 @@ public class Quest129 : AbstractQuest {
 				}
 			}else{
 				prevweapon = defeatBy;
-				count = 0;
+				count = 1;
 			}
 		}
 	}

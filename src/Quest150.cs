@@ -20,7 +20,7 @@ public class Quest150 : AbstractQuest {
 				}
 			}else{
 				prevweapon = weapon;
-				count = 0;
+				count = 1;
 			}
 		}
 	}
