@@ -20,7 +20,7 @@ public class QuestModel
 
 	public void init ()
 	{
-		for (int i = 1; i < 3; i++) {
+		for (int i = 1; i < 4; i++) {
 			getQuestByPos (i).init ();
 		}
 	}
