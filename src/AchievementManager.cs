@@ -16,7 +16,9 @@ public class AchievementManager {
         string r = result.response.ToString();
 		string aid = result.achievementId;
 		if (result.IsSucceeded) {
-			PlayerPrefs.SetString(OFFLINE_ACHIVEMENTS, PlayerPrefs.GetString(OFFLINE_ACHIVEMENTS, string.Empty).Replace("," + aid, string.Empty));
+			List<string> ids = new List<string>(PlayerPrefs.GetString(OFFLINE_ACHIVEMENTS, string.Empty).Split("," [0]));
+			ids.RemoveAll(id => id == aid);
+			PlayerPrefs.SetString(OFFLINE_ACHIVEMENTS, string.Join(",", ids.ToArray()));
 		}
     }
 
