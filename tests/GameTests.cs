@@ -1,7 +1,6 @@
 // The character select and the run, played through the example as a player would: the title's Start and Normal,
 // a hero chosen, a touch to start, then hold/jump (Input as the host sets it) and frames.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
