@@ -69,12 +69,12 @@ public class AchievementManager {
     private static Dictionary<string, int> achieved;
     private static Dictionary<string, int> unachieved;
 
-    public void sendTime(int i)
+    public void sendTime(int frames)
     {
         if (connected())
         {
-            int sec = i * 1000 / 60;
-            SA_Singleton<GooglePlayManager>.instance.SubmitScoreById(leaderboard_best_time_in_boss_rush, sec);
+            int millis = frames * 1000 / 60;
+            SA_Singleton<GooglePlayManager>.instance.SubmitScoreById(leaderboard_best_time_in_boss_rush, millis);
         }
     }
 
@@ -120,8 +120,8 @@ public class AchievementManager {
 
     public void completeOffline()
     {
-        string achivsw = PlayerPrefs.GetString(OFFLINE_ACHIVEMENTS, string.Empty);
-        string[] ids = achivsw.Split("," [0]);
+        string offlineIds = PlayerPrefs.GetString(OFFLINE_ACHIVEMENTS, string.Empty);
+        string[] ids = offlineIds.Split("," [0]);
         for (int i = 0; i < ids.Length; i++)
         {
             if (ids[i]!=string.Empty)
@@ -137,9 +137,9 @@ public class AchievementManager {
         {
 
             //save in player prefs
-			string achivsw = PlayerPrefs.GetString(OFFLINE_ACHIVEMENTS, string.Empty);
-            achivsw += "," + id;
-            PlayerPrefs.SetString(OFFLINE_ACHIVEMENTS, achivsw);
+			string offlineIds = PlayerPrefs.GetString(OFFLINE_ACHIVEMENTS, string.Empty);
+            offlineIds += "," + id;
+            PlayerPrefs.SetString(OFFLINE_ACHIVEMENTS, offlineIds);
             PlayerPrefs.Save();
         }
         
@@ -180,7 +180,7 @@ public class AchievementManager {
     {
         //7 stuff
         int sold = 0;
-        foreach (Item it in GameModel.GetInstance().tavern.getList(4.ToString()))
+        foreach (Item it in GameModel.GetInstance().tavern.getList(ShopView.SHOP_TAYLOR.ToString()))
         {
             if (it.id > 3 && it.sold)
             {
@@ -228,11 +228,11 @@ public class AchievementManager {
 
     public void openChest()
     {
-        int oc = PlayerPrefs.GetInt(achievementTreasureHunter, 0);
-        oc++;
-        PlayerPrefs.SetInt(achievementTreasureHunter, oc);
-        debuglog(achievementTreasureHunter, "Achievement ", oc);
-        if (oc == 100)
+        int opened = PlayerPrefs.GetInt(achievementTreasureHunter, 0);
+        opened++;
+        PlayerPrefs.SetInt(achievementTreasureHunter, opened);
+        debuglog(achievementTreasureHunter, "Achievement ", opened);
+        if (opened == 100)
         {
             complete(achievementTreasureHunter);
         }
