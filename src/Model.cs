@@ -201,16 +201,16 @@ public class Item
         string key = string.Empty;
         switch (shop)
         {
-            case 1:
+            case ShopView.SHOP_BARD:
                 key = "bard_";
                 break;
-            case 3:
+            case ShopView.SHOP_BARKEEP:
                 key = "barkeeper_";
                 break;
-            case 2:
+            case ShopView.SHOP_GRAVEDIGGER:
                 key = "grave_";
                 break;
-            case 4:
+            case ShopView.SHOP_TAYLOR:
                 key = "taylor_";
                 break;
         }
@@ -222,16 +222,16 @@ public class Item
         string key = string.Empty;
         switch (shop)
         {
-            case 1:
+            case ShopView.SHOP_BARD:
                 key = "bard_";
                 break;
-            case 3:
+            case ShopView.SHOP_BARKEEP:
                 key = "barkeeper_";
                 break;
-            case 2:
+            case ShopView.SHOP_GRAVEDIGGER:
                 key = "grave_";
                 break;
-            case 4:
+            case ShopView.SHOP_TAYLOR:
                 key = "taylor_";
                 break;
         }
