@@ -30,22 +30,22 @@ public class TextItem
 				item.id = int.Parse (node.InnerText);
 			}
 			if (node.Name == "english") {
-				item.Add("en", node.InnerText);
+				item.Add(Locale.EN, node.InnerText);
 			}
 			if (node.Name == "french") {
-				item.Add("fr", node.InnerText);
+				item.Add(Locale.FR, node.InnerText);
 			}
 			if (node.Name == "german") {
-				item.Add("ge", node.InnerText);
+				item.Add(Locale.GE, node.InnerText);
 			}
 			if (node.Name == "italian") {
-				item.Add("it", node.InnerText);
+				item.Add(Locale.IT, node.InnerText);
 			}
 			if (node.Name == "portugeze") {
-				item.Add("pt", node.InnerText);
+				item.Add(Locale.PT, node.InnerText);
 			}
 			if (node.Name == "spanish") {
-				item.Add("sp", node.InnerText);
+				item.Add(Locale.SP, node.InnerText);
 			}
 			if (node.Name == "key") {
 				item.key = node.InnerText;
