@@ -104,7 +104,7 @@ public class PlayerModel
 		enemyKills = 0;
 		orbForContinue = 2;		
 		setDefaultValueForBinding();
-		GameModel.GetInstance().store.getItemById(106).cost = 10;
+		GameModel.GetInstance().store.getItemById(StoreModel.MEAT).cost = 10;
 	}
 
 	/// <summary>
