@@ -69,7 +69,7 @@ public class PrefsManager {
 			PlayerPrefs.SetString(SCORE_PLAYER, Game.player);
 			PlayerPrefs.SetInt(LEVEL_PLAYER, Game.level);
 
-			ServerManager manager=(ServerManager)MonoBehaviour.FindObjectOfType<ServerManager>();
+			ServerManager manager=MonoBehaviour.FindObjectOfType<ServerManager>();
 			
 			if(manager){
 				manager.save();
@@ -186,7 +186,7 @@ public class PrefsManager {
 	}
 	
 	public static string getLocale() {
-		return PlayerPrefs.GetString(LOCALE, "en");
+		return PlayerPrefs.GetString(LOCALE, Locale.EN);
 	}
 	
 	
@@ -205,7 +205,7 @@ public class PrefsManager {
 		PlayerPrefs.SetInt("graveitem"+item.graveType(), item.id);
 		PlayerPrefs.Save();
 		
-		ServerManager manager=(ServerManager)MonoBehaviour.FindObjectOfType<ServerManager>();
+		ServerManager manager=MonoBehaviour.FindObjectOfType<ServerManager>();
 		
 		if(manager){
 			manager.save();
@@ -358,35 +358,35 @@ public class PrefsManager {
 		GameModel.clear();
 		GameModel.GetInstance();
 
-		ScreenManager.loadScene("titleScreen");
+		ScreenManager.loadScene(ScreenManager.TITLE);
 	}
 	
 	public static string getData(){
 		string data=string.Empty;
 	
-		data+="\"ACTIVE_QUESTS\":\""+PlayerPrefs.GetString(ACTIVE_QUESTS, string.Empty)+"\",";
+		data+="\""+ACTIVE_QUESTS+"\":\""+PlayerPrefs.GetString(ACTIVE_QUESTS, string.Empty)+"\",";
 		
-		data+="\""+"FAME_POINTS"+"\":"+PlayerPrefs.GetInt(FAME_POINTS, 0)+",";
+		data+="\""+FAME_POINTS+"\":"+PlayerPrefs.GetInt(FAME_POINTS, 0)+",";
 		
-		data+="\""+"score"+"\":"+PlayerPrefs.GetInt(SCORE, 0)+",";
+		data+="\""+SCORE+"\":"+PlayerPrefs.GetInt(SCORE, 0)+",";
 		
-		data+="\""+"lastscore"+"\":"+PlayerPrefs.GetInt(LAST_SCORE, 0)+",";
+		data+="\""+LAST_SCORE+"\":"+PlayerPrefs.GetInt(LAST_SCORE, 0)+",";
 		data+="\""+SCORE_PLAYER+"\":\""+PlayerPrefs.GetString(SCORE_PLAYER, "knight")+"\",";
 		data+="\""+LEVEL_PLAYER+"\":"+PlayerPrefs.GetInt(LEVEL_PLAYER, 0)+",";
 		
-		data+="\""+"mode"+"\":\""+PlayerPrefs.GetString(MODE, "100")+"\",";
-		data+="\""+"characters"+"\":\""+PlayerPrefs.GetString(CHARACTERS, "100000")+"\",";
+		data+="\""+MODE+"\":\""+PlayerPrefs.GetString(MODE, "100")+"\",";
+		data+="\""+CHARACTERS+"\":\""+PlayerPrefs.GetString(CHARACTERS, "100000")+"\",";
 		
-		data+="\""+"skin"+"\":"+PlayerPrefs.GetInt(SKIN, 14)+",";
+		data+="\""+SKIN+"\":"+PlayerPrefs.GetInt(SKIN, 14)+",";
 		
-		data+="\""+"dragon_scale"+"\":"+PlayerPrefs.GetInt(DRAGON_SCALE, 0)+",";
+		data+="\""+DRAGON_SCALE+"\":"+PlayerPrefs.GetInt(DRAGON_SCALE, 0)+",";
 		
 
-		data+="\""+"pause_levelup"+"\":"+PlayerPrefs.GetInt(PAUSE_LEVELUP, 1)+",";
+		data+="\""+PAUSE_LEVELUP+"\":"+PlayerPrefs.GetInt(PAUSE_LEVELUP, 1)+",";
 		
-		data+="\""+"best_time"+"\":"+PlayerPrefs.GetInt(BEST_TIME, 0)+",";
+		data+="\""+BEST_TIME+"\":"+PlayerPrefs.GetInt(BEST_TIME, 0)+",";
 		
-		data+="\""+LOCALE+"\":\""+PlayerPrefs.GetString(LOCALE, "en")+"\",";
+		data+="\""+LOCALE+"\":\""+PlayerPrefs.GetString(LOCALE, Locale.EN)+"\",";
 		data+="\""+CONTROLS+"\":\""+PlayerPrefs.GetInt(CONTROLS, 1)+"\",";
 		data+="\""+SOUND+"\":"+PlayerPrefs.GetInt(SOUND, 1)+",";
 		data+="\""+BGSOUND+"\":"+PlayerPrefs.GetInt(BGSOUND, 1)+",";
