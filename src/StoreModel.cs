@@ -72,13 +72,13 @@ public class StoreModel
 
 	public Item getEmtyItem ()
 	{
-		Item exitItem = new Item ();
-		exitItem.description = "Empty";
-		exitItem.cost = 0;
-		exitItem.name = "Empty";
-		exitItem.icon = "Empty";
-		exitItem.id = EMPTY;
-		return exitItem;
+		Item emptyItem = new Item ();
+		emptyItem.description = "Empty";
+		emptyItem.cost = 0;
+		emptyItem.name = "Empty";
+		emptyItem.icon = "Empty";
+		emptyItem.id = EMPTY;
+		return emptyItem;
 	}
 
 	/// <summary>
@@ -87,14 +87,14 @@ public class StoreModel
 	/// <returns>The full health item.</returns>
 	public Item getFullHealthItem ()
 	{
-		Item exitItem = new Item ();
-		exitItem.description = GameModel.GetInstance ().locale.textByKey ("item107");
-		exitItem.cost = 0;
-		exitItem.name = string.Empty;
+		Item fullHealthItem = new Item ();
+		fullHealthItem.description = GameModel.GetInstance ().locale.textByKey ("item107");
+		fullHealthItem.cost = 0;
+		fullHealthItem.name = string.Empty;
 
-		exitItem.icon = "merchant_slot_icon_soldout";
-		exitItem.id = FULL_HEALTH;
-		return exitItem;
+		fullHealthItem.icon = "merchant_slot_icon_soldout";
+		fullHealthItem.id = FULL_HEALTH;
+		return fullHealthItem;
 	}
 
 	/// <summary>
@@ -103,14 +103,14 @@ public class StoreModel
 	/// <returns>The sold item.</returns>
 	public Item getSoldItem ()
 	{
-		Item exitItem = new Item ();
-		exitItem.description = GameModel.GetInstance ().locale.textByKey ("item109");
-		exitItem.cost = 0;
-		exitItem.name = string.Empty;
+		Item soldItem = new Item ();
+		soldItem.description = GameModel.GetInstance ().locale.textByKey ("item109");
+		soldItem.cost = 0;
+		soldItem.name = string.Empty;
 
-		exitItem.icon = "merchant_slot_icon_soldout";
-		exitItem.id = SOLD;
-		return exitItem;
+		soldItem.icon = "merchant_slot_icon_soldout";
+		soldItem.id = SOLD;
+		return soldItem;
 	}
 
 	/// <summary>
@@ -178,39 +178,38 @@ public class StoreModel
 
 	public Item getItemForStore (int pos)
 	{
-		var itmss = shopItems [Game.player];
-		int id = -1;
-		for (int i=0; i<itmss.Length; i++) {
-			var rt = getItemById (itmss [i]);
-			if (rt.sold || rt.maxlevel < Game.level) {
-				id = i;
+		var ids = shopItems [Game.player];
+		int lastGone = -1;
+		for (int i=0; i<ids.Length; i++) {
+			var item = getItemById (ids [i]);
+			if (item.sold || item.maxlevel < Game.level) {
+				lastGone = i;
 			}
 		}
-		if (id + pos >= itmss.Length) {
+		if (lastGone + pos >= ids.Length) {
 			return getSoldItem (); /// no itema to show	
 		}
-		return getItemById (itmss [id + pos]);
+		return getItemById (ids [lastGone + pos]);
 	}
 	
 	public Item getItemForQuest (int pos)
 	{
-		var itmss = shopItems [Game.player];
-		var it = getItemById (itmss [pos]);
-		return it;
+		var ids = shopItems [Game.player];
+		return getItemById (ids [pos]);
 	}
 	
 	public int[] getTamerItems ()
 	{
-		var itmss = shopItems [Game.player];
-		var itms = new int[3];
+		var ids = shopItems [Game.player];
+		var others = new int[3];
 		int count = 0;
-		for (int i=0; i<itmss.Length; i++) {
-			var rt = getItemById (itmss [i]);
-			if (rt.id != Game.playerControl ().getItem ().id) {
-				itms [count++] = itmss [i];
+		for (int i=0; i<ids.Length; i++) {
+			var item = getItemById (ids [i]);
+			if (item.id != Game.playerControl ().getItem ().id) {
+				others [count++] = ids [i];
 			}
 		}
-		return itms;
+		return others;
 	}
 
 	public Item getArmorItem (int pos)
@@ -221,17 +220,17 @@ public class StoreModel
 			armorInitiated = true;
 		}
 
-		var it = shopItems [Game.player + "armor"];
-		var soldItem = getItemById (it [it.Length - 1]);
-		if (pos >= it.Length) {
+		var ids = shopItems [Game.player + "armor"];
+		var soldItem = getItemById (ids [ids.Length - 1]);
+		if (pos >= ids.Length) {
 			return soldItem; /// no itema to show	
 		}
-		var itr = getItemById (it [pos]);
-		if (itr.maxlevel > Game.level) {
+		var item = getItemById (ids [pos]);
+		if (item.maxlevel > Game.level) {
 			return soldItem; /// no itema to show	
 		}
 		if (pos == 0 && Game.player == "knight") {
-			itr.cost = Game.level >= 50 ? 150 : 80;
+			item.cost = Game.level >= 50 ? 150 : 80;
 		}
 		
 		if (Game.level < 50) {
@@ -248,7 +247,7 @@ public class StoreModel
 			}
 		}
 
-		return itr;
+		return item;
 	}
 
 	public Item getFoodItem ()
