@@ -24,8 +24,8 @@ public class ScreenManager : MonoBehaviour
 
 	public static void alignBottomRight (Transform t, float dx, float dy)
 	{
-		Vector3 right = new Vector3 (Screen.width, 0, 0);
-		Vector3 location = Camera.main.ScreenToWorldPoint (right);
+		Vector3 corner = new Vector3 (Screen.width, 0, 0);
+		Vector3 location = Camera.main.ScreenToWorldPoint (corner);
 		Bounds bounds = t.GetComponent<BoxCollider> ().bounds;
 		location.y += bounds.extents.y + dy;
 		location.x -= bounds.extents.x + dx;
@@ -35,8 +35,8 @@ public class ScreenManager : MonoBehaviour
 
 	public static void alignBottomLeft (Transform t, float dx, float dy)
 	{
-		Vector3 right = new Vector3 (0, 0, 0);
-		Vector3 location = Camera.main.ScreenToWorldPoint (right);
+		Vector3 corner = new Vector3 (0, 0, 0);
+		Vector3 location = Camera.main.ScreenToWorldPoint (corner);
 		Bounds bounds = t.GetComponent<BoxCollider> ().bounds;
 		location.y += bounds.extents.y + dy;
 		location.x += bounds.extents.x + dx;
@@ -46,8 +46,8 @@ public class ScreenManager : MonoBehaviour
 
 	public static void alignTopRight (Transform t, float dx, float dy)
 	{
-		Vector3 right = new Vector3 (Screen.width, Screen.height, 0);
-		Vector3 location = Camera.main.ScreenToWorldPoint (right);
+		Vector3 corner = new Vector3 (Screen.width, Screen.height, 0);
+		Vector3 location = Camera.main.ScreenToWorldPoint (corner);
 		Bounds bounds = t.GetComponent<BoxCollider> ().bounds;
 		location.y -= bounds.extents.y + dy;
 		location.x -= bounds.extents.x + dx;
@@ -57,8 +57,8 @@ public class ScreenManager : MonoBehaviour
 
 	public static void alignTopLeft (Transform t, float dx, float dy)
 	{
-		Vector3 right = new Vector3 (0, Screen.height, 0);
-		Vector3 location = Camera.main.ScreenToWorldPoint (right);
+		Vector3 corner = new Vector3 (0, Screen.height, 0);
+		Vector3 location = Camera.main.ScreenToWorldPoint (corner);
 		Bounds bounds = t.GetComponent<BoxCollider> ().bounds;
 		location.y -= bounds.extents.y + dy;
 		location.x += bounds.extents.x + dx;
