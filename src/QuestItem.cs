@@ -138,13 +138,13 @@ public class QuestItem
 
 	}
 
-	public void setTiers (string str)
+	public void setTiers (string savedTiers)
 	{
 
-		if (str != string.Empty) {
-			var tireStaus = Json.Deserialize (str) as System.Collections.Generic.List<object>;
-			for (int i = 0; i < tireStaus.Count; i++) {
-				completedTiers [i] = Convert.ToInt32 (tireStaus [i]);
+		if (savedTiers != string.Empty) {
+			var tierStatus = Json.Deserialize (savedTiers) as System.Collections.Generic.List<object>;
+			for (int i = 0; i < tierStatus.Count; i++) {
+				completedTiers [i] = Convert.ToInt32 (tierStatus [i]);
 			}
 		}
 		
