@@ -86,8 +86,7 @@ public class QuestModel
 
 	private QuestItem completeQuestItem ()
 	{
-		var item = new QuestItem (){ text = string.Empty, id = 999 };
-		return item;
+		return new QuestItem (){ text = string.Empty, id = 999 };
 	}
 
 	private QuestItem getRandomByTier (List<QuestItem> list)
