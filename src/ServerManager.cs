@@ -136,10 +136,10 @@ public static string SERVER = "http://203.0.113.10/slayin/";
 	}
 	
 	
-	private int getCharOrder(string str){
+	private int getCharOrder(string character){
 		
 		for(int i=0;i<chars.Length;i++){
-			if(chars[i]==str){
+			if(chars[i]==character){
 				return i;
 				}
 		} 
@@ -176,8 +176,8 @@ public static string SERVER = "http://203.0.113.10/slayin/";
 		
 		Debug.Log("Load Friends Result:  " + result.response.ToString() + " " + SA_Singleton<GooglePlayManager>.instance.players.Count);
 		string friends=string.Empty;
-		foreach(string v in SA_Singleton<GooglePlayManager>.instance.friendsList) {
-			GooglePlayerTemplate template = SA_Singleton<GooglePlayManager>.instance.GetPlayerById(v);
+		foreach(string friendId in SA_Singleton<GooglePlayManager>.instance.friendsList) {
+			GooglePlayerTemplate template = SA_Singleton<GooglePlayManager>.instance.GetPlayerById(friendId);
 			if(template != null) {
 				Debug.Log("playerId: "          + template.playerId);
 				Debug.Log("playerName: "        + template.name);
