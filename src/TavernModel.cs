@@ -80,8 +80,7 @@ public class TavernModel
 
 	public bool hasSkin ()
 	{
-		int i = 4;
-		foreach (Item item in getList(i.ToString())) {
+		foreach (Item item in getList(ShopView.SHOP_TAYLOR.ToString())) {
 			if (item.id > 3 && item.id < 14 && item.sold == true) {
 				return true;
 			}
