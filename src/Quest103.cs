@@ -3,7 +3,7 @@ using UnityEngine;
 public class Quest103 : MonoBehaviour {
 
 	private bool running;
-	private float startTime;
+	private float frames;
 	QuestItem item;
 	PlayerManager pm;
 
@@ -14,17 +14,17 @@ public class Quest103 : MonoBehaviour {
 			return;
 		}
 		if (!running && pm.slayin == 2) {
-			startTime = 0;
+			frames = 0;
 			running = true;
 		}
 		if (running) {
-			startTime ++;
-			if ((startTime / 60f) >= item.getTierCount ()) {
+			frames ++;
+			if ((frames / 60f) >= item.getTierCount ()) {
 				item.completeTier ();
 				Destroy (GetComponent<Quest103> ());
 			}
 			if (pm.slayin < 2) {
-				startTime = 0;
+				frames = 0;
 				running = false;
 			}
 		}

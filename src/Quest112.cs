@@ -3,22 +3,22 @@ using UnityEngine;
 public class Quest112 : MonoBehaviour {
 	
 	private bool running = false;
-	private float startTime;
+	private float frames;
 	private QuestItem item;
 	private PlayerControl pm;
 
 	void Update () {
 		if(!Game.pause){
 			if(pm.life < 50 && !running){
-				startTime = 0;
+				frames = 0;
 				running = true;
 			}
 			if(pm.life>50){
 				running = false;
 			}
 			if(running){
-				startTime++;
-				if(startTime/60 >= item.getTierCount()){
+				frames++;
+				if(frames/60 >= item.getTierCount()){
 					item.completeTier();
 					Destroy(GetComponent<Quest112>());
 				}

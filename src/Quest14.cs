@@ -3,13 +3,13 @@ using UnityEngine;
 public class Quest14 : MonoBehaviour {
 	
 	private bool running = false;
-	private float startTime;
+	private float frames;
 	private QuestItem item;
 
 	void Update () {
 		if(running && !Game.pause){
-			startTime++;
-			if(startTime/60 > 60*item.getTierCount()){
+			frames++;
+			if(frames/60 > 60*item.getTierCount()){
 				item.completeTier();
 				Destroy(GetComponent<Quest14>());
 			}
@@ -18,7 +18,7 @@ public class Quest14 : MonoBehaviour {
 
 	public void start(){
 		running = true;
-		startTime = 0;
+		frames = 0;
 		item = GameModel.GetInstance().quest.getItemById(14);
 	}
 

@@ -3,13 +3,13 @@ using UnityEngine;
 public class Quest179 : MonoBehaviour {
 	
 	private bool running = false;
-	private float startTime;
+	private float frames;
 	private QuestItem item;
 	
 	void Update () {
 		if(!Game.pause && running ){
-			startTime++;
-			if(startTime/60 > item.getTierCount()){
+			frames++;
+			if(frames/60 > item.getTierCount()){
 				item.completeTier();
 				Destroy(GetComponent<Quest179>());
 			}
@@ -18,13 +18,13 @@ public class Quest179 : MonoBehaviour {
 	
 	public void start(){
 		running = true;
-		startTime = 0;
+		frames = 0;
 		item = GameModel.GetInstance().quest.getItemById(179);
 	}
 
 	public void stop(){
 		running = false;
-		startTime = 0;
+		frames = 0;
 	}
 	
 	private void OnDestroy(){

@@ -3,17 +3,17 @@ using UnityEngine;
 public class Quest27 : MonoBehaviour {
 	
 	private bool running = false;
-	private float startTime;
+	private float frames;
 	private QuestItem item;
 
 	void EnemyDie(Transform enemy){
-		startTime = 0;
+		frames = 0;
 	}
 
 	void Update () {
 		if(running && !Game.pause && Game.playerControl()!=null && Game.playerControl().gameObject.activeSelf){
-			startTime++;
-			if(startTime/60 > item.getTierCount()){
+			frames++;
+			if(frames/60 > item.getTierCount()){
 				item.completeTier();
 				Destroy(GetComponent<Quest27>());
 			}
@@ -26,7 +26,7 @@ public class Quest27 : MonoBehaviour {
 
 	public void start(){
 		running = true;
-		startTime = 0;
+		frames = 0;
 		item = GameModel.GetInstance().quest.getItemById(27);
 	}
 }
