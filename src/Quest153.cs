@@ -14,6 +14,6 @@ public class Quest153 : AbstractQuest {
 	}
 
 	public void saveState(){
-		mounted = (((PlayerControl)Game.playerControl()) as TamerControl).mounted;
+		mounted = (Game.playerControl() as TamerControl).mounted;
 	}
 }

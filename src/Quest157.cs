@@ -10,7 +10,7 @@ public class Quest157 : AbstractQuest {
 	
 	public void handle(Transform enemy){
 		EnemyBehaviour e = enemy.GetComponent<EnemyBehaviour>();
-		if(e && (((PlayerControl)Game.playerControl()) as TamerControl).mounted && e.defeatBy.IndexOf("e_slime") == -1) {
+		if(e && (Game.playerControl() as TamerControl).mounted && e.defeatBy.IndexOf("e_slime") == -1) {
 			slimeMount = false;
 		}
 	}
