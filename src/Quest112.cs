@@ -5,15 +5,15 @@ public class Quest112 : MonoBehaviour {
 	private bool running = false;
 	private float frames;
 	private QuestItem item;
-	private PlayerControl pm;
+	private PlayerControl player;
 
 	void Update () {
 		if(!Game.pause){
-			if(pm.life < 50 && !running){
+			if(player.life < 50 && !running){
 				frames = 0;
 				running = true;
 			}
-			if(pm.life>50){
+			if(player.life>50){
 				running = false;
 			}
 			if(running){
@@ -27,7 +27,7 @@ public class Quest112 : MonoBehaviour {
 	}
 
 	public void start(){
-		pm = Game.playerControl();
+		player = Game.playerControl();
 		item = GameModel.GetInstance().quest.getItemById(112);
 	}
 

@@ -5,11 +5,11 @@ public class Quest151 : MonoBehaviour {
 	private bool running = false;
 	private float frames;
 	private QuestItem item;
-	private TamerControl pm;
+	private TamerControl tamer;
 
 	void Update () {
 		if(!Game.pause){
-			if(pm.mounted){
+			if(tamer.mounted){
 				frames = 0;
 				running = false;
 			}else{
@@ -26,7 +26,7 @@ public class Quest151 : MonoBehaviour {
 	}
 	
 	public void start(){
-		pm = (PlayerControl)Game.playerControl() as TamerControl;
+		tamer = Game.playerControl() as TamerControl;
 		item = GameModel.GetInstance().quest.getItemById(151);
 		running = true;
 		frames = 0;

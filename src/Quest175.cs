@@ -11,9 +11,9 @@ public class Quest175 : AbstractQuest {
 		EnemyBehaviour e = enemy.GetComponent<EnemyBehaviour>();
 		
 		if(e){
-			NinjaControl pm = Game.playerControl() as NinjaControl;
+			NinjaControl ninja = Game.playerControl() as NinjaControl;
 
-			if(prevjump == pm.jumpOrder){
+			if(prevjump == ninja.jumpOrder){
 				count++;
 
 				if(count>=item().getTierCount()){
@@ -22,7 +22,7 @@ public class Quest175 : AbstractQuest {
 			}else{
 				count = 0;
 			}
-			prevjump = pm.jumpOrder;
+			prevjump = ninja.jumpOrder;
 		}
 	}
 }
