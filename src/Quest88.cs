@@ -22,9 +22,9 @@ public class Quest88 : AbstractQuest {
 				
 				Debug.Log(spell+" "+weapon+" "+prevweapon);
 				Debug.Log(prevweapon.Substring(5));
-				int current = int.Parse(prevweapon.Substring(5));
-				int old = int.Parse(weapon.Substring(5));
-				if(Mathf.Abs(current-old)<=2) {
+				int previous = int.Parse(prevweapon.Substring(5));
+				int current = int.Parse(weapon.Substring(5));
+				if(Mathf.Abs(previous-current)<=2) {
 					item().doStep();
 				}else{
 					reset();
