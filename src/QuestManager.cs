@@ -177,10 +177,10 @@ public class QuestManager
 		
 		quest = GameModel.GetInstance ().quest.getCharQuest (Game.player);
 		if (weapon != null) {
-			int[] ids = new int[]{ 62, 63, 64, 65, 66, 67, 68, 69, 70, 73, 74, 75, 76, 77, 78, 79, 80, 81, 94, 95, 96, 97, 98, 99, 100, 101, 102, 114, 115, 116, 117, 118, 119, 120, 121, 122, 160, 161, 162, 163, 164, 165, 166, 167, 168 };
-			int[] enemies = new int[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 11, 12, 13, 14, 15, 16, 17, 18, 19, 21, 22, 23, 24, 25, 26, 27, 28, 29, 31, 32, 33, 34, 35, 36, 37, 38, 39, 51, 52, 53, 54, 55, 56, 57, 58, 59 };
-			for (int i = 0; i < ids.Length; i++) {
-				if (ids[i] == quest.id && enemies[i] == weapon.id) {
+			int[] questIds = new int[]{ 62, 63, 64, 65, 66, 67, 68, 69, 70, 73, 74, 75, 76, 77, 78, 79, 80, 81, 94, 95, 96, 97, 98, 99, 100, 101, 102, 114, 115, 116, 117, 118, 119, 120, 121, 122, 160, 161, 162, 163, 164, 165, 166, 167, 168 };
+			int[] weaponIds = new int[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 11, 12, 13, 14, 15, 16, 17, 18, 19, 21, 22, 23, 24, 25, 26, 27, 28, 29, 31, 32, 33, 34, 35, 36, 37, 38, 39, 51, 52, 53, 54, 55, 56, 57, 58, 59 };
+			for (int i = 0; i < questIds.Length; i++) {
+				if (questIds[i] == quest.id && weaponIds[i] == weapon.id) {
 					if (Game.player == "wizard") {
 						if (enemy.GetComponent<EnemyBehaviour>() != null && enemy.GetComponent<EnemyBehaviour>().affectedSpell == weapon.id) {
 							quest.doStep ();	
@@ -349,8 +349,8 @@ public class QuestManager
 			break;
 		case 177:
 			if (enemy.tag == "e_couatl" && behavour && behavour.defeatBy.IndexOf("ninjaspell") > -1) {
-				int i = Game.playerControl().getItem().id;
-				if (i == 55 || i == 53) {
+				int weaponId = Game.playerControl().getItem().id;
+				if (weaponId == 55 || weaponId == 53) {
 					quest.completeTier();
 				}
 			}
@@ -432,9 +432,9 @@ public class QuestManager
 	{
 		QuestItem quest = GameModel.GetInstance ().quest.getCharQuest (Game.player);
 		if (quest.id == 109) {
-			CoinBehaviour[] objs = MonoBehaviour.FindObjectsOfType<CoinBehaviour>();
+			CoinBehaviour[] coins = MonoBehaviour.FindObjectsOfType<CoinBehaviour>();
 			int count = 0;
-			foreach (CoinBehaviour coin in objs) {
+			foreach (CoinBehaviour coin in coins) {
 				if (coin.Type == 11 || coin.Type == 12) {
 					count++;
 				}
