@@ -9,7 +9,7 @@ public class Quest129 : AbstractQuest {
 	
 	public void handle(Transform enemy){
 		EnemyBehaviour e = enemy.GetComponent<EnemyBehaviour>();
-		if(e && e.affectedSpell == 38){
+		if(e && e.affectedSpell == ArcherControl.WAVE_ARROW){
 			string defeatBy = e.defeatBy;
 			if(defeatBy == prevweapon){
 				count++;

@@ -10,7 +10,7 @@ public class Quest130 : AbstractQuest {
 	public void handle(Transform enemy){
 		EnemyBehaviour e = enemy.GetComponent<EnemyBehaviour>();
 
-		if(e && Game.playerControl().getItem().id == 37 && e.defeatBy.IndexOf("explosion")>-1){
+		if(e && Game.playerControl().getItem().id == ArcherControl.TRAP_ARROW && e.defeatBy.IndexOf("explosion")>-1){
 			string defeatBy = e.defeatBy;
 			
 			if(defeatBy == prevweapon){

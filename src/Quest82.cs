@@ -15,13 +15,13 @@ public class Quest82 : AbstractQuest {
 			int spell = e.affectedSpell;
 			string weapon = e.defeatBy;
 			
-			if(spell == 13 && EnemyStatic.isFly(enemy.tag)){
+			if(spell == WizardControl.SPELL_FIRE_COLUMN && EnemyStatic.isFly(enemy.tag)){
 				hitFly = true;
-			}else if(spell == 13){
+			}else if(spell == WizardControl.SPELL_FIRE_COLUMN){
 				hitGround = true;
 			}
 			
-			if(spell == 13){
+			if(spell == WizardControl.SPELL_FIRE_COLUMN){
 				if(weapon == prevweapon){
 					if(hitGround && hitFly){
 						item().completeTier();

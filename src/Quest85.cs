@@ -18,7 +18,7 @@ public class Quest85 : AbstractQuest {
 				prevweapon = weapon;
 			}
 			
-			if(spell == 16) {
+			if(spell == WizardControl.SPELL_LIGHT_BALL) {
 				if(weapon == prevweapon){
 					item().doStep();
 				}else{

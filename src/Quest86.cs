@@ -18,7 +18,7 @@ public class Quest86 : AbstractQuest {
 				prevweapon = weapon;
 			}
 			
-			if(spell == 17) {
+			if(spell == WizardControl.SPELL_CHAIN_LIGHT) {
 				if(weapon == prevweapon){
 					item().doStep();
 				}else{

@@ -13,7 +13,7 @@ public class Quest88 : AbstractQuest {
 		if(e){
 			int spell = e.affectedSpell;
 			
-			if(spell == 19){
+			if(spell == WizardControl.SPELL_RUIN){
 				string weapon = e.defeatBy;
 
 				if(prevweapon == string.Empty){

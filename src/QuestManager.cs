@@ -200,7 +200,7 @@ public class QuestManager
 			}
 			break;
 		case 53:
-			if (behavour && behavour.affectedSpell == 17) {
+			if (behavour && behavour.affectedSpell == WizardControl.SPELL_CHAIN_LIGHT) {
 				quest.doStep ();
 			}
 			break;
@@ -228,7 +228,7 @@ public class QuestManager
 			quest92.handle(enemy);
 			break;
 		case 104:
-			if (behavour && behavour.affectedSpell == 17) {
+			if (behavour && behavour.affectedSpell == WizardControl.SPELL_CHAIN_LIGHT) {
 				quest.doStep ();
 			}
 			break;
@@ -350,7 +350,7 @@ public class QuestManager
 		case 177:
 			if (enemy.tag == "e_couatl" && behavour && behavour.defeatBy.IndexOf("ninjaspell") > -1) {
 				int weaponId = Game.playerControl().getItem().id;
-				if (weaponId == 55 || weaponId == 53) {
+				if (weaponId == NinjaControl.FIREFOX_SCROLL || weaponId == NinjaControl.NINJA_BOMB) {
 					quest.completeTier();
 				}
 			}
@@ -732,13 +732,13 @@ public class QuestManager
 		QuestItem quest = GameModel.GetInstance ().quest.getCharQuest (Game.player);
 		EnemyBehaviour script = enemy.GetComponent<EnemyBehaviour>();
 		if (script) {
-			if (script.affectedSpell == 14 || script.affectedSpell == 15) {
+			if (script.affectedSpell == WizardControl.SPELL_ICE || script.affectedSpell == WizardControl.SPELL_ICE_STORM) {
 				if (quest.id == 83 && !EnemyStatic.isFly(enemy.tag)) {
 					quest.doStep();
 				} else if (quest.id == 84  && EnemyStatic.isFly(enemy.tag)) {
 					quest.doStep();
 				}
-			} else if (script.affectedSpell == 18 && quest.id == 87) {
+			} else if (script.affectedSpell == WizardControl.SPELL_WHISPER && quest.id == 87) {
 				quest87.handle(enemy);
 			}
 		}
@@ -780,11 +780,11 @@ public class QuestManager
 		QuestItem quest = GameModel.GetInstance ().quest.getCharQuest (Game.player);
 		int weapon = Game.playerControl().getItem().id;
 		if (quest.id == 148) {
-			if (weapon == -4 && EnemyStatic.isFly(enemy.tag)) {
+			if (weapon == TamerControl.DART && EnemyStatic.isFly(enemy.tag)) {
 				quest.doStep();
 			}
 		} else if (quest.id == 149) {
-			if (weapon == 43 && enemy.tag == "e_zombie") {
+			if (weapon == TamerControl.BOLA && enemy.tag == "e_zombie") {
 				quest.doStep();
 			}
 		} else if (quest.id == 155) {
