@@ -8,7 +8,7 @@ public class Quest9 : AbstractQuest {
 	}
 
 	public void handle(Transform enemy){
-		if(enemy.tag == "e_slime"){
+		if(enemy.tag == EnemyStatic.SLIME){
 			float time = Time.time;
 			if(time-prevtime < 1 || count == 0){
 				count++;

@@ -108,37 +108,37 @@ public class QuestManager
 		QuestItem quest = GameModel.GetInstance ().quest.getGlobalQuest ();
 		switch (quest.id) {
 		case 1://standart
-			if (enemy.tag == "e_slime") {
+			if (enemy.tag == EnemyStatic.SLIME) {
 				quest.doStep ();
 			}
 			break;	
 		case 2://standart
-			if (enemy.tag == "e_spooky") {
+			if (enemy.tag == EnemyStatic.SPOOKY) {
 				quest.doStep ();
 			}
 			break;
 		case 3://standart
-			if (enemy.tag == "e_phantom") {
+			if (enemy.tag == EnemyStatic.PHANTOM) {
 				quest.doStep ();
 			}
 			break;
 		case 4://slimelike
-			if (enemy.tag == "e_slime" && enemy.gameObject.GetComponent<SlimeBehaviour>().lvl == "4") {
+			if (enemy.tag == EnemyStatic.SLIME && enemy.gameObject.GetComponent<SlimeBehaviour>().lvl == "4") {
 				quest.doStep ();
 			}
 			break;
 		case 5://standart
-			if (enemy.tag == "e_zombie") {
+			if (enemy.tag == EnemyStatic.ZOMBIE) {
 				quest.doStep ();
 			}
 			break;
 		case 17://standart
-			if (enemy.tag == "e_grave" && !enemy.gameObject.GetComponent<GraveBehaviour>().firstShot) {
+			if (enemy.tag == EnemyStatic.GRAVE && !enemy.gameObject.GetComponent<GraveBehaviour>().firstShot) {
 				quest.doStep ();
 			}
 			break;
 		case 16://standart
-			if (enemy.tag == "e_pot" && !enemy.gameObject.GetComponent<PotBehaviour>().firstShot) {
+			if (enemy.tag == EnemyStatic.POT && !enemy.gameObject.GetComponent<PotBehaviour>().firstShot) {
 				quest.doStep ();
 			}
 			break;
@@ -154,7 +154,7 @@ public class QuestManager
 			}
 			break;
 		case 26:
-			if (enemy.tag == "e_couatl") {
+			if (enemy.tag == EnemyStatic.COUATL) {
 				if (enemy.transform.position.y < 0.6f) {
 						quest.doStep ();
 				}	
@@ -256,7 +256,7 @@ public class QuestManager
 			quest130.handle(enemy);
 			break;
 		case 132:
-			if (behavour && behavour.defeatBy.IndexOf("arrow") > -1 && enemy.tag == "e_nightmare") {
+			if (behavour && behavour.defeatBy.IndexOf("arrow") > -1 && enemy.tag == EnemyStatic.NIGHTMARE) {
 				quest.doStep ();
 			}
 			break;
@@ -348,7 +348,7 @@ public class QuestManager
 			quest176.handle(enemy);
 			break;
 		case 177:
-			if (enemy.tag == "e_couatl" && behavour && behavour.defeatBy.IndexOf("ninjaspell") > -1) {
+			if (enemy.tag == EnemyStatic.COUATL && behavour && behavour.defeatBy.IndexOf("ninjaspell") > -1) {
 				int weaponId = Game.playerControl().getItem().id;
 				if (weaponId == NinjaControl.FIREFOX_SCROLL || weaponId == NinjaControl.NINJA_BOMB) {
 					quest.completeTier();
@@ -784,7 +784,7 @@ public class QuestManager
 				quest.doStep();
 			}
 		} else if (quest.id == 149) {
-			if (weapon == TamerControl.BOLA && enemy.tag == "e_zombie") {
+			if (weapon == TamerControl.BOLA && enemy.tag == EnemyStatic.ZOMBIE) {
 				quest.doStep();
 			}
 		} else if (quest.id == 155) {
