@@ -435,7 +435,7 @@ public class QuestManager
 			CoinBehaviour[] coins = MonoBehaviour.FindObjectsOfType<CoinBehaviour>();
 			int count = 0;
 			foreach (CoinBehaviour coin in coins) {
-				if (coin.Type == 11 || coin.Type == 12) {
+				if (coin.Type == CoinBehaviour.GOLD || coin.Type == CoinBehaviour.BIG_GOLD) {
 					count++;
 				}
 			}
@@ -451,7 +451,7 @@ public class QuestManager
 		if (quest.id == 110) {
 			quest110.handle ();
 		}
-		if (quest.id == 105 && type == 12) {
+		if (quest.id == 105 && type == CoinBehaviour.BIG_GOLD) {
 			quest.doStep ();
 		}
 	}
