@@ -418,7 +418,7 @@ public class QuestManager
 		}
 	}
 	
-	public void handleGold(int gold, int type)
+	public void handleGold(int gold, int amount)
 	{
 		QuestItem quest = GameModel.GetInstance ().quest.getGlobalQuest ();
 		if ( quest.id == 7) {
