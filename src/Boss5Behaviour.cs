@@ -170,32 +170,32 @@ public class Boss5Behaviour : AbstractBossBehaviour
             return;
         }
 
-        string str = (string)this.routDirection[0];
+        string nextDirection = (string)this.routDirection[0];
         this.routDirection.RemoveAt(0);
         this.decisionTimer = (int)this.routTime[0];
         this.routTime.RemoveAt(0);
 
-        if (str == "up")
+        if (nextDirection == UP)
         {
             this.moveUp();
 
         }
-        else if (str == "down")
+        else if (nextDirection == DOWN)
         {
             this.moveDown();
 
         }
-        else if (str == "left")
+        else if (nextDirection == LEFT)
         {
             this.moveLeft();
 
         }
-        else if (str == "right")
+        else if (nextDirection == RIGHT)
         {
             this.moveRight();
         }
 
-        if (this.routine == 3 && str == "left")
+        if (this.routine == 3 && nextDirection == LEFT)
         {
             this.podTimer = 144;
         }
@@ -222,11 +222,11 @@ public class Boss5Behaviour : AbstractBossBehaviour
             }
             this.routDirection = new ArrayList
             {
-                "wait",
-                "up",
-                "left",
-                "down",
-                "wait"
+                WAIT,
+                UP,
+                LEFT,
+                DOWN,
+                WAIT
             };
             int num2 = Mathf.RoundToInt(3.16f / this.speed.y);
             this.routTime = new ArrayList
@@ -244,11 +244,11 @@ public class Boss5Behaviour : AbstractBossBehaviour
             this.setXY(this.convertX((float)UnityEngine.Random.Range(24, 224)), this.convertY(186f));
             this.routDirection = new ArrayList
             {
-                "wait",
-                "up",
-                "right",
-                "down",
-                "wait"
+                WAIT,
+                UP,
+                RIGHT,
+                DOWN,
+                WAIT
             };
             int num3 = Mathf.RoundToInt(2.92f / this.speed.y);
             this.routTime = new ArrayList
@@ -265,13 +265,13 @@ public class Boss5Behaviour : AbstractBossBehaviour
             this.setXY(this.convertX((float)UnityEngine.Random.Range(24, 224)), this.convertY(186f));
             this.routDirection = new ArrayList
             {
-                "wait",
-                "up",
-                "right",
-                "down",
-                "right",
-                "up",
-                "wait"
+                WAIT,
+                UP,
+                RIGHT,
+                DOWN,
+                RIGHT,
+                UP,
+                WAIT
             };
             int num4 = Mathf.RoundToInt(2.92f / this.speed.y);
             int num5 = Mathf.RoundToInt(1.36f / this.speed.y);
@@ -292,13 +292,13 @@ public class Boss5Behaviour : AbstractBossBehaviour
             this.setXY(this.convertX(432f), this.convertY(186f));
             this.routDirection = new ArrayList
             {
-                "wait",
-                "up",
-                "left",
-                "down",
-                "right",
-                "down",
-                "wait"
+                WAIT,
+                UP,
+                LEFT,
+                DOWN,
+                RIGHT,
+                DOWN,
+                WAIT
             };
             int num7 = Mathf.RoundToInt(2.92f / this.speed.y);
             int num8 = Mathf.RoundToInt(1.36f / this.speed.y);
