@@ -228,13 +228,13 @@ public class Boss5Behaviour : AbstractBossBehaviour
                 DOWN,
                 WAIT
             };
-            int num2 = Mathf.RoundToInt(3.16f / this.speed.y);
+            int upDownTime = Mathf.RoundToInt(3.16f / this.speed.y);
             this.routTime = new ArrayList
             {
                 30,
-                num2,
+                upDownTime,
                 60,
-                num2,
+                upDownTime,
                 155
             };
 
@@ -250,13 +250,13 @@ public class Boss5Behaviour : AbstractBossBehaviour
                 DOWN,
                 WAIT
             };
-            int num3 = Mathf.RoundToInt(2.92f / this.speed.y);
+            int upDownTime = Mathf.RoundToInt(2.92f / this.speed.y);
             this.routTime = new ArrayList
             {
                 30,
-                num3,
+                upDownTime,
                 60,
-                num3,
+                upDownTime,
                 155
             };
         }
@@ -273,17 +273,17 @@ public class Boss5Behaviour : AbstractBossBehaviour
                 UP,
                 WAIT
             };
-            int num4 = Mathf.RoundToInt(2.92f / this.speed.y);
-            int num5 = Mathf.RoundToInt(1.36f / this.speed.y);
-            int num6 = Mathf.RoundToInt(2.6f / this.speed.y);
+            int upTime = Mathf.RoundToInt(2.92f / this.speed.y);
+            int downTime = Mathf.RoundToInt(1.36f / this.speed.y);
+            int secondUpTime = Mathf.RoundToInt(2.6f / this.speed.y);
             this.routTime = new ArrayList
             {
                 30,
-                num4,
+                upTime,
                 40,
-                num5,
+                downTime,
                 30,
-                num6,
+                secondUpTime,
                 170
             };
         }
@@ -300,17 +300,17 @@ public class Boss5Behaviour : AbstractBossBehaviour
                 DOWN,
                 WAIT
             };
-            int num7 = Mathf.RoundToInt(2.92f / this.speed.y);
-            int num8 = Mathf.RoundToInt(1.36f / this.speed.y);
-            int num9 = Mathf.RoundToInt(1.72f / this.speed.y);
+            int upTime = Mathf.RoundToInt(2.92f / this.speed.y);
+            int downTime = Mathf.RoundToInt(1.36f / this.speed.y);
+            int secondDownTime = Mathf.RoundToInt(1.72f / this.speed.y);
             this.routTime = new ArrayList
             {
                 30,
-                num7,
+                upTime,
                 144,
-                num8,
+                downTime,
                 50,
-                num9,
+                secondDownTime,
                 170
             };
         }
