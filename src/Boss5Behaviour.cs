@@ -218,7 +218,7 @@ public class Boss5Behaviour : AbstractBossBehaviour
         {
             if (this.state != "new")
             {
-                this.setXY(this.convertX((float)UnityEngine.Random.Range(0, 206) + 250f), this.convertY(186f));
+                this.setXY(this.convertX(UnityEngine.Random.Range(0, 206) + 250f), this.convertY(186f));
             }
             this.routDirection = new ArrayList
             {
@@ -241,7 +241,7 @@ public class Boss5Behaviour : AbstractBossBehaviour
         }
         else if (this.routine == 1)
         {
-            this.setXY(this.convertX((float)UnityEngine.Random.Range(24, 224)), this.convertY(186f));
+            this.setXY(this.convertX(UnityEngine.Random.Range(24, 224)), this.convertY(186f));
             this.routDirection = new ArrayList
             {
                 WAIT,
@@ -262,7 +262,7 @@ public class Boss5Behaviour : AbstractBossBehaviour
         }
         else if (this.routine == 2)
         {
-            this.setXY(this.convertX((float)UnityEngine.Random.Range(24, 224)), this.convertY(186f));
+            this.setXY(this.convertX(UnityEngine.Random.Range(24, 224)), this.convertY(186f));
             this.routDirection = new ArrayList
             {
                 WAIT,
