@@ -65,11 +65,11 @@ public class Boss5Behaviour : AbstractBossBehaviour
     {
         for (int i = 1; i < 21; i++)
         {
-            Transform transform = Object.Instantiate(this.body, base.transform.position, Quaternion.identity) as Transform;
-            transform.parent = base.transform.parent;
-            transform.name = "body" + i;
-            Boss5BodyBehaviour component = transform.gameObject.GetComponent<Boss5BodyBehaviour>();
-            component.nextDelay = -this.NEXT_DELAY * i;
+            Transform bodyPart = Object.Instantiate(this.body, base.transform.position, Quaternion.identity) as Transform;
+            bodyPart.parent = base.transform.parent;
+            bodyPart.name = "body" + i;
+            Boss5BodyBehaviour bodyBehaviour = bodyPart.gameObject.GetComponent<Boss5BodyBehaviour>();
+            bodyBehaviour.nextDelay = -this.NEXT_DELAY * i;
         }
     }
 
@@ -155,11 +155,11 @@ public class Boss5Behaviour : AbstractBossBehaviour
 
     private void spawnPod()
     {
-        Transform transform = UnityEngine.Object.Instantiate(this.pod) as Transform;
+        Transform grub = UnityEngine.Object.Instantiate(this.pod) as Transform;
         Vector3 position = base.transform.position;
         position.z -= 0.2f;
-        transform.position = position;
-        transform.parent = base.transform.parent;
+        grub.position = position;
+        grub.parent = base.transform.parent;
     }
 
     private void startMove()
@@ -326,10 +326,10 @@ public class Boss5Behaviour : AbstractBossBehaviour
         this.prevPos.Clear();
         this.prevRot.Clear();
 
-        int num = 1;
+        int bodyIndex = 1;
         foreach (Boss5BodyBehaviour bodyBehaviour in FindObjectsOfType<Boss5BodyBehaviour>())
         {
-            bodyBehaviour.nextDelay = -this.NEXT_DELAY * num++;
+            bodyBehaviour.nextDelay = -this.NEXT_DELAY * bodyIndex++;
         }
         this.setRoutine();
     }
