@@ -348,7 +348,7 @@ public class Boss5Behaviour : AbstractBossBehaviour
     public void onDamage()
     {
         this.anim.Play(this.hitAnim);
-        this.hitTimer = 60;
+        this.hitTimer = HIT_NOT_AFFECTED_TIME;
         this.bodyDamagedCount++;
 
         foreach (Boss5BodyBehaviour bodyBehaviour in FindObjectsOfType<Boss5BodyBehaviour>())

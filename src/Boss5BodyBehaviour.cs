@@ -68,7 +68,7 @@ public class Boss5BodyBehaviour : EnemyBehaviour
     public void onDamage()
     {
         this.anim.Play(this.hitAnim);
-        this.hitTimer = 60;
+        this.hitTimer = Boss5Behaviour.HIT_NOT_AFFECTED_TIME;
     }
 
     public void dissolve()
