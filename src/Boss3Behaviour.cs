@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class Boss3Behaviour : AbstractBossBehaviour
@@ -163,7 +162,7 @@ public class Boss3Behaviour : AbstractBossBehaviour
                     base.getDamage(weapon);
                 } else {
                     anim.Play(this.dieAnim);
-                    anim.AnimationCompleted = new Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip>(this.die);
+                    anim.AnimationCompleted = this.die;
                     this.alive = false;
                 }
             }
@@ -212,6 +211,6 @@ public class Boss3Behaviour : AbstractBossBehaviour
     {
         dieAnim = "die_final";
         anim.Play(this.dieAnim);
-        anim.AnimationCompleted = new Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip>(this.die);
+        anim.AnimationCompleted = this.die;
     }
 }

@@ -176,7 +176,7 @@ public class Boss4Behaviour : AbstractBossBehaviour
             {
                 this.decisionTimer = UnityEngine.Random.Range(100, 115);
                 this.anim.Play("attack");
-                this.anim.AnimationCompleted = new System.Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip>(this.doShot);
+                this.anim.AnimationCompleted = this.doShot;
             }
             else
             {
@@ -193,7 +193,7 @@ public class Boss4Behaviour : AbstractBossBehaviour
     private void moveDown()
     {
         this.anim.Play("close");
-        this.anim.AnimationCompleted = new System.Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip>(this.onCloseComplete);
+        this.anim.AnimationCompleted = this.onCloseComplete;
         this.state = "down";
     }
 

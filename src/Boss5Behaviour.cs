@@ -375,7 +375,7 @@ public class Boss5Behaviour : AbstractBossBehaviour
         }
 
         this.anim.Play("head_die");
-        this.anim.AnimationCompleted = new System.Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip>(this.die);
+        this.anim.AnimationCompleted = this.die;
 
         foreach (Boss5Mud boss5Mud in FindObjectsOfType<Boss5Mud>())
         {

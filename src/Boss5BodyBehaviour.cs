@@ -76,6 +76,6 @@ public class Boss5BodyBehaviour : EnemyBehaviour
         this.alive = false;
         this.dieAnim = "die";
         this.anim.Play(this.dieAnim);
-        this.anim.AnimationCompleted = new System.Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip>(this.die);
+        this.anim.AnimationCompleted = this.die;
     }
 }

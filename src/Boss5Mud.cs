@@ -10,7 +10,7 @@ public class Boss5Mud : AbstractBehavior
         {
             UnityEngine.Transform transform = base.transform.FindChild("mud1");
             transform.GetComponent<tk2dSpriteAnimator>().Play("mudworm");
-            transform.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = new System.Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip>(this.destroy);
+            transform.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = this.destroy;
             transform = base.transform.FindChild("mud2");
             transform.GetComponent<tk2dSpriteAnimator>().Play("mudworm");
         }
