@@ -44,8 +44,7 @@ public class Boss3Behaviour : AbstractBossBehaviour
             right = convertX(416f);
             decisionTimer = ((pos != 2) ? 30 : 60);
             direction.y = 0f;
-            float num = pos != 1 ? 2f : 1f;
-            speed.x = num / 50f;
+            speed.x = (pos != 1 ? 2f : 1f) / 50f;
             direction.x = ((pos != 0) ? (-1) : 1);
             setScaleX(direction.x);
             pointValue = 8;
@@ -90,12 +89,12 @@ public class Boss3Behaviour : AbstractBossBehaviour
         {
             if (size == MEDIUM)
             {
-                setY(0.64f + Mathf.Cos(0.017453292f * angle) * 63f / 50f);
+                setY(0.64f + Mathf.Cos(Mathf.Deg2Rad * angle) * 63f / 50f);
                 angle -= 3f;
             }
             else
             {
-                setY(0.44f + Mathf.Cos(0.017453292f * angle) * 70f / 50f);
+                setY(0.44f + Mathf.Cos(Mathf.Deg2Rad * angle) * 70f / 50f);
                 angle -= 4f;
             }
 
@@ -123,14 +122,14 @@ public class Boss3Behaviour : AbstractBossBehaviour
     {
         if (size == LARGE)
         {
-            int num = UnityEngine.Random.Range(0, 3);
+            int move = UnityEngine.Random.Range(0, 3);
             state = "move";
 
-            if (num == 0)
+            if (move == 0)
             {
                 direction.x = 0f;
             }
-            else if (num == 1)
+            else if (move == 1)
             {
                 direction.x = -1f;
                 setScaleX(-direction.x);
@@ -152,7 +151,7 @@ public class Boss3Behaviour : AbstractBossBehaviour
 
             if (size == LARGE || size == MEDIUM)
             {
-                this.die((tk2dSpriteAnimator)null, (tk2dSpriteAnimationClip)null);
+                this.die(null, null);
                 this.alive = false;
             }
             else
@@ -171,10 +170,10 @@ public class Boss3Behaviour : AbstractBossBehaviour
 
     private Transform createNewBoss()
     {
-        Transform transform = UnityEngine.Object.Instantiate(boss_sm) as Transform;
-        transform.parent = base.transform.parent;
-        transform.position = base.transform.position;
-        return transform;
+        Transform newBoss = UnityEngine.Object.Instantiate(boss_sm) as Transform;
+        newBoss.parent = base.transform.parent;
+        newBoss.position = base.transform.position;
+        return newBoss;
     }
 
     public override void die(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2)
@@ -183,24 +182,24 @@ public class Boss3Behaviour : AbstractBossBehaviour
         {
             for (int i = 0; i < 3; i++)
             {
-                Transform transform = createNewBoss();
-                Boss3Behaviour component = transform.gameObject.GetComponent<Boss3Behaviour>();
-                component.pos = i;
+                Transform child = createNewBoss();
+                Boss3Behaviour childBoss = child.gameObject.GetComponent<Boss3Behaviour>();
+                childBoss.pos = i;
             }
         }
         else if (size == MEDIUM)
         {
             for (int j = 0; j < 2; j++)
             {
-                Transform transform2 = createNewBoss();
-                Boss3Behaviour component2 = transform2.gameObject.GetComponent<Boss3Behaviour>();
+                Transform child = createNewBoss();
+                Boss3Behaviour childBoss = child.gameObject.GetComponent<Boss3Behaviour>();
 
                 if(j == 0) {
-                    component2.direction.x = 1f;
+                    childBoss.direction.x = 1f;
                 } else {       
-                    component2.direction.x = -1f;
+                    childBoss.direction.x = -1f;
                 }
-                component2.direction.y = 1f;
+                childBoss.direction.y = 1f;
             }
         }
         GameModel.GetInstance().questManager.handleKillEnemy(base.transform);
