@@ -77,10 +77,7 @@ public class Boss4Behaviour : AbstractBossBehaviour
 
     public override void onUpdate()
     {
-        Vector3 playerPos = Game.getPlayerPos();
-        float playerX = playerPos.x;
-        Vector3 position = transform.position;
-        setScaleX((playerX <= position.x) ? -1 : 1);
+        setScaleX((Game.getPlayerPos().x <= transform.position.x) ? -1 : 1);
 
         if (this.state == "mud")
         {
@@ -130,9 +127,9 @@ public class Boss4Behaviour : AbstractBossBehaviour
     }
     private void spawnPod()
     {
-        Transform transform = UnityEngine.Object.Instantiate(this.pod) as Transform;
-        transform.position = new Vector3(this.getX(), -0.75f, 10.4f);
-        transform.parent = base.transform.parent;
+        Transform newPod = UnityEngine.Object.Instantiate(this.pod) as Transform;
+        newPod.position = new Vector3(this.getX(), -0.75f, 10.4f);
+        newPod.parent = base.transform.parent;
     }
 
     private void doShot(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2)
@@ -144,15 +141,15 @@ public class Boss4Behaviour : AbstractBossBehaviour
         Vector3 position = base.transform.position;
         position.x += 0.28f * base.transform.localScale.x + 0.32f * base.transform.localScale.x;
         position.y += 0.06f;
-        Transform transform = UnityEngine.Object.Instantiate(this.shot, position, Quaternion.identity) as Transform;
-        transform.parent = base.transform.parent;
-        Boss4ShotBehaviour boss4ShotBehaviour = transform.gameObject.AddComponent<Boss4ShotBehaviour>();
+        Transform newShot = UnityEngine.Object.Instantiate(this.shot, position, Quaternion.identity) as Transform;
+        newShot.parent = base.transform.parent;
+        Boss4ShotBehaviour boss4ShotBehaviour = newShot.gameObject.AddComponent<Boss4ShotBehaviour>();
         boss4ShotBehaviour.direction.x = base.transform.localScale.x;
         boss4ShotBehaviour.direction.y = -1f;
-        float num = Vector2.Distance(new Vector2(playerPos.x, playerPos.y), new Vector2(position.x, position.y));
-        float num2 = num / 3f;
-        float x = (position.x - playerPos.x) / num2;
-        float y = (position.y - playerPos.y) / num2;
+        float distance = Vector2.Distance(new Vector2(playerPos.x, playerPos.y), new Vector2(position.x, position.y));
+        float flightTime = distance / 3f;
+        float x = (position.x - playerPos.x) / flightTime;
+        float y = (position.y - playerPos.y) / flightTime;
         boss4ShotBehaviour.speed = new Vector2(Mathf.Abs(x), y);
         SoundManager.PlaySound(SoundManager.GameAudio.harpyShot);
     }
