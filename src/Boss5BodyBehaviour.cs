@@ -57,8 +57,7 @@ public class Boss5BodyBehaviour : EnemyBehaviour
                 this.idleAnim = "idle_damaged";
                 this.hitAnim = "hit_damaged";
                 this.anim.Play(this.idleAnim);
-                Boss5Behaviour boss5Behaviour = FindObjectOfType<Boss5Behaviour>();
-                boss5Behaviour.onDamage();
+                FindObjectOfType<Boss5Behaviour>().onDamage();
                 EffectsContainer.Instance.showWormDebris(transform.position);
                 SoundManager.PlaySound(SoundManager.GameAudio.enemyHurt);
             }
