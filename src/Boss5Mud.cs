@@ -8,11 +8,11 @@ public class Boss5Mud : AbstractBehavior
 
         if (--this.lifeSpan == 0)
         {
-            UnityEngine.Transform transform = base.transform.FindChild("mud1");
-            transform.GetComponent<tk2dSpriteAnimator>().Play("mudworm");
-            transform.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = this.destroy;
-            transform = base.transform.FindChild("mud2");
-            transform.GetComponent<tk2dSpriteAnimator>().Play("mudworm");
+            UnityEngine.Transform mud = base.transform.FindChild("mud1");
+            mud.GetComponent<tk2dSpriteAnimator>().Play("mudworm");
+            mud.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = this.destroy;
+            mud = base.transform.FindChild("mud2");
+            mud.GetComponent<tk2dSpriteAnimator>().Play("mudworm");
         }
     }
 
@@ -24,18 +24,18 @@ public class Boss5Mud : AbstractBehavior
     public override void pause()
     {
         base.pause();
-        UnityEngine.Transform transform = base.transform.FindChild("mud1");
-        transform.GetComponent<tk2dSpriteAnimator>().Pause();
-        transform = base.transform.FindChild("mud2");
-        transform.GetComponent<tk2dSpriteAnimator>().Pause();
+        UnityEngine.Transform mud = base.transform.FindChild("mud1");
+        mud.GetComponent<tk2dSpriteAnimator>().Pause();
+        mud = base.transform.FindChild("mud2");
+        mud.GetComponent<tk2dSpriteAnimator>().Pause();
     }
 
     public override void unpause()
     {
         base.unpause();
-        UnityEngine.Transform transform = base.transform.FindChild("mud1");
-        transform.GetComponent<tk2dSpriteAnimator>().Resume();
-        transform = base.transform.FindChild("mud2");
-        transform.GetComponent<tk2dSpriteAnimator>().Resume();
+        UnityEngine.Transform mud = base.transform.FindChild("mud1");
+        mud.GetComponent<tk2dSpriteAnimator>().Resume();
+        mud = base.transform.FindChild("mud2");
+        mud.GetComponent<tk2dSpriteAnimator>().Resume();
     }
 }
