@@ -29,7 +29,7 @@ public class Boss4PodBehaviour : EnemyBehaviour
     {
         if (state == "mud")
         {
-            if ((mudTimer -= 1) == 0)
+            if (--mudTimer == 0)
             {
                 state = "new";
             }
