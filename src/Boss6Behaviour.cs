@@ -41,8 +41,8 @@ public class Boss6Behaviour : AbstractBossBehaviour
     {    
 		base.onUpdate();
 		
-		float left_bound = Game.getPlayerPos().x;
-		setScaleX (left_bound > transform.position.x ? -1 : 1);	
+		float playerX = Game.getPlayerPos().x;
+		setScaleX (playerX > transform.position.x ? -1 : 1);	
 		
 		if(state == "dizzy" || state == "rise")
 		{
