@@ -70,7 +70,7 @@ public class Boss7Behaviour : AbstractBossBehaviour
 		else if(state == "merge"
 			&& Mathf.Abs(transform.position.x - endX) < 0.05f && Mathf.Abs (transform.position.y - endY) < 0.05f && direction.x != 0)
 		{
-			hiderider();
+			hideRider();
 		}
 		
     }
@@ -159,7 +159,7 @@ public class Boss7Behaviour : AbstractBossBehaviour
 		}
 	}
 	
-	private void hiderider()
+	private void hideRider()
 	{
 		Boss7SteedBehaviour steed = FindObjectOfType(typeof(Boss7SteedBehaviour)) as Boss7SteedBehaviour;
 		steed.rise();
