@@ -52,9 +52,9 @@ public class Boss7FireShotBehaviour : ShotBehaviour {
 		arg1.transform.collider2D.enabled = false;		
 	}
 	
-	private void setFlameX(int str) {
+	private void setFlameX(int index) {
 		
-		var flame = transform.FindChild("flame" + str);
+		var flame = transform.FindChild("flame" + index);
 		
 		var pos = flame.position;
 		pos.x += (direction.x) * 0.32f * 3;
