@@ -21,7 +21,7 @@ public class Boss1Behaviour : AbstractBossBehaviour
 		atkPower = 5;
 		pointValue = 1000;
 
-		name = "minotaur";
+		name = EnemyStatic.BOSS1;
 
 		left += anim.Sprite.GetBounds().extents.x / 2;
 		right -= anim.Sprite.GetBounds().extents.x / 2;

@@ -36,7 +36,7 @@ public class Boss2Behaviour : AbstractBossBehaviour
 		
 		decisionTimer = 80;
 
-        name = "imp";
+        name = EnemyStatic.BOSS2;
 
         Shuffle();
     }

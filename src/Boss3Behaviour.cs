@@ -58,7 +58,7 @@ public class Boss3Behaviour : AbstractBossBehaviour
             speed.x = direction.x == 1f ? 0.06f : 0.08f;
             pointValue = 1200;
         }
-        name = "royalslime" + UnityEngine.Random.Range(1, 200);
+        name = EnemyStatic.BOSS3 + UnityEngine.Random.Range(1, 200);
         hitPlayerTimer = this.decisionTimer;
     }
 

@@ -45,7 +45,7 @@ public class Boss4Behaviour : AbstractBossBehaviour
         this.mud2.setParent(base.transform);
         this.mud1.show(this.mudTimer, this.delay);
         this.mud2.show(this.mudTimer, this.delay);
-        base.name = "perloria";
+        base.name = EnemyStatic.BOSS4;
         SoundManager.PlaySound(SoundManager.GameAudio.dirtRumble);
         this.points = new List<float>
         {

@@ -27,7 +27,7 @@ public class Boss6Behaviour : AbstractBossBehaviour
 		bottom = 1.6f;
 		atkPower =8;
 		pointValue = 1800;
-		name = "harpy";
+		name = EnemyStatic.BOSS6;
 		t = 20;
 	}
 	

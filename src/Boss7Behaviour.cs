@@ -17,7 +17,7 @@ public class Boss7Behaviour : AbstractBossBehaviour
     {
         base.onStart();
 		life = 12;
-		name = "rider";
+		name = EnemyStatic.BOSS7;
 		atkPower = 8;
 		pointValue = 2000;
 		

@@ -22,7 +22,7 @@ public class Boss8Behaviour : AbstractBossBehaviour
 		bodyAnim = body.gameObject.GetComponent<tk2dSpriteAnimator>();
 		atkPower = 8;
 		pointValue = 2500;
-		name = "dragon";	
+		name = EnemyStatic.BOSS8;	
 		roarAffectedTimer = 64;		
 		setLocalY(-0.64f);
     }
