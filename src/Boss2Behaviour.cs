@@ -147,15 +147,15 @@ public class Boss2Behaviour : AbstractBossBehaviour
 			Vector3 _pos = transform.position;
 	   		_pos.x += 0.64f * transform.localScale.x;
 	
-	        Transform sot = (Transform)Instantiate(shot, _pos, Quaternion.identity);
+	        Transform newShot = (Transform)Instantiate(shot, _pos, Quaternion.identity);
 			
-			FireballShotBehaviour bot = sot.gameObject.AddComponent<FireballShotBehaviour>();
-			bot.direction.x = transform.localScale.x;
-			bot.direction.y = Mathf.Abs (transform.position.y - top) < 0.1f ? -1 : 0;
+			FireballShotBehaviour fireball = newShot.gameObject.AddComponent<FireballShotBehaviour>();
+			fireball.direction.x = transform.localScale.x;
+			fireball.direction.y = Mathf.Abs (transform.position.y - top) < 0.1f ? -1 : 0;
 			
-			Vector3 v = sot.localScale;
-			v.x = transform.localScale.x;
-			sot.localScale = v;
+			Vector3 scale = newShot.localScale;
+			scale.x = transform.localScale.x;
+			newShot.localScale = scale;
 
 			if (shotCount > 0)
 			{
