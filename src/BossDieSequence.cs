@@ -5,7 +5,7 @@ public class BossDieSequence : MonoBehaviour
 	private Transform portrait;
 	private Transform message;
 	
-	private int __timer = -1;
+	private int timer = -1;
 	// Use this for initialization
 	void Start () 
 	{
@@ -15,19 +15,19 @@ public class BossDieSequence : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-        __timer--;
-        if (__timer == 25)
+        timer--;
+        if (timer == 25)
         {
 			this.portrait.GetComponent<BossDiePortrait>().hide();
 			this.message.GetComponent<BossDieMessage>().hide();
         }
-        else if (__timer == 0)
+        else if (timer == 0)
         {
             this.transform.FindChild("bonus").renderer.enabled = false;
 			this.portrait.GetComponent<BossDiePortrait>().stop();
 			this.hideMessage();
 		} 
-		else if (__timer == 30 && !GameModel.GetInstance().questManager.damagedInBossAttack && !Game.isBossRush)
+		else if (timer == 30 && !GameModel.GetInstance().questManager.damagedInBossAttack && !Game.isBossRush)
 		{
 			this.transform.FindChild("bonus").renderer.enabled = true;
 			GameModel.GetInstance().player.addScore(10000);
@@ -44,7 +44,7 @@ public class BossDieSequence : MonoBehaviour
 		this.message.GetComponent<BossDieMessage>().show();
 		this.portrait.GetComponent<BossDiePortrait>().show();
 		
-		__timer = 240;
+		timer = 240;
         this.transform.FindChild("bonus").renderer.enabled = false;
 
         // do sound
