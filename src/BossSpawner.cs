@@ -9,10 +9,10 @@ public class BossSpawner : AbstractSpawner
 	{
 	}
 	
-	public void spawnBoss(int l)
+	public void spawnBoss(int index)
 	{
-		spawnedEnemy = bosses[l];
-		bosses[l] = null;
+		spawnedEnemy = bosses[index];
+		bosses[index] = null;
 	}
 	
 	public override void tick ()
