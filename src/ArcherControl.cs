@@ -31,7 +31,7 @@ public class ArcherControl : PlayerControl {
 		bow_angled = GameObject.Find(Game.player).transform.FindChild("bow_angled");
 		showFire(false, false);
 
-		if(Game.customWeapon > 0 && GameModel.GetInstance().store.getItemById(Game.customWeapon + 30).id != -3) {
+		if(Game.customWeapon > 0 && GameModel.GetInstance().store.getItemById(Game.customWeapon + 30).id != StoreModel.SOLD) {
 			buy(GameModel.GetInstance().store.getItemById(Game.customWeapon + 30));
 		}
 
@@ -44,7 +44,7 @@ public class ArcherControl : PlayerControl {
 	}
 
 	private void setBowFrame(){
-		int frame = (activeItem.id == -4 ? 0 : (activeItem.id - 30));
+		int frame = (activeItem.id == StoreModel.EMPTY ? 0 : (activeItem.id - 30));
 		bow.gameObject.GetComponent<tk2dSpriteAnimator>().SetFrame(frame);
 		bow_angled.gameObject.GetComponent<tk2dSpriteAnimator>().SetFrame(frame);
 	}
@@ -52,7 +52,7 @@ public class ArcherControl : PlayerControl {
 	public override void buy(Item item){
 		base.buy(item);
 		
-		if(item.id == 106)
+		if(item.id == StoreModel.MEAT)
 			return;
 		
 		if(item.isArmor()){
@@ -135,7 +135,7 @@ public class ArcherControl : PlayerControl {
 				shotAvailable = true;
 				speed.x = 0.08f;
 			}else{
-				if(shotAvailable && activeItem.id != -4){
+				if(shotAvailable && activeItem.id != StoreModel.EMPTY){
 					clusterOrder = 0;
 					doShot();
 

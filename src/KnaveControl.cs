@@ -14,7 +14,7 @@ public class KnaveControl : PlayerControl {
 		weapon = GameObject.Find(Game.player).transform.FindChild("front");
 		lightCount = Random.Range(3, 8);
 
-		if (Game.customWeapon > 0 && GameModel.GetInstance().store.getItemById(Game.customWeapon + 20).id != -3) {
+		if (Game.customWeapon > 0 && GameModel.GetInstance().store.getItemById(Game.customWeapon + 20).id != StoreModel.SOLD) {
 			buy(GameModel.GetInstance().store.getItemById(Game.customWeapon + 20));
 		}
 
@@ -48,7 +48,7 @@ public class KnaveControl : PlayerControl {
 	public override void buy(Item item) {
 		base.buy(item);
 
-		if (item.id == 106) {
+		if (item.id == StoreModel.MEAT) {
 			return;
 		}
 
@@ -63,7 +63,7 @@ public class KnaveControl : PlayerControl {
 		player.goldDropBase = item.id - 20;
 
 		switch (item.id) {
-			case -4:
+			case StoreModel.EMPTY:
 				setWeapon("p_knife_default");
 				player.goldDropBase = 0;
 				break;

@@ -14,7 +14,7 @@ public class KnightControl : PlayerControl {
 
 		lightCount = Random.Range(3, 6);
 
-		if (Game.customWeapon > 0 && GameModel.GetInstance().store.getItemById(Game.customWeapon).id != -3) {
+		if (Game.customWeapon > 0 && GameModel.GetInstance().store.getItemById(Game.customWeapon).id != StoreModel.SOLD) {
 			buy(GameModel.GetInstance().store.getItemById(Game.customWeapon));
 		}
 		GameModel.GetInstance().achievement.complete("YOUR_ACHIEVEMENT_ID");
@@ -23,7 +23,7 @@ public class KnightControl : PlayerControl {
 	public override void buy(Item item) {
 		base.buy(item);
 
-		if (item.id == 106) {
+		if (item.id == StoreModel.MEAT) {
 			return;
 		}
 	
@@ -37,7 +37,7 @@ public class KnightControl : PlayerControl {
 		canDestroySkull = false;
 		player.goldLuck = 0;
 		switch (item.id) {
-			case -4:
+			case StoreModel.EMPTY:
 				setWeapon("p_sword_default");
 				break;
 			case 1:

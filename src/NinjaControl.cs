@@ -38,7 +38,7 @@ public class NinjaControl : PlayerControl
 		
 		weapon.gameObject.SetActive (false);
 
-		if (Game.customWeapon > 0 && GameModel.GetInstance().store.getItemById(Game.customWeapon + 50).id != -3) {
+		if (Game.customWeapon > 0 && GameModel.GetInstance().store.getItemById(Game.customWeapon + 50).id != StoreModel.SOLD) {
 			buy(GameModel.GetInstance().store.getItemById(Game.customWeapon + 50));
 		}
 		
@@ -49,7 +49,7 @@ public class NinjaControl : PlayerControl
 	public override void buy(Item item) {
 		base.buy(item);
 
-		if (item.id == 106) {
+		if (item.id == StoreModel.MEAT) {
 			return;
 		}
 	
@@ -256,7 +256,7 @@ public class NinjaControl : PlayerControl
 			NinjaShotBehaviour shotbehaviour;
 
 			switch(activeItem.id) {
-			case -4:
+			case StoreModel.EMPTY:
 				shotbehaviour = newShoot.gameObject.AddComponent<ShuricenShotBehaviour>();
 				shotbehaviour.direction = new Vector2(i*2-1, -1);
 				break;

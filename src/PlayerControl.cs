@@ -95,7 +95,7 @@ public class PlayerControl : AbstractMoveEntity
 
 	public virtual void buy(Item item) {
         questManager.handleBuying(item);
-		if (item.id == 106) {   // meat
+		if (item.id == StoreModel.MEAT) {
 			isBuyMeat = true;
 			addLife(20);
 			GameModel.GetInstance().achievement.eatMeat();

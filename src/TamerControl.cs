@@ -30,7 +30,7 @@ public class TamerControl : PlayerControl
 		weapon.gameObject.SetActive(false);
 		
 		if(Game.customWeapon>0){						
-			if(GameModel.GetInstance().store.getItemById(Game.customWeapon+40).id != -3){					
+			if(GameModel.GetInstance().store.getItemById(Game.customWeapon+40).id != StoreModel.SOLD){					
 				buy(GameModel.GetInstance().store.getItemById(Game.customWeapon+40));
 			}				
 		}
@@ -84,7 +84,7 @@ public class TamerControl : PlayerControl
 	{
 		base.buy (item);		
 		
-		if(item.id==106){
+		if(item.id==StoreModel.MEAT){
 			return;
 		}else if(item.isArmor()){
 			buyArmor(item);		

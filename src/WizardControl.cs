@@ -12,7 +12,7 @@ public class WizardControl : PlayerControl
 	public const int SPELL_WHISPER = 18;
 	public const int SPELL_RUIN = 19;	
 	
-	int current_spell = -4;
+	int current_spell = StoreModel.EMPTY;
 	
 	int charge_time = 10;
 	bool canCharge = false;
@@ -45,7 +45,7 @@ public class WizardControl : PlayerControl
 		knockback = GameObject.Find(Game.player).transform.FindChild("knockback");
 		
 		if(Game.customWeapon>0){						
-			if(GameModel.GetInstance().store.getItemById(Game.customWeapon+10).id != -3){					
+			if(GameModel.GetInstance().store.getItemById(Game.customWeapon+10).id != StoreModel.SOLD){					
 				buy(GameModel.GetInstance().store.getItemById(Game.customWeapon+10));
 			}				
 		}				
@@ -59,7 +59,7 @@ public class WizardControl : PlayerControl
 	{
 		base.buy (item);		
 		
-		if(item.id==106){
+		if(item.id==StoreModel.MEAT){
 			return;
 		}else if(item.isArmor()){
 			buyArmor(item);		
@@ -216,7 +216,7 @@ public class WizardControl : PlayerControl
 	
 	void charge ()
 	{
-		if(current_spell != SPELL_DANCING_FLAME && current_spell != -4){
+		if(current_spell != SPELL_DANCING_FLAME && current_spell != StoreModel.EMPTY){
 			spellAnim.Play("charge2");
 			spell.renderer.enabled= true;
 		}else{
@@ -254,7 +254,7 @@ public class WizardControl : PlayerControl
 			setAlpha(1);
 		}
 		
-	  if(current_spell != -4 && current_spell != SPELL_DANCING_FLAME && canCharge){
+	  if(current_spell != StoreModel.EMPTY && current_spell != SPELL_DANCING_FLAME && canCharge){
 		charge_time --;
 		GuiView gui = FindObjectOfType(typeof(GuiView)) as GuiView;
 		if(gui){
