@@ -164,14 +164,14 @@ public class ArcherControl : PlayerControl {
 		shotArrow.transform.parent = this.transform.parent;
 		ArrowShotBehaviour b;
 		switch(activeItem.id){
-		case 32 : b = shotArrow.gameObject.AddComponent<SturdyArrowBehaviour>(); break;
-		case 33 : b = shotArrow.gameObject.AddComponent<FlameArrowBehaviour>(); break;
-		case 34 : b = shotArrow.gameObject.AddComponent<BounceArrowBehaviour>(); break;
-		case 35 : b = shotArrow.gameObject.AddComponent<FeatherArrowBehaviour>(); break;
-		case 36 : b = shotArrow.gameObject.AddComponent<LightArrowBehaviour>(); break;
-		case 38 : b = shotArrow.gameObject.AddComponent<WaveArrowBehaviour>(); break;
-		case 37 : b = shotArrow.gameObject.AddComponent<TrapArrowBehaviour>(); break;
-		case 39 : 
+		case STURDY_ARROW : b = shotArrow.gameObject.AddComponent<SturdyArrowBehaviour>(); break;
+		case FLAME_ARROW : b = shotArrow.gameObject.AddComponent<FlameArrowBehaviour>(); break;
+		case BOUNCE_ARROW : b = shotArrow.gameObject.AddComponent<BounceArrowBehaviour>(); break;
+		case FEATHERS_ARROW : b = shotArrow.gameObject.AddComponent<FeatherArrowBehaviour>(); break;
+		case LIGHT_ARROW : b = shotArrow.gameObject.AddComponent<LightArrowBehaviour>(); break;
+		case WAVE_ARROW : b = shotArrow.gameObject.AddComponent<WaveArrowBehaviour>(); break;
+		case TRAP_ARROW : b = shotArrow.gameObject.AddComponent<TrapArrowBehaviour>(); break;
+		case CLUSTER_ARROW : 
 			b = shotArrow.gameObject.AddComponent<ClusterArrowBehaviour>();
 			(b as ClusterArrowBehaviour).order = clusterOrder++;
 			break;
