@@ -254,7 +254,7 @@ public class PlayerControl : AbstractMoveEntity
 		start.x = lanterns[Random.Range(0, lanterns.Length)].transform.position.x;
 		var _go = Instantiate(shot, start, Quaternion.identity) as Transform;
 		var script = _go.gameObject.GetComponent<SpellShotBehaviour>();
-		script.type = 17;
+		script.type = WizardControl.SPELL_CHAIN_LIGHT;
 		_go.transform.parent = transform.parent;
 		script.direction.x = 0;
 		script.direction.y = 0;

@@ -21,26 +21,26 @@ public class SpellShotBehaviour : ShotBehaviour {
 		top = 3f;
 		
 		string[] spells = {"fire", "dancing_flame", "fire_column", "ice", "ice_storm", "light", "chain_light", "whisper", "ruin"};								
-		anim.Play(spells[type - 11]);
+		anim.Play(spells[type - WizardControl.SPELL_FIRE]);
 		
-		if (type == 11)
+		if (type == WizardControl.SPELL_FIRE)
 			speed.x = 0.09f;		
-		else if (type == 18)
+		else if (type == WizardControl.SPELL_WHISPER)
 			speed.x = 0.07f;			
-		else if (type == 16 || type == 14 || type == 15)
+		else if (type == WizardControl.SPELL_LIGHT_BALL || type == WizardControl.SPELL_ICE || type == WizardControl.SPELL_ICE_STORM)
 			speed.x = 0.0876f;
 		
-		if (type == 13) {
+		if (type == WizardControl.SPELL_FIRE_COLUMN) {
 			setY(1.28f);
 			lifespan = 60 + (Game.playerControl().getArmorLevel() + 1) * 5;
 		}
 		
-		if (type == 17) {
+		if (type == WizardControl.SPELL_CHAIN_LIGHT) {
 			setY(1.28f);			
 			lifespan = Game.player != "wizard" ? 9 : 49;		
 		}
 		
-		if (type == 19) {
+		if (type == WizardControl.SPELL_RUIN) {
 			radius = 0f;
 			basePos = Game.playerControl().gameObject.transform.position;
 			speed = Vector2.zero;
@@ -62,7 +62,7 @@ public class SpellShotBehaviour : ShotBehaviour {
 	}
 
 	public override void onUpdate() {
-		if (type == 19) {
+		if (type == WizardControl.SPELL_RUIN) {
 			radius += 0.04f;
 			angle += 4;												
 			float x = radius * Mathf.Cos(angle * Mathf.Deg2Rad) + basePos.x;
@@ -80,7 +80,7 @@ public class SpellShotBehaviour : ShotBehaviour {
 				trans.gameObject.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = onTrailComplete;
 			}
 		}
-		else if (type == 12) {
+		else if (type == WizardControl.SPELL_DANCING_FLAME) {
 			float y = (radius * Mathf.Sin(angle * Mathf.Deg2Rad));	
 			float x = (radius * Mathf.Cos(angle * Mathf.Deg2Rad));
 			
@@ -91,12 +91,12 @@ public class SpellShotBehaviour : ShotBehaviour {
 		} else {			
 			base.onUpdate();
 			
-			if (type == 13) {				
+			if (type == WizardControl.SPELL_FIRE_COLUMN) {				
 				if (--lifespan == 0)
 					die(null, null);								
 			}
 			
-			if (type == 17) {				
+			if (type == WizardControl.SPELL_CHAIN_LIGHT) {				
 				
 				if (lifespan % 10 == 0)
 					setX(transform.position.x + speed.x * 50f / 2);
@@ -121,7 +121,7 @@ public class SpellShotBehaviour : ShotBehaviour {
 							
 			e.affectedSpell = type;						
 			
-			if ((type == 14) || (type == 15)) {
+			if ((type == WizardControl.SPELL_ICE) || (type == WizardControl.SPELL_ICE_STORM)) {
 				if (e.isAlive() && e.canFrozen && !e.frozen)					
 					e.froze();
 			}
