@@ -263,15 +263,15 @@ public class PlayerControl : AbstractMoveEntity
 
     public virtual void addLifeFromGold(int type) {
         
-        if (type == 10) {
+        if (type == CoinBehaviour.SILVER) {
             addLife(1);
             FindObjectOfType<GuiView>().lifeLog("silver", 1);
         }
-        else if (type == 11) {
+        else if (type == CoinBehaviour.GOLD) {
             addLife(2);
             FindObjectOfType<GuiView>().lifeLog("gold", 2);
         }
-        else if (type == 12) {
+        else if (type == CoinBehaviour.BIG_GOLD) {
             addLife(10);
             FindObjectOfType<GuiView>().lifeLog("big gold", 10);
         }

@@ -238,16 +238,16 @@ public class PlayerManager : MonoBehaviour {
 	void collectCoin(CoinBehaviour script) {
 		int type = script.Type;
 		
-		if (type == 3) {
+		if (type == CoinBehaviour.ORB) {
 		    model.debitOrb(1);
 		} else {
-    		if (type == 10) {		//copper
+    		if (type == CoinBehaviour.SILVER) {
     			model.debitGold(1);
     		}
-    		else if (type == 11) {	//silver
+    		else if (type == CoinBehaviour.GOLD) {
     			model.debitGold(2);
     		}
-    		else if (type == 12) { //gold
+    		else if (type == CoinBehaviour.BIG_GOLD) {
     			model.debitGold(script.goldAmount);
     		}
     		questManager.handleGoldForLife(type);

@@ -381,7 +381,7 @@ public class WizardControl : PlayerControl
 
 	public override void addLifeFromGold (int type){
 		if(armorlevel > 3){
-			if(type == SPELL_FIRE){
+			if(type == CoinBehaviour.GOLD){
 				addLife(2);
 			}
 		}else{
