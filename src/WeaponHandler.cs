@@ -24,7 +24,7 @@ public class WeaponHandler : MonoBehaviour {
 			enemyScript.getDamage(transform);	
 		}
 		
-		if(Game.player=="ninja" && Game.playerControl().getItem().id == 59 && name =="slash"){
+		if(Game.player=="ninja" && Game.playerControl().getItem().id == NinjaControl.PROTECTION_SCROLL && name =="slash"){
 			ShotBehaviour shotScript = otherCollider.gameObject.GetComponent<ShotBehaviour>();
 			if(shotScript != null && !shotScript.isPlayerShot || enemyScript != null){
 				(Game.playerControl() as NinjaControl).hideFireShield();
