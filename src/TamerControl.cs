@@ -215,7 +215,7 @@ public class TamerControl : PlayerControl
 				mountType = string.Empty;
 				string level;
 				string groupname = "mount_" + _enemy.tag;
-				if(_enemy.tag=="e_slime" || _enemy.tag == "e_slime4"){
+				if(_enemy.tag==EnemyStatic.SLIME || _enemy.tag == EnemyStatic.SLIME4){
 					string tempLvl = (enemyScript as SlimeBehaviour).lvl;
 						if(tempLvl != "4"){
 							groupname += tempLvl;	
@@ -232,7 +232,7 @@ public class TamerControl : PlayerControl
 						if(tempLvl == "4"){
 							setWeaponCollinder(new Vector2(0.948f, 1.4f), new Vector2(0.829f, 0.4045f));
 						}					
-				}else if(_enemy.tag=="e_spooky"){
+				}else if(_enemy.tag==EnemyStatic.SPOOKY){
 					level = (enemyScript as SpookyBehaviour).lvl;
 						groupname += level;
 						mountHealth = 3;						
@@ -243,22 +243,22 @@ public class TamerControl : PlayerControl
 							setWeaponCollinder(new Vector2(1.584f, 1.613f), new Vector2(-0.059f, 0.060f));		
 							MOUNT_RECOVERY_TIME = 30;
 						}							
-				}else if(_enemy.tag == "e_couatl"){
+				}else if(_enemy.tag == EnemyStatic.COUATL){
 					level = (enemyScript as CouatlBehaviour).lvl;
 						groupname += level;
 						mountHealth = 3;						
 						mountType = "shot_" + _enemy.tag + level;						
 						MOUNT_RECOVERY_TIME = 20;
 						
-				}else if(_enemy.tag == "e_ghost"){															
+				}else if(_enemy.tag == EnemyStatic.GHOST){															
 						mountHealth = 3;						
 						mountType = "shot_" + _enemy.tag;						
 						MOUNT_RECOVERY_TIME = 26;						
-				}else if(_enemy.tag == "e_nightmare"){
+				}else if(_enemy.tag == EnemyStatic.NIGHTMARE){
 						mountHealth = 3;
 						MOUNT_RECOVERY_TIME = 20;	
 						setWeaponCollinder(new Vector2(0.946f, 0.781f), new Vector2(0.112f, 0.093f));
-				}else if(_enemy.tag == "e_zombie"){						
+				}else if(_enemy.tag == EnemyStatic.ZOMBIE){						
 						mountHealth = 3;
 						mountType = "shot_" + _enemy.tag;
 						MOUNT_RECOVERY_TIME = 15;
