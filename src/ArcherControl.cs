@@ -103,14 +103,14 @@ public class ArcherControl : PlayerControl {
 		}
 	}
 
-	private void setSlideItems(bool b){
-		bow.renderer.enabled = !b;
-		spark.renderer.enabled = b;
-		bow_angled.renderer.enabled = b;
+	private void setSlideItems(bool sliding){
+		bow.renderer.enabled = !sliding;
+		spark.renderer.enabled = sliding;
+		bow_angled.renderer.enabled = sliding;
 
 		setBowFrame();
 		if(activeItem.id == FLAME_ARROW){
-			showFire(!b , b);
+			showFire(!sliding , sliding);
 		}else{
 			showFire(false, false);
 		}
@@ -162,25 +162,25 @@ public class ArcherControl : PlayerControl {
 		bow_angled.gameObject.GetComponent<tk2dSpriteAnimator>().SetFrame(0);
 		Transform shotArrow = Instantiate (shot, pos, Quaternion.identity) as Transform;
 		shotArrow.transform.parent = this.transform.parent;
-		ArrowShotBehaviour b;
+		ArrowShotBehaviour arrow;
 		switch(activeItem.id){
-		case STURDY_ARROW : b = shotArrow.gameObject.AddComponent<SturdyArrowBehaviour>(); break;
-		case FLAME_ARROW : b = shotArrow.gameObject.AddComponent<FlameArrowBehaviour>(); break;
-		case BOUNCE_ARROW : b = shotArrow.gameObject.AddComponent<BounceArrowBehaviour>(); break;
-		case FEATHERS_ARROW : b = shotArrow.gameObject.AddComponent<FeatherArrowBehaviour>(); break;
-		case LIGHT_ARROW : b = shotArrow.gameObject.AddComponent<LightArrowBehaviour>(); break;
-		case WAVE_ARROW : b = shotArrow.gameObject.AddComponent<WaveArrowBehaviour>(); break;
-		case TRAP_ARROW : b = shotArrow.gameObject.AddComponent<TrapArrowBehaviour>(); break;
+		case STURDY_ARROW : arrow = shotArrow.gameObject.AddComponent<SturdyArrowBehaviour>(); break;
+		case FLAME_ARROW : arrow = shotArrow.gameObject.AddComponent<FlameArrowBehaviour>(); break;
+		case BOUNCE_ARROW : arrow = shotArrow.gameObject.AddComponent<BounceArrowBehaviour>(); break;
+		case FEATHERS_ARROW : arrow = shotArrow.gameObject.AddComponent<FeatherArrowBehaviour>(); break;
+		case LIGHT_ARROW : arrow = shotArrow.gameObject.AddComponent<LightArrowBehaviour>(); break;
+		case WAVE_ARROW : arrow = shotArrow.gameObject.AddComponent<WaveArrowBehaviour>(); break;
+		case TRAP_ARROW : arrow = shotArrow.gameObject.AddComponent<TrapArrowBehaviour>(); break;
 		case CLUSTER_ARROW : 
-			b = shotArrow.gameObject.AddComponent<ClusterArrowBehaviour>();
-			(b as ClusterArrowBehaviour).order = clusterOrder++;
+			arrow = shotArrow.gameObject.AddComponent<ClusterArrowBehaviour>();
+			(arrow as ClusterArrowBehaviour).order = clusterOrder++;
 			break;
-		default : b = shotArrow.gameObject.AddComponent<ArrowShotBehaviour>(); break;
+		default : arrow = shotArrow.gameObject.AddComponent<ArrowShotBehaviour>(); break;
 		}
-		b.item = activeItem;
-		b.isGolden = (weaponTimer>=28 && weaponTimer <= 31);
-		b.piercing = armorlevel+1;
-		questManager.handleGoldenArrow(b.isGolden);
+		arrow.item = activeItem;
+		arrow.isGolden = (weaponTimer>=28 && weaponTimer <= 31);
+		arrow.piercing = armorlevel+1;
+		questManager.handleGoldenArrow(arrow.isGolden);
 
 		if(activeItem.id == FLAME_ARROW){
 			bow_angled.FindChild("fire").renderer.enabled = false;
