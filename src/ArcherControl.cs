@@ -156,9 +156,7 @@ public class ArcherControl : PlayerControl {
 		bow_angled.FindChild ("golden_indicator").renderer.enabled = false;
 		Vector3 pos = transform.position;
 		pos.y += 0.52f;
-		float x = pos.x;
-		float dif = 0.02f;
-		pos.x = x + dif * transform.localScale.x;
+		pos.x += 0.02f * transform.localScale.x;
 		bow_angled.gameObject.GetComponent<tk2dSpriteAnimator>().SetFrame(0);
 		Transform shotArrow = Instantiate (shot, pos, Quaternion.identity) as Transform;
 		shotArrow.transform.parent = this.transform.parent;
