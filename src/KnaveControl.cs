@@ -107,17 +107,17 @@ public class KnaveControl : PlayerControl {
 		base.doJump();
 		
 		if (activeItem.id == 29) {
-			TrapBehaviour[] temp = FindObjectsOfType<TrapBehaviour>() as TrapBehaviour[];
-			if (temp.Length == 0) {
+			TrapBehaviour[] traps = FindObjectsOfType<TrapBehaviour>();
+			if (traps.Length == 0) {
 				Vector3 newPos = transform.position;
 				newPos.y = 0f;
 				Transform thunderTrap = Instantiate(trap, newPos,
 				                                    Quaternion.identity) as Transform;
-				TrapBehaviour trapSpeed = thunderTrap.gameObject.GetComponent<TrapBehaviour>();
+				TrapBehaviour trapScript = thunderTrap.gameObject.GetComponent<TrapBehaviour>();
 				thunderTrap.transform.parent = transform.parent;
-				trapSpeed.direction.x = 0;
-				trapSpeed.direction.y = 0;
-				trapSpeed.speed = new Vector2(0f, 0f);
+				trapScript.direction.x = 0;
+				trapScript.direction.y = 0;
+				trapScript.speed = new Vector2(0f, 0f);
 			}
 		}
 	}
