@@ -114,7 +114,7 @@ public class NinjaControl : PlayerControl
 		jumpDown();
 		recoverTimer = 2;
 		collider2D.enabled = true;
-		onSplashComplete(null, null);
+		onSlashComplete(null, null);
 	}
 	
 	private void doRisingAttack() {
@@ -204,7 +204,7 @@ public class NinjaControl : PlayerControl
 		weaponTimer = -1;
 	}
 
-	void onSplashComplete(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2) {
+	void onSlashComplete(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2) {
 		slash.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = null;
 		slash.gameObject.SetActive(false);
 	}
@@ -212,13 +212,13 @@ public class NinjaControl : PlayerControl
 	void doAttack() {
 		if(activeItem.id == FOXTAIL_SLASH || activeItem.id == KUSARI_KAMA || activeItem.id == FOX_SLASH) {
 			slash.gameObject.SetActive(true);
-			string anim = "slash";
+			string clip = "slash";
 			if(activeItem.id == KUSARI_KAMA) {
-				anim = "kusari";
+				clip = "kusari";
 			}
-			slash.GetComponent<tk2dSpriteAnimator>().Play(anim);
+			slash.GetComponent<tk2dSpriteAnimator>().Play(clip);
 			slash.gameObject.GetComponent<tk2dSpriteAnimator>().Resume();
-			slash.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = onSplashComplete;
+			slash.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = onSlashComplete;
 			slash.renderer.enabled = (activeItem.id != FOX_SLASH);
 
 			if(activeItem.id == FOX_SLASH) {
