@@ -216,14 +216,14 @@ public class PlayerControl : AbstractMoveEntity
 			}
 		}
 		else {
-		    var oldLife = life + i - 100;
+		    var overflow = life + i - 100;
 			life += i;
 			life = Mathf.Clamp(life, 0, 100);
 
     		FindObjectOfType<GuiView>().updateBar(life, "lifebar_armor_lvl00");
 
-    		if (Game.player == "knight" && armorlevel > 0 && oldLife > 0) {
-    		    armorLife += oldLife;
+    		if (Game.player == "knight" && armorlevel > 0 && overflow > 0) {
+    		    armorLife += overflow;
         		armorLife = Mathf.Clamp(armorLife, 0, 100);
                 FindObjectOfType<GuiView>().updateBar(armorLife, "lifebar_armor_lvl01");
     		}
@@ -249,13 +249,13 @@ public class PlayerControl : AbstractMoveEntity
 
 	protected void createLight() {
 		var start = transform.position;
-		var lanterns = FindObjectsOfType<EnemyBehaviour>();
+		var enemies = FindObjectsOfType<EnemyBehaviour>();
 		start.y = .32f;
-		start.x = lanterns[Random.Range(0, lanterns.Length)].transform.position.x;
-		var _go = Instantiate(shot, start, Quaternion.identity) as Transform;
-		var script = _go.gameObject.GetComponent<SpellShotBehaviour>();
+		start.x = enemies[Random.Range(0, enemies.Length)].transform.position.x;
+		var lightShot = Instantiate(shot, start, Quaternion.identity) as Transform;
+		var script = lightShot.gameObject.GetComponent<SpellShotBehaviour>();
 		script.type = WizardControl.SPELL_CHAIN_LIGHT;
-		_go.transform.parent = transform.parent;
+		lightShot.transform.parent = transform.parent;
 		script.direction.x = 0;
 		script.direction.y = 0;
 		script.speed = new Vector2(transform.localScale.x, 0);
