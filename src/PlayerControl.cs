@@ -150,7 +150,7 @@ public class PlayerControl : AbstractMoveEntity
             anim.AnimationCompleted = completeDamageAniamtion;
             
     		var dmg = _enemy.GetComponent<AbstractMoveEntity>().atkPower;
-    		addLife(-dmg * 1);
+    		addLife(-dmg);
     		var name = _enemy.name;
     		if (name.IndexOf("(Clone") > -1) {
     			name = name.Remove(name.IndexOf("(Clone"));
