@@ -74,10 +74,10 @@ public class SpellShotBehaviour : ShotBehaviour {
 			
 			if (--nexttrail == 0) {
 				nexttrail = 1;
-				Transform trans = UnityEngine.Object.Instantiate(EffectsContainer.Instance.ruinsTail, transform.position , Quaternion.identity) as Transform;	
-				trans.parent = transform.parent;
-				trans.gameObject.GetComponent<tk2dSpriteAnimator>().Play("trail");					
-				trans.gameObject.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = onTrailComplete;
+				Transform trail = UnityEngine.Object.Instantiate(EffectsContainer.Instance.ruinsTail, transform.position , Quaternion.identity) as Transform;	
+				trail.parent = transform.parent;
+				trail.gameObject.GetComponent<tk2dSpriteAnimator>().Play("trail");					
+				trail.gameObject.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = onTrailComplete;
 			}
 		}
 		else if (type == WizardControl.SPELL_DANCING_FLAME) {
