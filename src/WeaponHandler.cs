@@ -32,10 +32,10 @@ public class WeaponHandler : MonoBehaviour {
 		}	
 		
 		if(Game.playerControl().canDestroySkull){			
-			SkullShotBehaviour explosionCircle = otherCollider.gameObject.GetComponent<SkullShotBehaviour>();
-			if(explosionCircle!= null){
-				GameModel.GetInstance().questManager.handleKillEnemy(explosionCircle.transform);	
-				explosionCircle.getDamage();
+			SkullShotBehaviour skullShot = otherCollider.gameObject.GetComponent<SkullShotBehaviour>();
+			if(skullShot!= null){
+				GameModel.GetInstance().questManager.handleKillEnemy(skullShot.transform);	
+				skullShot.getDamage();
 			}			
 		}	
 		
