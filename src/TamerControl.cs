@@ -177,9 +177,9 @@ public class TamerControl : PlayerControl
 		Transform shoted = Instantiate (shot, shotpos, Quaternion.identity) as Transform;
 		shoted.transform.parent = transform.parent;	
 		
-		TamerWeaponBehaviour shotbone = shoted.gameObject.GetComponent<TamerWeaponBehaviour>();
-		shotbone.speed = new Vector2(4,0);
-		shotbone.direction.x = transform.localScale.x;		
+		TamerWeaponBehaviour dart = shoted.gameObject.GetComponent<TamerWeaponBehaviour>();
+		dart.speed = new Vector2(4,0);
+		dart.direction.x = transform.localScale.x;		
 		SoundManager.PlaySound (SoundManager.GameAudio.coinLgPickup);		
 		
 		
@@ -192,16 +192,16 @@ public class TamerControl : PlayerControl
 		Transform shoted = Instantiate (shot, shotpos, Quaternion.identity) as Transform;
 		shoted.transform.parent = transform.parent;	
 		Object.Destroy(shoted.GetComponent<TamerWeaponBehaviour>());		
-		TamerProjectileBehaviour shotbone = shoted.gameObject.AddComponent<TamerProjectileBehaviour>();				
-		shotbone.direction.x = transform.localScale.x;		
-		shotbone.type = mountType;
+		TamerProjectileBehaviour projectile = shoted.gameObject.AddComponent<TamerProjectileBehaviour>();				
+		projectile.direction.x = transform.localScale.x;		
+		projectile.type = mountType;
 		
 	}
 	
 	void setWeaponCollinder(Vector2 size, Vector2 center){
-		BoxCollider2D collider2 = weapon.GetComponent<BoxCollider2D>();
-		collider2.size = size;
-		collider2.center = center;
+		BoxCollider2D weaponCollider = weapon.GetComponent<BoxCollider2D>();
+		weaponCollider.size = size;
+		weaponCollider.center = center;
 	}
 	
 	public override void getDamage (GameObject _enemy)
