@@ -21,7 +21,7 @@ public class ShadowNinjaHandler : AbstractMoveEntity  {
 
 
     Renderer parent() {
-		return ((Transform)transform.parent).GetComponent<tk2dSpriteAnimator>().renderer;
+		return transform.parent.GetComponent<tk2dSpriteAnimator>().renderer;
     }
 
 	public void storePos(Vector3 position) {
