@@ -40,15 +40,15 @@ public class ShadowNinjaHandler : AbstractMoveEntity  {
 		Destroy(arg1.gameObject);
 	}
 	
-	public void visible(bool b) {
+	public void visible(bool isVisible) {
 		if (gameObject.activeSelf) {
-			if (!b) {
+			if (!isVisible) {
 
-				var dym = Instantiate(EffectsContainer.Instance.shadowNinja, transform.position, Quaternion.identity) as Transform;
-				dym.GetComponent<tk2dSpriteAnimator>().Play("shadow_blink");
-				dym.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = hideSprite;
-				anim.renderer.enabled = b;
-				collider2D.enabled = b;
+				var blink = Instantiate(EffectsContainer.Instance.shadowNinja, transform.position, Quaternion.identity) as Transform;
+				blink.GetComponent<tk2dSpriteAnimator>().Play("shadow_blink");
+				blink.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = hideSprite;
+				anim.renderer.enabled = isVisible;
+				collider2D.enabled = isVisible;
 				appearTimer = -1;
 			}
 			else {
@@ -89,9 +89,9 @@ public class ShadowNinjaHandler : AbstractMoveEntity  {
 
     void OnTriggerEnter2D(Collider2D otherCollider) {
 
-        var it = otherCollider.gameObject.GetComponent<EnemyBehaviour>();
-        if (it) {
-            it.getDamage(transform);
+        var enemy = otherCollider.gameObject.GetComponent<EnemyBehaviour>();
+        if (enemy) {
+            enemy.getDamage(transform);
         }
     }
 }
