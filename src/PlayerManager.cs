@@ -94,29 +94,29 @@ public class PlayerManager : MonoBehaviour {
 		model.ScoreBinding -= onChangeScore;
 	}
 
-    void onChangeGold(int v) {
-        updateText("player_gold", v.ToString());
+    void onChangeGold(int gold) {
+        updateText("player_gold", gold.ToString());
     }
 
-    string formatTime(int v) {
-        TimeSpan interval = TimeSpan.FromMilliseconds(v*1000/60);
+    string formatTime(int frames) {
+        TimeSpan interval = TimeSpan.FromMilliseconds(frames*1000/60);
         return string.Format(string.Format("{0:00}:{1:00}:{2:00}",
             interval.Minutes,
             interval.Seconds,
             interval.Milliseconds/10));
     }
 
-    void onChangeScore(int v) {
+    void onChangeScore(int score) {
         if (Game.isBossRush) {
-            updateText("player_time", formatTime(v));
+            updateText("player_time", formatTime(score));
         }
         else {
-            updateText("player_score", v.ToString());
+            updateText("player_score", score.ToString());
         }
     }
 
-	void onChangeOrb(int v) {
-        updateText("player_orb", v.ToString());
+	void onChangeOrb(int orbs) {
+        updateText("player_orb", orbs.ToString());
 	}
 	
 	void Update() {
@@ -235,8 +235,8 @@ public class PlayerManager : MonoBehaviour {
         GameModel.GetInstance().questManager.handleLevelUp();
 	}
 	
-	void collectCoin(CoinBehaviour script) {
-		int type = script.Type;
+	void collectCoin(CoinBehaviour coin) {
+		int type = coin.Type;
 		
 		if (type == CoinBehaviour.ORB) {
 		    model.debitOrb(1);
@@ -248,7 +248,7 @@ public class PlayerManager : MonoBehaviour {
     			model.debitGold(2);
     		}
     		else if (type == CoinBehaviour.BIG_GOLD) {
-    			model.debitGold(script.goldAmount);
+    			model.debitGold(coin.goldAmount);
     		}
     		questManager.handleGoldForLife(type);
     	    Game.playerControl().addLifeFromGold(type);
