@@ -100,10 +100,10 @@ public class PlayerManager : MonoBehaviour {
 
     string formatTime(int frames) {
         TimeSpan interval = TimeSpan.FromMilliseconds(frames*1000/60);
-        return string.Format(string.Format("{0:00}:{1:00}:{2:00}",
+        return string.Format("{0:00}:{1:00}:{2:00}",
             interval.Minutes,
             interval.Seconds,
-            interval.Milliseconds/10));
+            interval.Milliseconds/10);
     }
 
     void onChangeScore(int score) {
