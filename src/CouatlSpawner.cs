@@ -7,7 +7,7 @@ public class CouatlSpawner : AbstractSpawner
     public CouatlSpawner(Transform _enemy)
         : base(_enemy)
     {
-        this.tag = "e_couatl";
+        this.tag = EnemyStatic.COUATL;
     }
 
     public override void tick()

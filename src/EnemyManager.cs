@@ -136,7 +136,7 @@ public class EnemyManager : AbstractBehavior
 			        spawner.tick();
 			        if (totalEnemy < getMaxEnemy() && spawner.spawned())
 			        {
-				        if (spawner.getTag() == "e_spikewall")
+				        if (spawner.getTag() == EnemyStatic.SPIKEWALL)
 				        {
 					        spawner.place(spawnEnemy(spawner.spawned(), false), Game.left);
 					        spawner.place(spawnEnemy(spawner.spawned(), false), Game.right);

@@ -7,7 +7,7 @@ public class GhostSpawner : AbstractSpawner
     public GhostSpawner(Transform _enemy)
         : base(_enemy)
     {
-        this.tag = "e_ghost";
+        this.tag = EnemyStatic.GHOST;
     }
 
     public override void tick()

@@ -7,7 +7,7 @@ public class GraveSpawner : AbstractSpawner
     public GraveSpawner(Transform _enemy)
         : base(_enemy)
     {
-        this.tag = "e_grave";		
+        this.tag = EnemyStatic.GRAVE;		
     }
 
     public override void tick()

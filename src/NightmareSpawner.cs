@@ -7,7 +7,7 @@ public class NightmareSpawner : AbstractSpawner
     public NightmareSpawner(Transform _enemy)
         : base(_enemy)
     {
-        this.tag = "e_nightmare";
+        this.tag = EnemyStatic.NIGHTMARE;
     }
 
     public override void tick()

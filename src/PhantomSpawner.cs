@@ -7,7 +7,7 @@ public class PhantomSpawner : AbstractSpawner
     public PhantomSpawner(Transform _enemy)
         : base(_enemy)
     {
-        this.tag = "e_phantom";
+        this.tag = EnemyStatic.PHANTOM;
     }
 
     public override void tick()

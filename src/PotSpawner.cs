@@ -7,7 +7,7 @@ public class PotSpawner : AbstractSpawner
     public PotSpawner(Transform _enemy)
         : base(_enemy)
     {
-        this.tag = "e_pot";
+        this.tag = EnemyStatic.POT;
     }
 
     public override void tick()

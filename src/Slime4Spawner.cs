@@ -7,7 +7,7 @@ public class Slime4Spawner : AbstractSpawner
     public Slime4Spawner(Transform _enemy)
         : base(_enemy)
     {
-        this.tag = "e_slime4";
+        this.tag = EnemyStatic.SLIME4;
     }
 
     public override void tick()
@@ -59,7 +59,7 @@ public class Slime4Spawner : AbstractSpawner
     public override void place(Transform transform)
     {
         base.place(transform);
-        transform.tag = "e_slime4";
+        transform.tag = EnemyStatic.SLIME4;
         transform.position = new Vector3(Random.Range(Game.left, Game.right), -1.0f, 0);
         SlimeBehaviour sb = transform.gameObject.GetComponent<SlimeBehaviour>();
         sb.lvl = "4";

@@ -7,7 +7,7 @@ public class SlimeSpawner : AbstractSpawner
     public SlimeSpawner(Transform _enemy)
         : base(_enemy)
     {
-        this.tag = "e_slime";
+        this.tag = EnemyStatic.SLIME;
     }
 
     public override void reset()

@@ -7,7 +7,7 @@ public class SpikewallSpawner : AbstractSpawner
     public SpikewallSpawner(Transform _enemy)
         : base(_enemy)
     {
-        this.tag = "e_spikewall";
+        this.tag = EnemyStatic.SPIKEWALL;
     }
 
     public override void tick()

@@ -7,7 +7,7 @@ public class SpookySpawner : AbstractSpawner
     public SpookySpawner(Transform _enemy)
         : base(_enemy)
     {
-        this.tag = "e_spooky";
+        this.tag = EnemyStatic.SPOOKY;
     }
 
     public override void tick()

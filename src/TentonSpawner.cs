@@ -7,7 +7,7 @@ public class TentonSpawner : AbstractSpawner
     public TentonSpawner(Transform _enemy)
         : base(_enemy)
     {
-        this.tag = "e_tenton";
+        this.tag = EnemyStatic.TENTON;
     }
 
     public override void tick()

@@ -7,7 +7,7 @@ public class ZombieSpawner : AbstractSpawner
     public ZombieSpawner(Transform _enemy)
         : base(_enemy)
     {
-        this.tag = "e_zombie";
+        this.tag = EnemyStatic.ZOMBIE;
     }
 
     public override void tick()
