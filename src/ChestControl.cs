@@ -70,9 +70,9 @@ public class ChestControl : AbstractMoveEntity {
 			if (!Game.isBossRush) {
 				if (Game.level == 81 && bossChest) {
 					cm.spawnFP(transform.position);
-					cm.spawCoins(coinCount, transform.position, 11);
+					cm.spawCoins(coinCount, transform.position, CoinBehaviour.GOLD);
 				} else {
-					cm.spawCoins(coinCount, transform.position, 10);
+					cm.spawCoins(coinCount, transform.position, CoinBehaviour.SILVER);
 				}
 			} else {
 				if (Game.level == 90) {

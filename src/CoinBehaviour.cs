@@ -167,8 +167,8 @@ public class CoinBehaviour : ShotBehaviour {
 				} else {
 					anim.Play ("points_coins");
 					anim.Paused = true;
-					anim.SetFrame(type - 10);
-					if (type == 12) {
+					anim.SetFrame(type - SILVER);
+					if (type == BIG_GOLD) {
 						SoundManager.PlaySound(SoundManager.GameAudio.coinLgPickup);
 					} else {
 						SoundManager.PlaySound(SoundManager.GameAudio.coinPickup);
