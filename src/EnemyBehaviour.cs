@@ -13,7 +13,7 @@ public class EnemyBehaviour : AbstractMoveEntity
     private int frozenTimer;
     private static int NEXTNAME = 0;
     public  bool  frozen;
-    private Transform __ice;
+    private Transform ice;
     public bool canFrozen = true;
     public bool canStuned = true;
     public int pointValue;
@@ -99,9 +99,9 @@ public class EnemyBehaviour : AbstractMoveEntity
             }
             Game.playerControl().EnemyDie(transform);
 
-            if (__ice)
+            if (ice)
             {
-                Destroy(__ice.gameObject);
+                Destroy(ice.gameObject);
                 transform.renderer.enabled = true;
             }
 
@@ -132,12 +132,12 @@ public class EnemyBehaviour : AbstractMoveEntity
             anim.enabled = false;
             frozenTimer = 100;
 
-            if (affectedSpell != 18)
+            if (affectedSpell != WizardControl.SPELL_WHISPER)
             {
                 Vector3 icePoint = transform.position;
                 icePoint.y -= 0.1f;
-                __ice = Instantiate(EffectsContainer.Instance.frozeFX, icePoint, Quaternion.identity) as Transform;
-                __ice.transform.parent = transform.parent;
+                ice = Instantiate(EffectsContainer.Instance.frozeFX, icePoint, Quaternion.identity) as Transform;
+                ice.transform.parent = transform.parent;
                 transform.renderer.enabled = false;
 
             }
@@ -168,7 +168,7 @@ public class EnemyBehaviour : AbstractMoveEntity
         anim.enabled = true;
         frozen = false;
         affectedSpell = -1;
-        Destroy(__ice.gameObject);
+        Destroy(ice.gameObject);
 
 	}
 
@@ -223,10 +223,10 @@ public class EnemyBehaviour : AbstractMoveEntity
         {
             if ((frozenTimer -= 1) == 0)
             {
-                if (__ice)
+                if (ice)
                 {
-                    __ice.gameObject.GetComponent<tk2dSpriteAnimator>().Play("ice_break");
-                    __ice.gameObject.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = onIceBreak;
+                    ice.gameObject.GetComponent<tk2dSpriteAnimator>().Play("ice_break");
+                    ice.gameObject.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = onIceBreak;
                     transform.renderer.enabled = true;  
                 }  else {
                     frozen = false;
