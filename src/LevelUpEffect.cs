@@ -70,7 +70,7 @@ public class LevelUpEffect : MonoBehaviour
 			tk2dSprite spr = spark.GetComponent<tk2dSprite>();
             spr.scale = new Vector3(2, 2, 1);
 			
-			float angle = 0.017453292f * i * 30;
+			float angle = Mathf.Deg2Rad * i * 30;
 			float y = 3 * Mathf.Cos(angle);
 			float x = 3 * Mathf.Sin(angle);
 			LeanTween.move(spark.gameObject, new Vector3(pos.x + x, pos.y + y, pos.z), 0.75f);
