@@ -58,10 +58,10 @@ public class EffectsContainer : MonoBehaviour
     public void showMud(Transform t)
     {
         var newmud = Instantiate(mud) as Transform;
-        var v = t.position;
-        v.y = -0.48f;
-        v.z = 1.15f;
-        newmud.position = v;
+        var pos = t.position;
+        pos.y = -0.48f;
+        pos.z = 1.15f;
+        newmud.position = pos;
         newmud.parent = t.parent;
     }
 
@@ -74,10 +74,10 @@ public class EffectsContainer : MonoBehaviour
     public void showHarpySmoke(float x)
     {
         smoke.gameObject.SetActive(true);
-        var v = smoke.position;
-        v.x = x;
-        v.y = 0.33f;
-        smoke.position = v;
+        var pos = smoke.position;
+        pos.x = x;
+        pos.y = 0.33f;
+        smoke.position = pos;
         smoke.FindChild("smoke1").GetComponent<tk2dSpriteAnimator>().Play("smoke");
         smoke.FindChild("smoke2").GetComponent<tk2dSpriteAnimator>().PlayFromFrame(0);
         smoke.FindChild("smoke1").GetComponent<tk2dSpriteAnimator>().AnimationCompleted = hideHarpySmoke;
@@ -86,9 +86,9 @@ public class EffectsContainer : MonoBehaviour
     public void showDragonLight(int freepos)
     {
         boss8_light.gameObject.SetActive(true);
-        var v = boss8_light.transform.position;
-        v.x = Game.left + 1.28f * freepos + 0.32f;
-        boss8_light.transform.position = v;
+        var pos = boss8_light.transform.position;
+        pos.x = Game.left + 1.28f * freepos + 0.32f;
+        boss8_light.transform.position = pos;
         boss8_light.GetComponent<Boss8LightBehaviour>().show();
     }
 
@@ -97,9 +97,9 @@ public class EffectsContainer : MonoBehaviour
         for (int j = 0; j <= 10; j++)
         {
             var debris = Instantiate(armorDebris, Game.getPlayerPos(), Quaternion.identity) as Transform;
-            float cx = 10f * Mathf.Cos(36 * j * Mathf.Deg2Rad);
-            float cy = 10f * Mathf.Sin(36 * j * Mathf.Deg2Rad);
-            debris.rigidbody2D.AddForce(new Vector2(cy, cx));
+            float y = 10f * Mathf.Cos(36 * j * Mathf.Deg2Rad);
+            float x = 10f * Mathf.Sin(36 * j * Mathf.Deg2Rad);
+            debris.rigidbody2D.AddForce(new Vector2(x, y));
         }
     }
 
@@ -151,7 +151,6 @@ public class EffectsContainer : MonoBehaviour
 
     private void removeWormDebris(object d)
     {
-        var w = (GameObject)d;
-        Destroy(w);
+        Destroy((GameObject)d);
     }
 }
