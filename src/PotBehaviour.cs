@@ -73,14 +73,14 @@ public class PotBehaviour : EnemyBehaviour
 	private void onAttackComplete(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2)
 	{
 		
-		Vector3 _pos = transform.position;
-   		_pos.y -= 0.1f;
+		Vector3 pos = transform.position;
+   		pos.y -= 0.1f;
 
-        Transform sot = (Transform)Instantiate(shot, _pos, Quaternion.identity);
+        Transform acid = (Transform)Instantiate(shot, pos, Quaternion.identity);
 
-        AcidShotBehaviour bot = sot.gameObject.AddComponent<AcidShotBehaviour>();
-        bot.direction.x = 0;
-        bot.direction.y = -1;
+        AcidShotBehaviour acidShot = acid.gameObject.AddComponent<AcidShotBehaviour>();
+        acidShot.direction.x = 0;
+        acidShot.direction.y = -1;
 
         anim.Play("idle");
 
