@@ -20,14 +20,14 @@ public class SparkleBehaviour : AbstractMoveEntity
 
 	void init() 
 	{		
-        PlayerManager bar = PlayerManager.Instance;
-        string e = "sparkle_small";
-        if (bar.slayin > 99 && !this.fromArrow)
+        PlayerManager playerManager = PlayerManager.Instance;
+        string clip = "sparkle_small";
+        if (playerManager.slayin > 99 && !this.fromArrow)
         {
-		    e = "sparkle_large";
+		    clip = "sparkle_large";
         }
         
-		this.GetComponent<tk2dSpriteAnimator>().PlayFromFrame(e, 0);
+		this.GetComponent<tk2dSpriteAnimator>().PlayFromFrame(clip, 0);
 		this.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = this.onComplete;
 		renderer.enabled = true;
 
