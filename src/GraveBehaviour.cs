@@ -51,10 +51,10 @@ public class GraveBehaviour : EnemyBehaviour
 		Transform s = Instantiate(shot, p, Quaternion.identity) as Transform;
 		s.parent = transform.parent;
 
-		SkullShotBehaviour shot_effect = s.gameObject.AddComponent<SkullShotBehaviour>();
+		SkullShotBehaviour skullShot = s.gameObject.AddComponent<SkullShotBehaviour>();
 
-		shot_effect.direction.x = transform.localScale.x;
-		shot_effect.direction.y = 0;
+		skullShot.direction.x = transform.localScale.x;
+		skullShot.direction.y = 0;
 
 		shotCount -= 1;
 
