@@ -57,8 +57,8 @@ public class GhostSpawner : AbstractSpawner
     {
 
         base.place(transform);
-        Vector3 pp = Game.getPlayerPos();
-        int dir = pp.x > 0 ? -1 : 1;
+        Vector3 playerPos = Game.getPlayerPos();
+        int dir = playerPos.x > 0 ? -1 : 1;
 
         Vector3 s = transform.localScale;
         s.x *= -dir;

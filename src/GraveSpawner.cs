@@ -58,18 +58,18 @@ public class GraveSpawner : AbstractSpawner
     {
         base.place(transform);
 
-        float pp = Game.getPlayerPos().x;
-        int dir = pp < 0 ? 1 : -1;
+        float playerX = Game.getPlayerPos().x;
+        int dir = playerX < 0 ? 1 : -1;
 
         Vector3 s = transform.localScale;
         s.x *= -dir;
         transform.localScale = s;
 
-        float dz = GameObject.Find("Background-grass").transform.position.z;
+        float grassZ = GameObject.Find("Background-grass").transform.position.z;
         transform.position = new Vector3(
             (Game.right - 0.16f) * dir,
             -.16f,
-            dz + 0.1f);
+            grassZ + 0.1f);
 
     }
 

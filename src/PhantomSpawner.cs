@@ -59,8 +59,8 @@ public class PhantomSpawner : AbstractSpawner
     {
         base.place(transform);
 
-        Vector3 pp = Game.getPlayerPos();
-        int dir = pp.x > 0 ? -1 : 1;
+        Vector3 playerPos = Game.getPlayerPos();
+        int dir = playerPos.x > 0 ? -1 : 1;
 
         transform.position = new Vector3(
             (Game.right - 0.16f) * dir,
