@@ -49,9 +49,9 @@ public class NightmareBehaviour : EnemyBehaviour
 		anim.AnimationEventTriggered = onTrigger;
 	}
 
-	private void onTrigger(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2, int arg3)
+	private void onTrigger(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2, int frame)
 	{
-		if (arg3 != 3)
+		if (frame != 3)
 		{
 			hornCollider.center = new Vector2(0.468f, 0.058f);
 		}
