@@ -16,13 +16,13 @@ public class ChestControl : AbstractMoveEntity {
 		transform.name = "chest";
 	}
 
-	IEnumerator startSpawn() {
+	IEnumerator destroyLater() {
 		yield return new WaitForSeconds (5);
 		Destroy(gameObject);
 	}
 
 	void removeChest(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2) {
-		StartCoroutine(startSpawn());
+		StartCoroutine(destroyLater());
 		transform.renderer.enabled = false;
 	}
 
@@ -99,10 +99,10 @@ public class ChestControl : AbstractMoveEntity {
 			direction.y = 0;
 			Collider2D[] ccols = Physics2D.OverlapCircleAll(new Vector2(transform.position.x, transform.position.y), getHalfWidth());
 			foreach (Collider2D col in ccols) {
-				WeaponHandler other = col.GetComponent<WeaponHandler>();
-				ShotBehaviour sb = col.GetComponent<ShotBehaviour>();
+				WeaponHandler weapon = col.GetComponent<WeaponHandler>();
+				ShotBehaviour shot = col.GetComponent<ShotBehaviour>();
 
-				if (other || (sb && sb.isPlayerShot)) {
+				if (weapon || (shot && shot.isPlayerShot)) {
 					open();
 					break;
 				}
