@@ -107,14 +107,14 @@ public class EnemyManager : AbstractBehavior
 		}
 	}
 
-	private Transform spawnEnemy(Transform _enemy)
+	private Transform spawnEnemy(Transform prefab)
 	{
-		return spawnEnemy(_enemy, true);
+		return spawnEnemy(prefab, true);
 	}
 
-	private Transform spawnEnemy(Transform _enemy, bool count)
+	private Transform spawnEnemy(Transform prefab, bool count)
 	{
-		Transform enemy = Instantiate(_enemy) as Transform;
+		Transform enemy = Instantiate(prefab) as Transform;
 		enemy.parent = gameObject.transform;
 		if (count)
 		{
@@ -264,8 +264,7 @@ public class EnemyManager : AbstractBehavior
 				
 				GameObject warning = EffectsContainer.Instance.bossWarning.gameObject;
 				warning.SetActive(true);
-				tk2dUIAudioManager uiaudio = tk2dUIAudioManager.Instance;
-				uiaudio.AudioSrc.time = 0;
+				tk2dUIAudioManager.Instance.AudioSrc.time = 0;
 				
 				StartCoroutine(spawnBoss());
 				
