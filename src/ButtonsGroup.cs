@@ -189,7 +189,7 @@ public class ButtonsGroup : AbstractView {
 			    break;
 		}
 		
-		ScreenManager.loadScene("titleScreen");
+		ScreenManager.loadScene(ScreenManager.TITLE);
         SoundManager.PlaySound(FindObjectOfType<OptionsAudio>().fameBlip);
 	}
     

@@ -133,7 +133,7 @@ public class CharacterView : AbstractView {
 
 	void exit() {
 		SoundManager.PlaySound(FindObjectOfType<CharselectAudio>().coinPickup);
-		ScreenManager.loadScene("titleScreen");
+		ScreenManager.loadScene(ScreenManager.TITLE);
 	}
 
 	public void unlock(string hero) {

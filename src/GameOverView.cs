@@ -40,7 +40,7 @@ public class GameOverView : AbstractView {
 	public override void onUpdate(){
 		base.onUpdate();
 		if(exitOnClick && Input.GetMouseButtonDown(0)){
-			ScreenManager.loadScene("titleScreen");
+			ScreenManager.loadScene(ScreenManager.TITLE);
 		}
 
 		if(--showQuestTimer==0){

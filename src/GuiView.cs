@@ -84,15 +84,15 @@ public class GuiView : AbstractView {
 	}
 
 	public void restartGame(){
-		ScreenManager.loadScene("characterSelect");
+		ScreenManager.loadScene(ScreenManager.CHAR_SELECT);
 	}
 
 	public void exitGame(){	
-			ScreenManager.loadScene("titleScreen");
+			ScreenManager.loadScene(ScreenManager.TITLE);
 	}
 
 	public void exitToTavern(){
-			ScreenManager.loadScene("tavern");
+			ScreenManager.loadScene(ScreenManager.TAVERN);
 	}
 
 	public void updateBar(int value, string barname){				

@@ -82,7 +82,7 @@ public class InstructionPopup : AbstractView {
 					Game.customWeapon = 0;
 				}
 
-				ScreenManager.loadScene("gamescene");
+				ScreenManager.loadScene(ScreenManager.GAME);
 			}
 		}
 	}

@@ -41,7 +41,7 @@ public class MainGroupBehaviour : AbstractView
         
 	    ScreenManager.alignBottomLeft( transform.FindChild("btnOptions"), 0.04f, 0.04f);
 
-        if (ScreenManager.getPrevScene() == "characterSelect") {
+        if (ScreenManager.getPrevScene() == ScreenManager.CHAR_SELECT) {
             showSelectMode();
         } else if (Game.RateCounter == 0) {
             SpriteUtil.enableUI(false);
@@ -118,12 +118,12 @@ public class MainGroupBehaviour : AbstractView
 
 	private void showTavern() {
 		SoundManager.PlaySound(SoundManager.TitleAudio.menuSelect);
-		ScreenManager.loadScene("tavern");
+		ScreenManager.loadScene(ScreenManager.TAVERN);
 	}
 	
 	private void showGrave() {
 		SoundManager.PlaySound(SoundManager.TitleAudio.menuSelect);
-		ScreenManager.loadScene("graveyard");
+		ScreenManager.loadScene(ScreenManager.GRAVE);
 	}
 	
 	private void showOptions() {

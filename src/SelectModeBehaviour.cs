@@ -31,7 +31,7 @@ public class SelectModeBehaviour : AbstractView {
 		Game.levelForRestart = 1;	
 		Game.isAdvanced = false;
 		Game.isBossRush = false;
-		ScreenManager.loadScene("characterSelect");
+		ScreenManager.loadScene(ScreenManager.CHAR_SELECT);
 	}
 
 	private void startAdvanced() {
@@ -39,7 +39,7 @@ public class SelectModeBehaviour : AbstractView {
 		Game.levelForRestart = 80;	
 		Game.isAdvanced = true;
 		Game.isBossRush = false;
-		ScreenManager.loadScene("characterSelect");
+		ScreenManager.loadScene(ScreenManager.CHAR_SELECT);
 	}
 
 	private void startBossRush() {
@@ -47,7 +47,7 @@ public class SelectModeBehaviour : AbstractView {
 		Game.isAdvanced = false;
 		Game.levelForRestart = 0;
 		Game.isBossRush = true;
-		ScreenManager.loadScene("characterSelect");
+		ScreenManager.loadScene(ScreenManager.CHAR_SELECT);
 	}
 	
 	public void show() {

@@ -12,10 +12,10 @@ public class TavernView : MonoBehaviour {
         ScreenManager.alignTopLeft (transform.FindChild ("btnExitTop") );
         knight = transform.FindChild("knight");
         
-        if (ScreenManager.getPrevScene() == "graveyard") {
+        if (ScreenManager.getPrevScene() == ScreenManager.GRAVE) {
             positionKnight(-2.58f, -2.27f, -1);
         }
-        if (ScreenManager.getPrevScene() == "characterSelect") {
+        if (ScreenManager.getPrevScene() == ScreenManager.CHAR_SELECT) {
             openBard();
         }
                 
@@ -70,10 +70,10 @@ public class TavernView : MonoBehaviour {
     }
     
     private void openVeteran() {
-        ScreenManager.loadScene("graveyard");
+        ScreenManager.loadScene(ScreenManager.GRAVE);
     }
     private void exit() {
-        ScreenManager.loadScene("titleScreen");
+        ScreenManager.loadScene(ScreenManager.TITLE);
     }
     
     
