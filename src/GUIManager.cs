@@ -132,13 +132,12 @@ public class GUIManager:MonoBehaviour{
 		}
 	}
 
-	void showMountHealth(int _health){
-		if(_health<1){
+	void showMountHealth(int health){
+		if(health<1){
 			mountHealth.renderer.enabled=false;
 		}else{
 			mountHealth.renderer.enabled=true;
-			tk2dSpriteAnimator t = mountHealth.GetComponent<tk2dSpriteAnimator>();
-			t.SetFrame(_health-1);
+			mountHealth.GetComponent<tk2dSpriteAnimator>().SetFrame(health-1);
 		}
 	}
 
@@ -158,9 +157,9 @@ public class GUIManager:MonoBehaviour{
 		Game.playerControl().setInvincible();
 		store_popup.gameObject.SetActive(false);
 		isStoreOpened=false;
-		MerchantControl m = FindObjectOfType<MerchantControl>();
-		if(m){
-			Destroy(m.gameObject);
+		MerchantControl merchant = FindObjectOfType<MerchantControl>();
+		if(merchant){
+			Destroy(merchant.gameObject);
 		}
 	}
 
@@ -168,16 +167,16 @@ public class GUIManager:MonoBehaviour{
 
 		SpriteUtil.enableUI(false);
 
-		GameObject ghos=EffectsContainer.Instance.ghost.gameObject;
-		ghos.SetActive(true);
-		Vector3 v=ghos.transform.position;
-		v.y=-1f;
-		v.x=Game.playerControl().transform.position.x;
-		ghos.transform.position=v;
+		GameObject ghost=EffectsContainer.Instance.ghost.gameObject;
+		ghost.SetActive(true);
+		Vector3 pos=ghost.transform.position;
+		pos.y=-1f;
+		pos.x=Game.playerControl().transform.position.x;
+		ghost.transform.position=pos;
 
-		ghos.GetComponent<tk2dSpriteAnimator>().Play(Game.player);
-		 iTween.MoveTo(ghos, iTween.Hash("path", new Vector3[] { 
-            new Vector3(v.x+0.5f, v.y+2, v.z), new Vector3(v.x-0.5f, v.y+4, v.z)},
+		ghost.GetComponent<tk2dSpriteAnimator>().Play(Game.player);
+		 iTween.MoveTo(ghost, iTween.Hash("path", new Vector3[] { 
+            new Vector3(pos.x+0.5f, pos.y+2, pos.z), new Vector3(pos.x-0.5f, pos.y+4, pos.z)},
             "time", 5f,"oncomplete", "onMoveComplete",
              "oncompletetarget", gameObject));
 
@@ -192,9 +191,7 @@ public class GUIManager:MonoBehaviour{
 			showGameOver();		
 		}
 
-		tk2dUIAudioManager em = tk2dUIAudioManager.Instance;
-
-		em.AudioSrc.time = 0f;
+		tk2dUIAudioManager.Instance.AudioSrc.time = 0f;
 
 		SoundManager.PlayLoopSound(SoundManager.GameAudio.gameOver);
 
@@ -271,8 +268,7 @@ public class GUIManager:MonoBehaviour{
 	}
 
 	void collectCoin(CoinBehaviour script){
-		int type=script.Type;
-		if(type==13){
+		if(script.Type==CoinBehaviour.FAME_POINT){
 			Game.showFinalText=true;
 			SpriteUtil.enableUI(false);	
 			FindObjectOfType<MoveButtonsBehaviour>().enableBtn("jump_btn",true);
