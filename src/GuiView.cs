@@ -27,12 +27,11 @@ public class GuiView : AbstractView {
 		visible("time_bg", Game.isBossRush);
 
 		//xperia x10 mini pro screen(320x240)
-		float t = ((float)Screen.width)/((float)Screen.height);
+		float aspect = (float)Screen.width/Screen.height;
 
 		//display center of screen for x10 mini pro
-		if(t<=1.50){			
-			tk2dCamera tk1 = FindObjectOfType<tk2dCamera>();
-			tk1.nativeResolutionWidth=960;
+		if(aspect<=1.50){			
+			FindObjectOfType<tk2dCamera>().nativeResolutionWidth=960;
 			transform.FindChild("skin").FindChild("left_ext").renderer.enabled=false;
 			transform.FindChild("skin").FindChild("right_ext").renderer.enabled=false;
 
@@ -40,7 +39,7 @@ public class GuiView : AbstractView {
 			ov.x=0f;
 			transform.FindChild("skin").localPosition=ov;		
 		}
-		Debug.Log(t);		
+		Debug.Log(aspect);		
 		
 		AdManager.initCharselect(ad_popup.gameObject);
 		AdManager.testAd();		
@@ -49,9 +48,9 @@ public class GuiView : AbstractView {
 	public override void onUpdate(){
 		base.onUpdate();
 		if(Input.GetKeyDown(KeyCode.Escape)){
-			PauseView p = FindObjectOfType<PauseView>();
-			if(p!=null){
-				if(p.isConfirmShow){
+			PauseView pause = FindObjectOfType<PauseView>();
+			if(pause!=null){
+				if(pause.isConfirmShow){
 					exitConfirm();
 					GUIManager.backBtnCd=0;
 				}else{
@@ -112,8 +111,7 @@ public class GuiView : AbstractView {
 	}
 
 	public void changeColor(int armorlevel, string barname){
-		GameObject gameobject = GameObject.Find(barname);
-		gameobject.GetComponent< tk2dSprite >().SetSprite("lifebar_armor_lvl01");
+		GameObject.Find(barname).GetComponent< tk2dSprite >().SetSprite("lifebar_armor_lvl01");
 	}
 
 	void refillLife(){
