@@ -6,11 +6,11 @@ public class MoveButtonsBehaviour : MonoBehaviour {
 	TypeWriterText typeWriterText;
 	// Use this for initialization
 	void Start () {
-		float t = ((float)Screen.width)/((float)Screen.height);
+		float aspect = (float)Screen.width/Screen.height;
 		btnLeft = transform.FindChild("left_btn");
 		btnRight = transform.FindChild("right_btn");
 		btnRight.GetComponent< OverButton >().setDownState();
-		if(t<=1.50 && PrefsManager.getControls()==1){
+		if(aspect<=1.50 && PrefsManager.getControls()==1){
 
 			setX(transform.FindChild("jump_btn"), 2.52f);
 			setX(btnLeft,-3.6f);
@@ -19,7 +19,7 @@ public class MoveButtonsBehaviour : MonoBehaviour {
 
 		if(PrefsManager.getControls()!=1){
 			setX(transform.FindChild("jump_btn"), -3.4f);
-			if(t<=1.50){
+			if(aspect<=1.50){
 				 setX(transform.FindChild("jump_btn"), -2.33f);
 			}
 			setX(btnLeft,2f);
@@ -70,16 +70,16 @@ public class MoveButtonsBehaviour : MonoBehaviour {
 		rightPressed=false;
 	}
 
-	public void enableBtn(string btn, bool flag){
-		transform.FindChild(btn).GetComponent< tk2dUIItem >().enabled=flag;
+	public void enableBtn(string btn, bool isEnabled){
+		transform.FindChild(btn).GetComponent< tk2dUIItem >().enabled=isEnabled;
 
 
 	}
 
-	void setX(Transform btn, float s){
+	void setX(Transform btn, float x){
 
 		Vector3 v = btn.position;
-		v.x=s;
+		v.x=x;
 		btn.position=v;
 	}
 
