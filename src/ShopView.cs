@@ -92,7 +92,7 @@ public class ShopView : AbstractView {
 		
 		foreach(Item item in items) {
             basePos.x = -3.8f + (item.id - 1) % 4 * 1.5f;
-            basePos.y = 1.8f - Mathf.Floor(float.Parse((item.id - 1) + "") / 4) * 1.7f;
+            basePos.y = 1.8f - Mathf.Floor((item.id - 1) / 4f) * 1.7f;
             basePos.z -= 0.01f;
             Transform clone = Instantiate(slot, basePos, Quaternion.identity) as Transform;
             clone.parent = content;
@@ -127,17 +127,17 @@ public class ShopView : AbstractView {
             
             if (s == SHOP_TAYLOR) {
                 if (item.id == PrefsManager.getSkin()) {
-                    Transform tt = content.FindChild("equipped_skin");
+                    Transform marker = content.FindChild("equipped_skin");
                     
                     basePos.y-= 0.1f;
-                    tt.position = basePos;
+                    marker.position = basePos;
                 }
                 
                 if (item.id == PrefsManager.getBgSound()) {
-                    Transform tt = content.FindChild("equipped_music");
+                    Transform marker = content.FindChild("equipped_music");
                     
                     basePos.y-= 0.1f;
-                    tt.position = basePos;
+                    marker.position = basePos;
                 }
             }
             clone.gameObject.GetComponent<tk2dUIItem>().OnClickUIItem += clickSlot;
@@ -147,7 +147,7 @@ public class ShopView : AbstractView {
 	
 	private void Update() {
 	    if (currentShop == SHOP_TAYLOR || currentShop == SHOP_GRAVEDIGGER) {
-            if ((scroll)) {
+            if (scroll) {
                 arrowUp.renderer.enabled = scroll.Value > 0;
                 arrowDown.renderer.enabled = scroll.Value < 1;
             }
@@ -158,15 +158,14 @@ public class ShopView : AbstractView {
         }
 	}
 	
-	private void disableBuyBtn(bool flag) {
+	private void disableBuyBtn(bool disabled) {
         Transform btnEquip = shop.FindChild("btnEquip");
-        tk2dUIItem buyBtn = btnEquip.GetComponent<tk2dUIItem>();
             
-        buyBtn.enabled = !flag;
+        btnEquip.GetComponent<tk2dUIItem>().enabled = !disabled;
         
-        btnEquip.FindChild("ButtonGraphic").renderer.enabled = !flag;
+        btnEquip.FindChild("ButtonGraphic").renderer.enabled = !disabled;
             
-        btnEquip.GetComponent<tk2dUIUpDownButton>().downStateGO.SetActive(flag);
+        btnEquip.GetComponent<tk2dUIUpDownButton>().downStateGO.SetActive(disabled);
 	}
 	
 	private void clickSlot(tk2dUIItem btn) {
@@ -219,8 +218,8 @@ public class ShopView : AbstractView {
         gameObject.SetActive(false);
         SoundManager.PlaySound(SoundManager.TavernAudio.shopExit);
         
-        int quant = GameModel.GetInstance().tavern.getList(currentShop.ToString()).Count;
-        for (int i = 1; i <= quant; i++) {
+        int count = GameModel.GetInstance().tavern.getList(currentShop.ToString()).Count;
+        for (int i = 1; i <= count; i++) {
             Destroy(content.FindChild("item" + i).gameObject);
         }
         
@@ -252,13 +251,11 @@ public class ShopView : AbstractView {
         if (selectedItem.id >= 3) {
             Game.Skin = selectedItem.id;
             
-            Transform tt = content.FindChild("equipped_skin");
-            tt.position = cursor.position;
+            content.FindChild("equipped_skin").position = cursor.position;
             
             game.achievement.buySkin();
         } else {
-            Transform tt = content.FindChild("equipped_music");
-            tt.position = cursor.position;
+            content.FindChild("equipped_music").position = cursor.position;
             
             game.achievement.complete("YOUR_ACHIEVEMENT_ID_BUY_BG_SOUND");
             PrefsManager.saveBgSound(selectedItem.id);
@@ -312,13 +309,13 @@ public class ShopView : AbstractView {
             selectedItem.setSold();
             Transform shop = transform.FindChild("shop" + currentShop);
             
-            Transform slot = shop.FindChild("ScrollableArea").FindChild("Content")
+            Transform soldSlot = shop.FindChild("ScrollableArea").FindChild("Content")
                 .FindChild("item" + selectedItem.id);
                 
-            slot.FindChild("ButtonGraphic").gameObject.GetComponent<tk2dSlicedSprite>()
+            soldSlot.FindChild("ButtonGraphic").gameObject.GetComponent<tk2dSlicedSprite>()
                 .SetSprite("merchant_slot_icon_soldout");
                 
-	        slot.FindChild("new_badge").renderer.enabled = false;
+	        soldSlot.FindChild("new_badge").renderer.enabled = false;
 	
             
             if (currentShop == SHOP_TAYLOR) {
