@@ -38,9 +38,9 @@ public class AbstractView : MonoBehaviour
 	{
 		onUpdate();
 	}
-    protected void visible(string child, bool b)
+    protected void visible(string child, bool shown)
     {
-        this.transform.FindChild(child).renderer.enabled = b;
+        this.transform.FindChild(child).renderer.enabled = shown;
     }
 
     protected void updateText(string textname, string newvalue)
