@@ -97,8 +97,7 @@ public class CharacterView : AbstractView {
 			selectedCharacter = btn.name;
 			Game.player = selectedCharacter;
 			GameObject.Find("gradient").GetComponent<tk2dSprite>().SetSprite("gradient_bg_" + selectedCharacter);
-			tk2dSprite sprite = GameObject.Find("bar").GetComponent<tk2dSprite>();
-			sprite.SetSprite("bar_" + selectedCharacter);
+			GameObject.Find("bar").GetComponent<tk2dSprite>().SetSprite("bar_" + selectedCharacter);
 			iTween.MoveFrom(info.gameObject, iTween.Hash("x", 10, "speed", 50));
 			tk2dSprite spriteInfo = info.GetComponent<tk2dSprite>();
 			if (FindObjectOfType<QuestView>() != null) {
