@@ -27,8 +27,8 @@ public class GameOverView : AbstractView {
 	}
 
 
-	private void onFPChange(int v){
-		updateText("lblFamePoints", v.ToString());
+	private void onFPChange(int famePoints){
+		updateText("lblFamePoints", famePoints.ToString());
 	}
 
 	void showQuests(){
@@ -73,8 +73,8 @@ public class GameOverView : AbstractView {
 		if(Game.RateCounter>0){
 			Game.RateCounter--;
 		}
-		int i = PlayerPrefs.GetInt(AdManager.GAME_OVER, 0);
-		PlayerPrefs.SetInt(AdManager.GAME_OVER, i+1);
+		int gameOvers = PlayerPrefs.GetInt(AdManager.GAME_OVER, 0);
+		PlayerPrefs.SetInt(AdManager.GAME_OVER, gameOvers+1);
 		gameObject.SetActive(true);
 		transform.FindChild("lblGameOver").gameObject.SetActive(true);
 		GameObject lblGameOver = transform.FindChild("lblGameOver").gameObject;
@@ -110,9 +110,9 @@ public class GameOverView : AbstractView {
 		yield return new WaitForSeconds (0.005f);
 		starManager.starExplosion( new Vector3(3.5f,2.3f,-4f), 3f,10);
 
-		int r = quests.getQuestByPos(i).getRank();
+		int rank = quests.getQuestByPos(i).getRank();
 
-		int sum=r*(r+1)/2*50;
+		int sum=rank*(rank+1)/2*50;
 		GameModel.GetInstance().player.debitFM(sum);
 		updateText("lblAddedFP","+"+sum);
 		visible("lblAddedFP",true);
