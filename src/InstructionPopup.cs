@@ -21,7 +21,7 @@ public class InstructionPopup : AbstractView {
 		updateText("line4", locale.textByKey("how_to_play_line4"));
 		updateImage("instruction_img1", "instructions_" + Game.player + "01");
 		updateImage("instruction_img2", "instructions_" + Game.player + "02");
-		var arrowl = new System.Collections.Generic.Dictionary<string, float>() { 
+		var arrowLeftX = new System.Collections.Generic.Dictionary<string, float>() { 
 			{"en", -1.57f},
 			{"fr", -1.42f}, 
 			{"ge", -1.88f},
@@ -29,7 +29,7 @@ public class InstructionPopup : AbstractView {
 			{"pt", -1.18f},
 			{"sp", -1.45f}
 		};
-		var arrowr = new System.Collections.Generic.Dictionary<string, float>() { 
+		var arrowRightX = new System.Collections.Generic.Dictionary<string, float>() { 
 			{"en", -0.56f},
 			{"fr", -0.6f}, 
 			{"ge", -0.88f},
@@ -37,13 +37,13 @@ public class InstructionPopup : AbstractView {
 			{"pt", -0.43f},
 			{"sp", -0.7f}
 		};
-		alignArrow("arrow_l", arrowl[locale.CurrentLocale]);
-		alignArrow("arrow_r", arrowr[locale.CurrentLocale]);
+		alignArrow("arrow_l", arrowLeftX[locale.CurrentLocale]);
+		alignArrow("arrow_r", arrowRightX[locale.CurrentLocale]);
 	}
 
-	void alignArrow(string arrow, float f) {
+	void alignArrow(string arrow, float x) {
 		Vector3 position = transform.FindChild(arrow).position;
-		position.x = f;
+		position.x = x;
 		transform.FindChild(arrow).position = position;
 	}
 
