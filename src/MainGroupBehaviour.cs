@@ -14,8 +14,7 @@ public class MainGroupBehaviour : AbstractView
 
 	private void Start ()
 	{
-	    TrackedBundleVersion v = new TrackedBundleVersion();
-	    transform.FindChild("buildversion").GetComponent<tk2dTextMesh>().text = "v" + v.current.version;
+	    transform.FindChild("buildversion").GetComponent<tk2dTextMesh>().text = "v" + new TrackedBundleVersion().current.version;
 	
 		Game.Skin = PrefsManager.getSkin();
 		Game.PauseOnLevelUp = PrefsManager.getPauseLevel() == 1;
@@ -28,11 +27,11 @@ public class MainGroupBehaviour : AbstractView
 
         waitForAuth = true;
 
-        Transform s = GameObject.Find ("score").transform;
-        tk2dTextMesh lblScore = s.FindChild("label").GetComponent<tk2dTextMesh>();
+        Transform score = GameObject.Find ("score").transform;
+        tk2dTextMesh lblScore = score.FindChild("label").GetComponent<tk2dTextMesh>();
         
         lblScore.text = "SCORE    " + PrefsManager.getLastScore();
-        ScreenManager.alignTopLeft(s);
+        ScreenManager.alignTopLeft(score);
         
         ScreenManager.alignBottomRight (transform.FindChild ("btnTwitter"), 0.04f, 0.04f);
         ScreenManager.alignBottomRight (transform.FindChild ("btnFacebook"), 0.04f, 1f);
@@ -79,9 +78,9 @@ public class MainGroupBehaviour : AbstractView
 		if(result.IsSuccess) {
 			Debug.Log("Connected!");
 			
-			ServerManager sm = FindObjectOfType<ServerManager>();
-			if (sm) {
-			    sm.loadFriendList();
+			ServerManager server = FindObjectOfType<ServerManager>();
+			if (server) {
+			    server.loadFriendList();
 			}
 			
 			LoadSaveManager.checkForSaves();
