@@ -11,7 +11,7 @@ public class Preview : MonoBehaviour {
 	
 	// Update is called once per frame
 	
-	private int __id;
+	private int itemId;
 	
 	void Update () {
 	    if (transform.renderer.enabled && Input.GetMouseButtonUp(0) || transform.renderer.enabled && Input.GetKeyDown (KeyCode.Escape)) {
@@ -19,7 +19,7 @@ public class Preview : MonoBehaviour {
 	        transform.FindChild("bg").renderer.enabled = false;
 	        
 	        StartCoroutine(waitFrame());
-	        if (__id < 3) {
+	        if (itemId < 3) {
 	            SoundManager.PlayLoopSound(SoundManager.TavernAudio.theme);
 	        }
 	        
@@ -34,7 +34,7 @@ public class Preview : MonoBehaviour {
         
         tk2dSprite sp = gameObject.GetComponent<tk2dSprite>();
         
-        __id = id;
+        itemId = id;
         
         if (id < 3) {
             if (id == 1) {
