@@ -37,21 +37,21 @@ public class StarManager : MonoBehaviour
 
     public Transform getSparkleFromQueue()
     {
-        Transform s = null;
+        Transform sparkle = null;
         foreach (Transform t in starsQueue)
         {
             if (t != null && !t.renderer.enabled)
             {
-                s = t;
+                sparkle = t;
                 break;
             }
         }
-        if (s == null)
+        if (sparkle == null)
         {
-            s = Instantiate(EffectsContainer.Instance.sparkle_small) as Transform;
-            starsQueue.Enqueue(s);
+            sparkle = Instantiate(EffectsContainer.Instance.sparkle_small) as Transform;
+            starsQueue.Enqueue(sparkle);
         }
-        return s;
+        return sparkle;
     }
 
     void Update()
@@ -111,10 +111,10 @@ public class StarManager : MonoBehaviour
             var newstar = Instantiate(star, pos, Quaternion.identity) as Transform;
             Destroy(newstar.GetComponent<FlyingStarEffect>());
 
-            var fws = newstar.gameObject.AddComponent<FireworkStar>();
-            fws.angle = Mathf.Deg2Rad * (i * 18);
-            fws.radius = radius;
-            fws.delay = delay;
+            var firework = newstar.gameObject.AddComponent<FireworkStar>();
+            firework.angle = Mathf.Deg2Rad * (i * 18);
+            firework.radius = radius;
+            firework.delay = delay;
         }
     }
 
