@@ -21,22 +21,22 @@ public class ButtonsGroup : AbstractView {
         currentSkin = PrefsManager.getSkin();
         
 		switch (locale.CurrentLocale) {
-			case "en":
+			case Locale.EN:
 				currentLang =  1;
 				break;
-			case "fr":
+			case Locale.FR:
 				currentLang =  2;
 				break;
-			case "ge":
+			case Locale.GE:
 				currentLang =  4;
 				break;
-			case "it":
+			case Locale.IT:
 				currentLang =  3;
 				break;
-			case "sp":
+			case Locale.SP:
 				currentLang =  5;
 				break;
-			case "pt":
+			case Locale.PT:
 				currentLang =  6;
 				break;
 		} 
@@ -170,22 +170,22 @@ public class ButtonsGroup : AbstractView {
 	private void clickExit() {
 		switch (currentLang) {
 			case 1:
-			    locale.CurrentLocale = "en";
+			    locale.CurrentLocale = Locale.EN;
 			    break;
 			case 2:
-			    locale.CurrentLocale = "fr";
+			    locale.CurrentLocale = Locale.FR;
 			    break;
 			case 4:
-			    locale.CurrentLocale = "ge";
+			    locale.CurrentLocale = Locale.GE;
 			    break;
 			case 3:
-			    locale.CurrentLocale = "it";
+			    locale.CurrentLocale = Locale.IT;
 			    break;
 			case 5:
-			    locale.CurrentLocale = "sp";
+			    locale.CurrentLocale = Locale.SP;
 			    break;
 			case 6:
-			    locale.CurrentLocale = "pt";
+			    locale.CurrentLocale = Locale.PT;
 			    break;
 		}
 		
