@@ -25,9 +25,9 @@ public class TavernView : MonoBehaviour {
 
     }
 
-    private void showShop ( int i) {
+    private void showShop ( int shopId) {
         shop_popup.gameObject.SetActive (true);
-        shop_popup.gameObject.GetComponent<ShopView>().showShop(i);
+        shop_popup.gameObject.GetComponent<ShopView>().showShop(shopId);
         gameObject.SetActive(false);
         FindObjectOfType<InitFamePoints>().positionInShop();
     }
