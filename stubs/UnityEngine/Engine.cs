@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine {
-	// The frame loop and the host's handle on it (see the team contract): one step is one frame of 1/60 s.
+	// The frame loop and the host's handle on it: one step is one frame of 1/60 s.
 	public static class Engine {
 		public static Action<string> log = Console.WriteLine;
 		internal static int nextId;
