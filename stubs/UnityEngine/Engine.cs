@@ -177,8 +177,8 @@ namespace UnityEngine {
 		// the most derived method of that name; with a value, the 1-parameter one if any, else the 0-parameter one (and back)
 		internal static MethodInfo method(Type type, string name, bool withValue) {
 			var key = (type, name, withValue);
-			MethodInfo found;
-			if (methods.TryGetValue(key, out found)) return found;
+			MethodInfo cached;
+			if (methods.TryGetValue(key, out cached)) return cached;
 			MethodInfo[] best = new MethodInfo[2];
 			for (Type t = type; t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
