@@ -72,8 +72,7 @@ public class tk2dSpriteAnimator : MonoBehaviour {
 
 	// a name missing from the library plays a 1-frame loop, so nothing breaks
 	tk2dSpriteAnimationClip clipNamed(string name) {
-		tk2dSpriteAnimationClip c = GetClipByName(name);
-		return c ?? new tk2dSpriteAnimationClip(name, 1, 1, tk2dSpriteAnimationClip.WrapMode.Loop);
+		return GetClipByName(name) ?? new tk2dSpriteAnimationClip(name, 1, 1, tk2dSpriteAnimationClip.WrapMode.Loop);
 	}
 
 	tk2dSpriteAnimationClip current() {
