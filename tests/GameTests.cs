@@ -22,7 +22,6 @@ public class GameTests {
 		return UnityEngine.Object.FindObjectsOfType<EnemyBehaviour>().Any(e => !e.isAlive() && e.defeatBy != null && e.defeatBy.StartsWith(by));
 	}
 
-
 	[Fact]
 	public void CharacterSelectShowsHeroesWarnsOfLockedOnesExplainsAndStartsTheRun() {
 		Play p = new Play().start(() => PlayerPrefs.SetString("locale", "fr"));
@@ -105,8 +104,8 @@ public class GameTests {
 
 	// The shots: the wizard's fire spell and the archer's arrow once bought, the ninja's shuriken from the start
 	[Theory]
-	[InlineData("wizard", 11, 1, 100, "spell")]
-	[InlineData("archer", 31, 3, 8, "arrow")]
+	[InlineData("wizard", WizardControl.SPELL_FIRE, 1, 100, "spell")]
+	[InlineData("archer", ArcherControl.ARROW, 3, 8, "arrow")]
 	[InlineData("ninja", 0, 1, 25, "ninjaspell")]
 	public void ShotsFlyAndSlay(string name, int item, int level, int jumpEvery, string shot) {
 		game(name, level);
@@ -248,7 +247,7 @@ public class GameTests {
 			EnemyBehaviour e = foes(f[0])[0];
 			e.affectedSpell = int.Parse(f[1]);
 			e.defeatBy = f[2];
-			if (e.affectedSpell == 18) e.froze(); else e.getDamage(null);
+			if (e.affectedSpell == WizardControl.SPELL_WHISPER) e.froze(); else e.getDamage(null);
 			Assert.Equal(i >= done, GameModel.GetInstance().quest.getItemById(id).isCompleteInGame());
 		}
 	}
