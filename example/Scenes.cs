@@ -113,17 +113,17 @@ public static partial class Scenes {
 
 		RatePopupManager r = add<RatePopupManager>("rate_popup");
 		m.ratePopup = r;
-		GameObject one = hidden("rate_popup/step1");
+		GameObject step1 = hidden("rate_popup/step1");
 		r.step01Popup = add<RatePopupInitialBehaviour>("rate_popup/step1");
 		text("rate_popup/step1/label");
 		text("rate_popup/step1/btnOk/label");
-		button("rate_popup/step1/btnOk", one, "pressOK");
-		GameObject two = hidden("rate_popup/step2");
+		button("rate_popup/step1/btnOk", step1, "pressOK");
+		GameObject step2 = hidden("rate_popup/step2");
 		r.step02Popup = add<RatePopupBehaviour>("rate_popup/step2");
 		text("rate_popup/step2/label");
 		foreach (string[] b in new[] { new[] { "btnRate", "rateGame" }, new[] { "btnLater", "rateLater" }, new[] { "btnCancel", "rateCancel" } }) {
 			text("rate_popup/step2/" + b[0] + "/label");
-			button("rate_popup/step2/" + b[0], two, b[1]);
+			button("rate_popup/step2/" + b[0], step2, b[1]);
 		}
 	}
 
