@@ -15,9 +15,9 @@ public static partial class Scenes {
 		List<tk2dSpriteAnimationClip> l = new List<tk2dSpriteAnimationClip>();
 		foreach (string c in names.Split(' ')) {
 			string[] p = c.Split('@');
-			tk2dSpriteAnimationClip k = new tk2dSpriteAnimationClip(p[0].TrimEnd('!'), 6, 12, p[0].EndsWith("!") ? Mode.Once : Mode.Loop);
-			if (p.Length > 1) k.eventFrames = Array.ConvertAll(p[1].Split(','), int.Parse);
-			l.Add(k);
+			tk2dSpriteAnimationClip clip = new tk2dSpriteAnimationClip(p[0].TrimEnd('!'), 6, 12, p[0].EndsWith("!") ? Mode.Once : Mode.Loop);
+			if (p.Length > 1) clip.eventFrames = Array.ConvertAll(p[1].Split(','), int.Parse);
+			l.Add(clip);
 		}
 		tk2dSpriteAnimator a = add<tk2dSpriteAnimator>(path);
 		a.Library = new tk2dSpriteAnimation(l.ToArray());
@@ -164,9 +164,9 @@ public static partial class Scenes {
 		GameObject pause = hidden("pause_popup");
 		add<PauseView>("pause_popup");
 		hidden("pause_popup/confirm");
-		string[][] pb = { new[] { "popup/btnResume", "hidePause" }, new[] { "popup/btnRestart_lg", "showConfirm" },
+		string[][] pauseButtons = { new[] { "popup/btnResume", "hidePause" }, new[] { "popup/btnRestart_lg", "showConfirm" },
 			new[] { "popup/btnExit_lg", "showConfirm" }, new[] { "confirm/btnYes", "acceptConfirm" }, new[] { "confirm/btnNo", "exitConfirm" } };
-		foreach (string[] b in pb) {
+		foreach (string[] b in pauseButtons) {
 			button("pause_popup/" + b[0], b[1] == "hidePause" ? game : gui, b[1]);
 			text("pause_popup/" + b[0] + "/label", b[0].Substring(b[0].IndexOf("btn") + 3).Replace("_lg", "").ToUpper());
 		}
@@ -444,12 +444,12 @@ public static partial class Scenes {
 		add<StarManager>("stars");
 
 		// the move buttons (touch areas with up and down art) and the pause button
-		GameObject mb = obj("buttons");
+		GameObject moveButtons = obj("buttons");
 		string[][] moves = { new[] { "left_btn", "doLeft", "" }, new[] { "right_btn", "doRight", "" }, new[] { "jump_btn", "doJump", "jumpUp" } };
 		for (int i = 0; i < 3; i++) {
 			string b = "buttons/" + moves[i][0];
 			obj(b, i < 2 ? -3.6f + 1.54f * i : 2.52f, -2.2f);
-			tk2dUIItem u = button(b, mb, "", 1.2f, 1.2f);
+			tk2dUIItem u = button(b, moveButtons, "", 1.2f, 1.2f);
 			u.SendMessageOnDownMethodName = moves[i][1];
 			u.SendMessageOnUpMethodName = moves[i][2];
 			sprite(b + "/ButtonGraphic", moves[i][0]);
