@@ -267,8 +267,7 @@ public static partial class Scenes {
 
 		CoinManager cm = add<CoinManager>("game/coins");
 		add<CoinBehaviour>("coin");
-		tk2dSpriteAnimator ca = clips("coin", "silver gold fame_points pickup_items points_fp points_items points_coins", 0.08f, 0.08f);
-		foreach (tk2dSpriteAnimationClip c in ca.Library.clips) c.frameCount = 10;
+		foreach (tk2dSpriteAnimationClip c in clips("coin", "silver gold fame_points pickup_items points_fp points_items points_coins", 0.08f, 0.08f).Library.clips) c.frameCount = 10;
 		hitbox("coin", 0.2f, 0.2f);
 		add<Rigidbody2D>("coin");
 		cm.coin = asset("coin");
