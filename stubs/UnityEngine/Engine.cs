@@ -222,9 +222,9 @@ namespace UnityEngine {
 			}
 			foreach (Component c in s.comps) {
 				if (c is Transform) continue;
-				Component n = (Component)Activator.CreateInstance(c.GetType(), true);
-				g.attach(n);
-				map[c] = n;
+				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				g.attach(copy);
+				map[c] = copy;
 			}
 			foreach (Transform c in s.transform.children) copyTree(c.gameObject, t, map, made);
 			return g;
@@ -262,8 +262,8 @@ namespace UnityEngine {
 
 		static object remap(object v, Dictionary<Object, Object> map) {
 			Object o = v as Object;
-			Object n;
-			if ((object)o != null) return map.TryGetValue(o, out n) ? n : o;
+			Object copy;
+			if ((object)o != null) return map.TryGetValue(o, out copy) ? copy : o;
 			if (v is Array) {
 				Array a = (Array)((Array)v).Clone();
 				for (int i = 0; i < a.Length; i++) a.SetValue(remap(a.GetValue(i), map), i);
