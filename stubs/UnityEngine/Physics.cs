@@ -155,8 +155,8 @@ namespace UnityEngine {
 		}
 
 		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) {
-			float[] c = { point.x, point.y, radius, radius };
-			return colliders().FindAll(k => overlap(c, box(k))).ToArray();
+			float[] circle = { point.x, point.y, radius, radius };
+			return colliders().FindAll(c => overlap(circle, box(c))).ToArray();
 		}
 	}
 }
