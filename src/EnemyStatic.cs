@@ -34,7 +34,7 @@ public class EnemyStatic {
 		return (tag == TENTON || tag == SPIKEWALL);
 	}
 
-	public static bool isUntamable(string tag){
+	public static bool isTamable(string tag){
 		return (tag == COUATL  || tag == GHOST || tag == SPOOKY || tag == SLIME || tag == SLIME4 || tag == NIGHTMARE || tag == ZOMBIE);
 	}
 }

@@ -788,7 +788,7 @@ public class QuestManager
 				quest.doStep();
 			}
 		} else if (quest.id == 155) {
-			if (!EnemyStatic.isUntamable(enemy.tag)) {
+			if (!EnemyStatic.isTamable(enemy.tag)) {
 				quest.doStep();
 			}
 		}

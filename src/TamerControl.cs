@@ -209,7 +209,7 @@ public class TamerControl : PlayerControl
 		EnemyBehaviour enemyScript = _enemy.GetComponent<EnemyBehaviour>();
 		
 		if(enemyScript && enemyScript.mount && jump){	//mounting
-			if(EnemyStatic.isUntamable(_enemy.tag) && speed.y < 0){				
+			if(EnemyStatic.isTamable(_enemy.tag) && speed.y < 0){				
 				SoundManager.PlaySound(SoundManager.GameAudio.fameBlip);
 				setWeaponCollinder(new Vector2(0.946f, 0.605f), new Vector2(0.829f, 0.161f));
 				mountType = string.Empty;

@@ -23,7 +23,7 @@ public class TamerWeaponBehaviour : ShotBehaviour {
 			nimb.name = "nimb";
 			nimb.parent = e.transform;
 			Transform arrow = EffectsContainer.Instance.jump_arrow;
-			arrow.gameObject.SetActive(EnemyStatic.isUntamable(e.tag));
+			arrow.gameObject.SetActive(EnemyStatic.isTamable(e.tag));
 			pos.y += 0.4f;
 			arrow.position = pos;
 		} else {
