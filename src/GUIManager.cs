@@ -72,7 +72,7 @@ public class GUIManager:MonoBehaviour{
 			slain.transform.FindChild("slain_text").renderer.enabled=i>1;
 			slain.transform.FindChild("point_value").renderer.enabled=i>1;
 
-			updateText("score_multiplayer", GameModel.GetInstance().player.scoreMultiplayer.ToString("F1"));
+			updateText("score_multiplayer", GameModel.GetInstance().player.scoreMultiplier.ToString("F1"));
 
 			if(i>29){
 				slainBar.GetComponent< tk2dSprite >().SetSprite("slain_meter_yellow");

@@ -159,7 +159,7 @@ public class PlayerControl : AbstractMoveEntity
 
             SoundManager.PlaySound(SoundManager.GameAudio.playerHurt);
             setInvincible();
-            GameModel.GetInstance().player.scoreMultiplayer = 1;
+            GameModel.GetInstance().player.scoreMultiplier = 1;
             GameModel.GetInstance().questManager.damagedInBossAttack = true;
 	    }
 	}

@@ -60,7 +60,7 @@ public class PlayerModel
 	/// <summary>
 	/// Indicates which score multiplayer is active.
 	/// </summary>
-	public float scoreMultiplayer=1;
+	public float scoreMultiplier=1;
 	
 	/// <summary>
 	/// The orb for continue.
@@ -114,7 +114,7 @@ public class PlayerModel
 	{
 		fameBossBonus = 0;
 		rankLevel = 1;
-		scoreMultiplayer = 1;
+		scoreMultiplier = 1;
 		enemyKills = 0;
 		fameCombo = 0;
 		score = 0;
@@ -155,15 +155,15 @@ public class PlayerModel
 		
 		/// Score Multiplier
 		if (Game.player == "knave") {
-			scoreMultiplayer = Mathf.Clamp (scoreMultiplayer + 0.1f, 1, 8);
+			scoreMultiplier = Mathf.Clamp (scoreMultiplier + 0.1f, 1, 8);
 		} else {
-			scoreMultiplayer = Mathf.Clamp (scoreMultiplayer + 0.1f, 1, 5);
+			scoreMultiplier = Mathf.Clamp (scoreMultiplier + 0.1f, 1, 5);
 			
 		}
 		
 		/// Reset Score Multiplier to 1
 		if (slayin == 0) {
-			scoreMultiplayer = 1;
+			scoreMultiplier = 1;
 		}
 
 		/// complete quests
@@ -299,7 +299,7 @@ public class PlayerModel
 	public void addScore (int s)
 	{
 		if (Game.isBossRush == false) {
-			score += Mathf.FloorToInt (s * scoreMultiplayer);	
+			score += Mathf.FloorToInt (s * scoreMultiplier);	
 			ScoreBinding (score);
 			if (score >= 100000) {
 				GameModel.GetInstance().achievement.complete("YOUR_ACHIEVEMENT_ID_SCORE_100000");

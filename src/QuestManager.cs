@@ -412,7 +412,7 @@ public class QuestManager
 				quest.completeTier ();
 			}
 		} else if (quest.id == 30) {
-			if (quest.getTierCount () <= GameModel.GetInstance ().player.scoreMultiplayer) {
+			if (quest.getTierCount () <= GameModel.GetInstance ().player.scoreMultiplier) {
 				quest.completeTier ();
 			}
 		}

@@ -82,7 +82,7 @@ public class GameTests {
 		patrol(3000, 25, () => {
 			combo = Math.Max(combo, PlayerManager.Instance.slayin);
 			meter = Math.Max(meter, GameObject.Find("slain_meter").transform.localScale.x);
-			multiplier = Math.Max(multiplier, model.scoreMultiplayer);
+			multiplier = Math.Max(multiplier, model.scoreMultiplier);
 			goldUp = Math.Max(goldUp, int.Parse(p.text("player_gold")) - gold);
 			countdown &= Game.level > 1 || p.text("player_level_requriment") == (9 - model.enemyKills).ToString().PadLeft(3, '0');
 			if (Game.level == 2 && next == null) next = p.text("player_level_requriment");
