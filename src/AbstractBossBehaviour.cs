@@ -69,7 +69,7 @@ public class AbstractBossBehaviour : EnemyBehaviour
 	
 
 
-	protected int getPlayerPosX ()
+	protected int getPlayerDirectionX ()
 	{
 		if (Game.getPlayerPos().x < transform.position.x)
 		{
@@ -81,7 +81,7 @@ public class AbstractBossBehaviour : EnemyBehaviour
 		}
 	}
 	
-	protected int getPlayerPosY()
+	protected int getPlayerDirectionY()
 	{
 		if (Game.getPlayerPos().y < transform.position.y)
 		{

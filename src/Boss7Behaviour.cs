@@ -39,7 +39,7 @@ public class Boss7Behaviour : AbstractBossBehaviour
 	public override void onUpdate ()
     {        			
 		base.onUpdate();
-		setScaleX(getPlayerPosX());
+		setScaleX(getPlayerDirectionX());
 		recoveryTimer--;
 		
 		if(state == "movecenter"
@@ -81,8 +81,8 @@ public class Boss7Behaviour : AbstractBossBehaviour
 		Vector3 playerPos = Game.getPlayerPos();
 		Transform shotT = Instantiate(shot, transform.position, Quaternion.identity) as Transform;			
 		Boss7BallShotBehaviour behaviour = shotT.gameObject.AddComponent<Boss7BallShotBehaviour>();
-		behaviour.direction.x = getPlayerPosX();
-		behaviour.direction.y = getPlayerPosY();
+		behaviour.direction.x = getPlayerDirectionX();
+		behaviour.direction.y = getPlayerDirectionY();
 		float dist = 100f;
 		float speedX = Mathf.Abs(transform.position.x - playerPos.x)/dist * 50f;
 		float speedY = Mathf.Abs(transform.position.y - playerPos.y)/dist * 50f;
