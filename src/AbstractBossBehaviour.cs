@@ -6,7 +6,7 @@ public class AbstractBossBehaviour : EnemyBehaviour
 	public float startTime = 0;
 	protected float endX;
 	protected float endY;
-	protected int t;
+	protected int travelTime;
 
 	protected int recoveryTimer = -1;
 
@@ -130,10 +130,10 @@ public class AbstractBossBehaviour : EnemyBehaviour
 		endX = x;
 		endY = y;
 
-		if (t != 0)
+		if (travelTime != 0)
 		{
-			speed.x = Mathf.Abs((x - transform.position.x) / t);
-			speed.y = Mathf.Abs((y - transform.position.y) / t);
+			speed.x = Mathf.Abs((x - transform.position.x) / travelTime);
+			speed.y = Mathf.Abs((y - transform.position.y) / travelTime);
 
 			direction.x = x > transform.position.x ? 1 : -1;	
 			direction.y = y >= transform.position.y ? 1 : -1;

@@ -28,7 +28,7 @@ public class Boss6Behaviour : AbstractBossBehaviour
 		atkPower =8;
 		pointValue = 1800;
 		name = EnemyStatic.BOSS6;
-		t = 20;
+		travelTime = 20;
 	}
 	
 	protected override void stop()

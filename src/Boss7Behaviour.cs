@@ -29,7 +29,7 @@ public class Boss7Behaviour : AbstractBossBehaviour
 	
 	public void init()
 	{
-		t = 10;
+		travelTime = 10;
 		recoveryTimer = 50;
 		setDirection(0, 1.12f);
 		state = "movecenter";
@@ -116,7 +116,7 @@ public class Boss7Behaviour : AbstractBossBehaviour
 			{
 				if(state == "")
 				{
-					t = 10;
+					travelTime = 10;
 					setDirection(convertX(208), convertY(40));					
 					setState("movecenter");
 					setDecision(11);
@@ -134,7 +134,7 @@ public class Boss7Behaviour : AbstractBossBehaviour
 			}
 			else if(rnd == 1)
 			{
-				t = 20;
+				travelTime = 20;
 				setDirection(convertX(Random.Range(32, 432)), convertY(Random.Range(32, 96)));
 				setState("scythe");
 				shotCount = 1;
@@ -148,7 +148,7 @@ public class Boss7Behaviour : AbstractBossBehaviour
 		if(life == 7 || life == 2)
 		{
 			Boss7SteedBehaviour steed = FindObjectOfType(typeof(Boss7SteedBehaviour)) as Boss7SteedBehaviour;
-			t = 10;
+			travelTime = 10;
 			setDirection(steed.transform.position.x, steed.transform.position.y);
 			setState("merge");
 		}
