@@ -128,7 +128,7 @@ public class ArcherControl : PlayerControl {
 				SoundManager.PlaySound(SoundManager.GameAudio.wizardWind);
 				coolDownTime = 30;
 				weapon.gameObject.SetActive(true);
-				weapon.name = "weapon"+Game.weapon++;
+				weapon.name = "weapon"+Game.nameCounter++;
 				weaponTimer = 60;
 				anim.Play("slide");
 				setSlideItems(true);

@@ -17,7 +17,7 @@ public class ArrowShotBehaviour : ShotBehaviour {
 		setScaleX(facing);
 		speed = new Vector2(0.1f, 0.1f);
 		top = 3.2f;
-		name = "arrow" + Game.weapon++;
+		name = "arrow" + Game.nameCounter++;
 		anim.Play(clips[item.id < ArcherControl.ARROW ? 0 : item.id - ArcherControl.ARROW]);
 		if (isGolden)
 			anim.Sprite.color = new Color(1f, 0.85f, 0.2f, 1f);

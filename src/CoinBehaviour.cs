@@ -27,7 +27,7 @@ public class CoinBehaviour : ShotBehaviour {
 		colliderSize = GetComponent<BoxCollider2D>().size;
 		init();
 		created = true;
-		name="coin"+Game.weapon++;
+		name="coin"+Game.nameCounter++;
 	}
 
 	void OnEnable() {

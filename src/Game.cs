@@ -8,7 +8,7 @@ public class Game {
 	public static bool isBossRush;
 	public static bool showFinalText;
 	public static bool firstRun;
-	public static int weapon;
+	public static int nameCounter;
 	public static int customWeapon;
 
 	// play field in world units: 480 logic px at 50 px a unit around 0 (AbstractMoveEntity.convertX, ShotBehaviour)

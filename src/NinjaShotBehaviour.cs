@@ -13,7 +13,7 @@ public class NinjaShotBehaviour : ShotBehaviour {
 		base.onStart();
 		speed = new Vector2(0.1f, 0.1f);
 		bottom = 0.32f;
-		name = "ninjaspell" + Game.weapon++;
+		name = "ninjaspell" + Game.nameCounter++;
 		if (direction.x < 0)
 			setScaleX(-1);
 	}
@@ -45,7 +45,7 @@ public class NinjaShotBehaviour : ShotBehaviour {
 	protected void explode(float x) {
 		Transform ex = Instantiate(EffectsContainer.Instance.explosion, new Vector3(x, transform.position.y, transform.position.z), Quaternion.identity) as Transform;
 		ex.parent = transform.parent;
-		ex.name = "ninjaspell" + Game.weapon++;
+		ex.name = "ninjaspell" + Game.nameCounter++;
 	}
 
 	protected override void onPlayerCollision(PlayerControl pc) {

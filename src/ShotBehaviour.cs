@@ -15,7 +15,7 @@ public class ShotBehaviour : AbstractMoveEntity {
 		right = convertX(480) - getHalfWidth() * 0;			
 		
 		if (setName)
-			name = "weapon" + Game.weapon++;
+			name = "weapon" + Game.nameCounter++;
 	}
 	
 	public override void onUpdate() {

@@ -49,7 +49,7 @@ public class SpellShotBehaviour : ShotBehaviour {
 				angle += 180f;			
 		}
 						
-		name = "spell" + Game.weapon++;
+		name = "spell" + Game.nameCounter++;
 		
 		if (Game.playerControl().getArmorLevel() >= 3)
 			spellRotateSpdModifier = 2;

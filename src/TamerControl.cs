@@ -277,7 +277,7 @@ public class TamerControl : PlayerControl
 				anim.Play(idleAnim);
 				mounted = true;								
 							
-				weapon.name = groupname + "_" + Game.weapon++;
+				weapon.name = groupname + "_" + Game.nameCounter++;
 				
 				SendMessageUpwards("showMountHealth",mountHealth);
 				questManager.handleMount(groupname);
@@ -369,7 +369,7 @@ public class TamerControl : PlayerControl
 			
 			Vector3 pos = transform.position;	
 			if(!mounted){			
-				shieldAttack.name = "dismountattack" + Game.weapon++;				
+				shieldAttack.name = "dismountattack" + Game.nameCounter++;				
 			}else{
 				shieldAttack.name = "tamer_mount_hit";				
 			}

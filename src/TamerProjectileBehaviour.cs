@@ -12,7 +12,7 @@ public class TamerProjectileBehaviour : ShotBehaviour {
 		speed = new Vector2(0.08f, 0);
 		direction.y = 0;
 		setScaleX(direction.x);
-		name = type + "_" + Game.weapon++;
+		name = type + "_" + Game.nameCounter++;
 		anim.Play(type);
 	}
 

@@ -27,7 +27,7 @@ public class TrapArrowBehaviour : ArrowShotBehaviour {
 	public void explode() {
 		Transform ex = Instantiate(EffectsContainer.Instance.explosion, transform.position, Quaternion.identity) as Transform;
 		ex.parent = transform.parent;
-		ex.name = "explosion" + Game.weapon++;
+		ex.name = "explosion" + Game.nameCounter++;
 		SoundManager.PlaySound(SoundManager.GameAudio.flameExplode);
 		die(null, null);
 	}

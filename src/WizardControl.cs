@@ -274,7 +274,7 @@ public class WizardControl : PlayerControl
 			if(!weapon.gameObject.activeSelf && weaponTimer < 0 ){
 				anim.renderer.enabled = false;
 				weapon.gameObject.SetActive(true);
-				weapon.name = "weapon" + Game.weapon++;	
+				weapon.name = "weapon" + Game.nameCounter++;	
 				weaponTimer = ATK_LENGHT;
 				
 				tk2dSpriteAnimator weaponAnim = weapon.GetComponent<tk2dSpriteAnimator>();
@@ -338,7 +338,7 @@ public class WizardControl : PlayerControl
 		}
 		if(current_spell == SPELL_WHISPER){
 			EnemyBehaviour[] enemies = (EnemyBehaviour[])GameObject.FindObjectsOfType(typeof(EnemyBehaviour));
-			string shotName = "weapon" + Game.weapon ++;
+			string shotName = "weapon" + Game.nameCounter ++;
 			foreach(EnemyBehaviour freezedEnemy in enemies){				
 				freezedEnemy.defeatBy = shotName;
 				freezedEnemy.affectedSpell = SPELL_WHISPER;
